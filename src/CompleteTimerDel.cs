@@ -1,0 +1,4 @@
+/// <summary>
+/// A callback that takes no arguments and returns nothing.
+/// </summary>
+public delegate void CompleteTimerDel();

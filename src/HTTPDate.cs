@@ -1,0 +1,909 @@
+using LitJson;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+using UnityEngine.Networking;
+
+public class HTTPDate : MonoSingletion<HTTPDate>
+{
+    public bool comeback;
+
+    public void PostRole(string url, string accountid)
+    {
+        JsonData jsonData = new JsonData();
+        jsonData["accountid"] = accountid;
+        byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
+        StartCoroutine(UnityWebRequestPost(url, postBytes));
+    }
+    IEnumerator UnityWebRequestPost(string url, byte[] postBytes)
+    {
+
+        UnityWebRequest request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST);
+        request.uploadHandler = new UploadHandlerRaw(postBytes);
+        request.downloadHandler = new DownloadHandlerBuffer();
+        request.SetRequestHeader("Content-Type", "application/json");
+        yield return request.SendWebRequest();
+        if (request.isNetworkError || request.isHttpError)
+        {
+            Debug.LogError(request.error);
+        }
+        else
+        {
+            
+            PureSingleton<DataManager>.instance.CurRole = JsonMapper.ToObject<XRole>(request.downloadHandler.text);
+            PlayerData.SavePlayerJson(new Player(PureSingleton<DataManager>.instance.CurRole.accountid));
+            if (!PureSingleton<DataManager>.instance.isFirstLogon)
+            {
+                MonoSingletion<HTTPDate>.Instance.PostRoleShelf();
+            }
+        }
+    }
+    public void PostRoleShelf()
+    {
+        int id = PureSingleton<DataManager>.instance.CurRole.roleid;
+        JsonData jsonData = new JsonData();
+        jsonData["id"] = id;
+        byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
+
+        StartCoroutine(UnityWebRequestPostShelf("http://203.0.113.10:8080/dog-tribe/item/get/" + id, postBytes));
+    }
+    IEnumerator UnityWebRequestPostShelf(string url, byte[] postBytes)
+    {
+        UnityWebRequest request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST);
+        request.uploadHandler = new UploadHandlerRaw(postBytes);
+        request.downloadHandler = new DownloadHandlerBuffer();
+        request.SetRequestHeader("Content-Type", "application/json");
+        yield return request.SendWebRequest();
+
+        if (request.isNetworkError || request.isHttpError)
+        {
+            Debug.LogError(request.error);
+        }
+        else
+        {
+            List<XItem> xItem = JsonMapper.ToObject<List<XItem>>(request.downloadHandler.text);
+            foreach (XItem item in xItem)
+            {
+                if (!PureSingleton<DataManager>.instance.DicItem.ContainsKey(item.pos))
+                {
+                    PureSingleton<DataManager>.instance.DicItem.Add(item.pos, item);
+                }
+            }
+            if (!PureSingleton<DataManager>.instance.isFirstLogon)
+            {
+                PostRanking("http://203.0.113.10:8080/dog-tribe/role/desc");
+            }
+        }
+    }
+    public void PostRanking(string url)
+    {
+        JsonData jsonData = new JsonData();
+        byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
+
+        StartCoroutine(UnityWebRequestPostRankig(url, postBytes));
+    }
+    IEnumerator UnityWebRequestPostRankig(string url, byte[] postBytes)
+    {
+        UnityWebRequest request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST);
+        request.downloadHandler = new DownloadHandlerBuffer();
+        request.SetRequestHeader("Content-Type", "application/json");
+        yield return request.SendWebRequest();
+
+        if (request.isNetworkError || request.isHttpError)
+        {
+            Debug.LogError(request.error);
+        }
+        else
+        {
+            List<XRole> XRole = JsonMapper.ToObject<List<XRole>>(request.downloadHandler.text);
+            PureSingleton<DataManager>.instance.DictRanking = XRole;
+        }
+        if (!PureSingleton<DataManager>.instance.isFirstLogon)
+        {
+            PostTask(PureSingleton<DataManager>.instance.CurRole.roleid);
+        }
+    }
+    public void PostTask(int RoleID)
+    {
+        JsonData jsonData = new JsonData();
+        jsonData["id"] = RoleID;
+        byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
+
+        StartCoroutine(UnityWebRequestPostTask("http://203.0.113.10:8080/dog-tribe/task/addList/"+ RoleID, postBytes));
+    }
+    IEnumerator UnityWebRequestPostTask(string url, byte[] postBytes)
+    {
+
+        UnityWebRequest request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST);
+        request.uploadHandler = new UploadHandlerRaw(postBytes);
+        request.downloadHandler = new DownloadHandlerBuffer();
+        request.SetRequestHeader("Content-Type", "application/json");
+        yield return request.SendWebRequest();
+
+        if (request.isNetworkError || request.isHttpError)
+        {
+            Debug.LogError(request.error);
+        }
+        else
+        {
+            List<XTask> ItemBoxLists = JsonMapper.ToObject<List<XTask>>(request.downloadHandler.text);
+            Dictionary<int, XTask> lstTask = new Dictionary<int, XTask>();
+            if (PureSingleton<DataManager>.instance.isFirstLogon)
+            {
+                for (int i = 0; i < ItemBoxLists.Count; i++)
+                {
+                    if (i <= 10)
+                    {
+                        lstTask[i] = ItemBoxLists[i];
+                    }
+                }
+
+            }
+            else
+            {
+                foreach (XTask gift in ItemBoxLists)
+                {
+                    lstTask.Add(gift.taskid, gift);
+                }
+                PureSingleton<DataManager>.instance.DicTask = lstTask;
+
+                PostPhotoPrice(PureSingleton<DataManager>.instance.CurRole.roleid);
+            }
+ 
+        }
+    }
+    public void PostPhotoPrice(int RoleID)
+    {
+        JsonData jsonData = new JsonData();
+        jsonData["id"] = RoleID;
+        byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
+
+        StartCoroutine(UnityWebRequestPostPhotoPrice("http://203.0.113.10:8080/dog-tribe/price/get/" + RoleID, postBytes));
+    }
+    IEnumerator UnityWebRequestPostPhotoPrice(string url, byte[] postBytes)
+    {
+
+        UnityWebRequest request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST);
+        request.uploadHandler = new UploadHandlerRaw(postBytes);
+        request.downloadHandler = new DownloadHandlerBuffer();
+        request.SetRequestHeader("Content-Type", "application/json");
+        yield return request.SendWebRequest();
+
+        if (request.isNetworkError || request.isHttpError)
+        {
+            Debug.LogError(request.error);
+        }
+        else
+        {
+            List<XPrice> ItemBox = JsonMapper.ToObject<List<XPrice>>(request.downloadHandler.text);
+            if (ItemBox != null)
+            {
+                foreach (XPrice gift in ItemBox)
+                {
+                    if (!PureSingleton<DataManager>.instance.DicPrice.ContainsKey(gift.grade))
+                    {
+                        PureSingleton<DataManager>.instance.DicPrice.Add(gift.grade, gift);
+                    }
+                }
+            }
+            PostBag(PureSingleton<DataManager>.instance.CurRole.roleid);
+        }
+    }
+    public void PostBag(int RoleID)
+    {
+        JsonData jsonData = new JsonData();
+        jsonData["id"] = RoleID;
+        byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
+
+        StartCoroutine(UnityWebRequestPostBog("http://203.0.113.10:8080/dog-tribe/backpack/add/" + RoleID, postBytes));
+    }
+    IEnumerator UnityWebRequestPostBog(string url, byte[] postBytes)
+    {
+
+        UnityWebRequest request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST);
+        request.uploadHandler = new UploadHandlerRaw(postBytes);
+        request.downloadHandler = new DownloadHandlerBuffer();
+        request.SetRequestHeader("Content-Type", "application/json");
+        yield return request.SendWebRequest();
+
+        if (request.isNetworkError || request.isHttpError)
+        {
+            Debug.LogError(request.error);
+        }
+        else
+        {
+            List<XItem> XItem = JsonMapper.ToObject<List<XItem>>(request.downloadHandler.text);
+            if (XItem != null)
+            {
+                foreach (XItem item in XItem)
+                {
+                    PureSingleton<DataManager>.instance.DicProItems.Add(item.cfgid, item);
+                }
+            }
+            PostSelfRanking(PureSingleton<DataManager>.instance.CurRole.roleid);
+        }
+    }
+    public void PostSelfRanking(int RoleID)
+    {
+        JsonData jsonData = new JsonData();
+        jsonData["id"] = RoleID;
+        byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
+
+        StartCoroutine(UnityWebRequestPostSelfRanking("http://203.0.113.10:8080/dog-tribe/role/descRoleId/" + RoleID, postBytes));
+    }
+    IEnumerator UnityWebRequestPostSelfRanking(string url, byte[] postBytes)
+    {
+
+        UnityWebRequest request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST);
+        request.uploadHandler = new UploadHandlerRaw(postBytes);
+        request.downloadHandler = new DownloadHandlerBuffer();
+        request.SetRequestHeader("Content-Type", "application/json");
+        yield return request.SendWebRequest();
+
+        if (request.isNetworkError || request.isHttpError)
+        {
+            MonoSingletion<VungleAd>.GetInstance().DebugLog(request.error);
+        }
+        else
+        {
+            List<int> lstTask = JsonMapper.ToObject<List<int>>(request.downloadHandler.text);
+            PureSingleton<DataManager>.instance.selfRanking = lstTask;
+            if (!PureSingleton<DataManager>.instance.isFirstLogon)
+            {
+                PostSelfTime(PureSingleton<DataManager>.instance.CurRole.roleid);
+            }
+        }
+    }
+    public void PostSelfTime(int RoleID)
+    {
+        JsonData jsonData = new JsonData();
+        jsonData["id"] = RoleID;
+        byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
+
+        StartCoroutine(UnityWebRequestPostSelfTime("http://203.0.113.10:8080/dog-tribe/time/addList/" + RoleID, postBytes));
+    }
+    IEnumerator UnityWebRequestPostSelfTime(string url, byte[] postBytes)
+    {
+
+        UnityWebRequest request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST);
+        request.uploadHandler = new UploadHandlerRaw(postBytes);
+        request.downloadHandler = new DownloadHandlerBuffer();
+        request.SetRequestHeader("Content-Type", "application/json");
+        yield return request.SendWebRequest();
+
+        if (request.isNetworkError || request.isHttpError)
+        {
+            Debug.LogError(request.error);
+        }
+        else
+        {
+            XTime Time = JsonMapper.ToObject<XTime>(request.downloadHandler.text);
+            if (Time != null)
+            {
+                PureSingleton<DataManager>.instance.xTime = Time;
+            }
+            if (!PureSingleton<DataManager>.instance.isFirstLogon)
+            {
+                PostSelfXweekUpdate(PureSingleton<DataManager>.instance.CurRole.roleid);
+            }
+        }
+    }
+    public void PostSelfXweekUpdate(int RoleID)
+    {
+        JsonData jsonData = new JsonData();
+        jsonData["id"] = RoleID;
+        byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
+
+        StartCoroutine(UnityWebRequestPostSelfXweekUpdate("http://203.0.113.10:8080/dog-tribe/weekUpdate/addList/" + RoleID, postBytes));
+    }
+    IEnumerator UnityWebRequestPostSelfXweekUpdate(string url, byte[] postBytes)
+    {
+        UnityWebRequest request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST);
+        request.uploadHandler = new UploadHandlerRaw(postBytes);
+        request.downloadHandler = new DownloadHandlerBuffer();
+        request.SetRequestHeader("Content-Type", "application/json");
+        yield return request.SendWebRequest();
+
+        if (request.isNetworkError || request.isHttpError)
+        {
+            Debug.LogError(request.error);
+        }
+        else
+        {
+            XWeekUpdate Time = JsonMapper.ToObject<XWeekUpdate>(request.downloadHandler.text);
+            if (Time != null)
+            {
+                PureSingleton<DataManager>.instance.xWeekUpdate = Time;
+            }
+            if (!PureSingleton<DataManager>.instance.isFirstLogon)
+            {
+                PostSelfXdayUpdate(PureSingleton<DataManager>.instance.CurRole.roleid);
+            }
+        }
+    }
+    public void PostSelfXdayUpdate(int RoleID)
+    {
+        JsonData jsonData = new JsonData();
+        jsonData["id"] = RoleID;
+        byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
+
+        StartCoroutine(UnityWebRequestPostSelfXdayUpdate("http://203.0.113.10:8080/dog-tribe/dayUpdate/addList/" + RoleID, postBytes));
+    }
+    IEnumerator UnityWebRequestPostSelfXdayUpdate(string url, byte[] postBytes)
+    {
+        UnityWebRequest request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST);
+        request.uploadHandler = new UploadHandlerRaw(postBytes);
+        request.downloadHandler = new DownloadHandlerBuffer();
+        request.SetRequestHeader("Content-Type", "application/json");
+        yield return request.SendWebRequest();
+
+        if (request.isNetworkError || request.isHttpError)
+        {
+            Debug.LogError(request.error);
+        }
+        else
+        {
+            XDayUpdate Time = JsonMapper.ToObject<XDayUpdate>(request.downloadHandler.text);
+            if (Time != null)
+            {
+                PureSingleton<DataManager>.instance.xDayUpdate = Time;
+            }
+            if (!PureSingleton<DataManager>.instance.isFirstLogon)
+            {
+                PostSelfXDebris(PureSingleton<DataManager>.instance.CurRole.roleid);
+            }
+        }
+    }
+    public void PostSelfXDebris(int RoleID)
+    {
+        JsonData jsonData = new JsonData();
+        jsonData["id"] = RoleID;
+        byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
+
+        StartCoroutine(UnityWebRequestPostSelfXDebris("http://203.0.113.10:8080/dog-tribe/debris/select/" + RoleID, postBytes));
+    }
+    IEnumerator UnityWebRequestPostSelfXDebris(string url, byte[] postBytes)
+    {
+        UnityWebRequest request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST);
+        request.uploadHandler = new UploadHandlerRaw(postBytes);
+        request.downloadHandler = new DownloadHandlerBuffer();
+        request.SetRequestHeader("Content-Type", "application/json");
+        yield return request.SendWebRequest();
+
+        if (request.isNetworkError || request.isHttpError)
+        {
+            MonoSingletion<VungleAd>.GetInstance().DebugLog(request.error);
+        }
+        else
+        {
+            List<XDebris> XDebris = JsonMapper.ToObject<List<XDebris>>(request.downloadHandler.text);
+            if (XDebris != null)
+            {
+                foreach (XDebris item in XDebris)
+                {
+                    PureSingleton<DataManager>.instance.DicDebris.Add(item.cfgid, item);
+                }
+                PostSelfXRace(PureSingleton<DataManager>.instance.CurRole.roleid);
+            }
+        }
+    }
+    public void PostSelfXRace(int RoleID)
+    {
+        JsonData jsonData = new JsonData();
+        jsonData["id"] = RoleID;
+        byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
+
+        StartCoroutine(UnityWebRequestPostSelfXRace("http://203.0.113.10:8080/dog-tribe/race/adds/" + RoleID, postBytes));
+    }
+    IEnumerator UnityWebRequestPostSelfXRace(string url, byte[] postBytes)
+    {
+        UnityWebRequest request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST);
+        request.uploadHandler = new UploadHandlerRaw(postBytes);
+        request.downloadHandler = new DownloadHandlerBuffer();
+        request.SetRequestHeader("Content-Type", "application/json");
+        yield return request.SendWebRequest();
+
+        if (request.isNetworkError || request.isHttpError)
+        {
+            Debug.Log(request.error);
+        }
+        else
+        {
+            List<XRace> lstTask = JsonMapper.ToObject<List<XRace>>(request.downloadHandler.text);
+            if (lstTask != null)
+            {
+                foreach (XRace item in lstTask)
+                {
+                    PureSingleton<DataManager>.instance.DicRace.Add(item.pos, item);
+                }
+                PostSelfXshichang(PureSingleton<DataManager>.instance.CurRole.roleid);
+            }
+        }
+    }
+    public void PostSelfXshichang(int RoleID)
+    {
+        JsonData jsonData = new JsonData();
+        jsonData["id"] = RoleID;
+        byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
+
+        StartCoroutine(UnityWebRequestPostSelfXshichang("http://203.0.113.10:8080/dog-tribe/shichang/adds/" + RoleID, postBytes));
+    }
+    IEnumerator UnityWebRequestPostSelfXshichang(string url, byte[] postBytes)
+    {
+        UnityWebRequest request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST);
+        request.uploadHandler = new UploadHandlerRaw(postBytes);
+        request.downloadHandler = new DownloadHandlerBuffer();
+        request.SetRequestHeader("Content-Type", "application/json");
+        yield return request.SendWebRequest();
+
+        if (request.isNetworkError || request.isHttpError)
+        {
+            Debug.Log(request.error);
+        }
+        else
+        {
+            List<XShiChang> lstTask = JsonMapper.ToObject<List<XShiChang>>(request.downloadHandler.text);
+            if (lstTask != null)
+            {
+                foreach (XShiChang item in lstTask)
+                {
+                    if (!PureSingleton<DataManager>.instance.DicShiChange.ContainsKey(item.cfgid))
+                    {
+                        PureSingleton<DataManager>.instance.DicShiChange.Add(item.cfgid, item);
+                    }
+                }
+                PureSingleton<DataManager>.instance.isFirstLogon = true;
+                MonoSingletion<Logon>.Instance.Init();
+            }
+        }
+    }
+
+
+    void OnApplicationQuit()
+    {
+        SendXJiaZi();
+        SendTask();
+        SendXRole();
+        SendXPrice();
+        SendBag();
+        SendTime();
+        SendXDebris();
+        SendXRace();
+        SendXShichang();
+        SendXweekUpdate();
+        SendXdayUpdate();
+    }
+    public void QuitApp()
+    {
+        if (PureSingleton<DataManager>.instance.isDengLu)
+        {
+            SendXJiaZi();
+            SendTask();
+            SendXRole();
+            SendXPrice();
+            SendBag();
+            SendTime();
+            SendXDebris();
+            SendXRace();
+            SendXShichang();
+            SendXweekUpdate();
+            SendXdayUpdate();
+        }
+    }
+    void OnApplicationPause(bool pause)
+    {
+        if (pause)
+        {
+            PureSingleton<DataManager>.instance.CurRole.leavetime = string.Format("{0}-{1}-{2} {3}", System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, System.DateTime.Now.ToLongTimeString());
+            
+        }
+        else
+        {
+            ComeBack();
+        }
+        QuitApp();
+    }
+
+    /// <summary>
+    /// 回来
+    /// </summary>
+    public void ComeBack()
+    {
+        if (PureSingleton<DataManager>.instance.CurRole == null || PureSingleton<DataManager>.instance.CurRole.step<5)
+        {
+            return;
+        }
+        comeback = false;
+        System.DateTime time = GTTools.StringToTime(PureSingleton<DataManager>.instance.CurRole.leavetime);
+        int submiutes = GTTools.GetSubMinutes(System.DateTime.Now, time);
+        if (submiutes>8 * 60 * 60)
+        {
+            submiutes = 8 * 60 * 60;
+        }
+        if (submiutes>5*60)
+        {
+            WindowManager.GetInstance().CloseAllCloseWin();
+            double value = PureSingleton<DataManager>.instance.CurRole.earnings * submiutes / 3d * 0.1f;
+            MonoSingletion<GlobalManager>.Instance.OpenUIComeBackt(value);
+        }
+        PureSingleton<DataManager>.instance.UpDateTime();
+    }
+
+    public void SendXRole()
+    {
+        PureSingleton<DataManager>.instance.CurRole.leavetime = string.Format("{0}-{1}-{2} {3}", System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, System.DateTime.Now.ToLongTimeString());
+        string jsonStr = UnityEngine.JsonUtility.ToJson(PureSingleton<DataManager>.instance.CurRole);
+        MonoSingletion<VungleAd>.GetInstance().DebugLog("发送账户信息..."+ jsonStr);
+        StartCoroutine(PostRequest("http://203.0.113.10:8080/dog-tribe/role/update/" + jsonStr));
+    }
+    IEnumerator PostRequest(string _postData)
+    {
+
+        using (UnityWebRequest webRequest = new UnityWebRequest(_postData, "POST"))
+        {
+            UploadHandler uploadHandler = new UploadHandlerRaw(Encoding.Default.GetBytes(_postData));
+            webRequest.uploadHandler = uploadHandler;
+            webRequest.uploadHandler.contentType = "application/json";
+
+            DownloadHandler downloadHandler = new DownloadHandlerBuffer();
+            webRequest.downloadHandler = downloadHandler;
+
+            yield return webRequest.SendWebRequest();
+        }
+    }
+    public void SendXJiaZi()
+    {
+        List<XItem> lstTask = new List<XItem>();
+        foreach (KeyValuePair<int, XItem> item in PureSingleton<DataManager>.instance.DicItem)
+        {
+            lstTask.Add(item.Value);
+        }
+      
+
+        var jsonStr = JsonMapper.ToJson(lstTask);
+        StartCoroutine(PostRequestJiaZi("http://203.0.113.10:8080/dog-tribe/item/update/" + jsonStr));
+    }
+    IEnumerator PostRequestJiaZi(string _postData)
+    {
+
+        using (UnityWebRequest webRequest = new UnityWebRequest(_postData, "GET"))
+        {
+            UploadHandler uploadHandler = new UploadHandlerRaw(Encoding.Default.GetBytes(_postData));
+            webRequest.uploadHandler = uploadHandler;
+            webRequest.uploadHandler.contentType = "application/json";
+
+            DownloadHandler downloadHandler = new DownloadHandlerBuffer();
+            webRequest.downloadHandler = downloadHandler;
+
+            yield return webRequest.SendWebRequest();
+
+            if (webRequest.isNetworkError || webRequest.isHttpError)
+            {
+                Debug.Log(webRequest.error + webRequest.isHttpError);
+            }
+
+        }
+    }
+    public void SendTask()
+    {
+        List<XTask> lstTask = new List<XTask>();
+        foreach (KeyValuePair<int, XTask> item in PureSingleton<DataManager>.instance.DicTask)
+        {
+            if (item.Value!=null)
+            {
+                lstTask.Add(item.Value);
+            }
+           
+        }
+       
+        var jsonStr = JsonMapper.ToJson(lstTask);
+        MonoSingletion<VungleAd>.GetInstance().DebugLog("发送任务信息..." + jsonStr);
+        StartCoroutine(UnityWebRequestPostSendTask("http://203.0.113.10:8080/dog-tribe/task/update/" + jsonStr));
+    }
+    IEnumerator UnityWebRequestPostSendTask(string url)
+    {
+        UnityWebRequest request = new UnityWebRequest(url, "Post");
+        request.downloadHandler = new DownloadHandlerBuffer();
+        request.SetRequestHeader("Content-Type", "application/json");
+        yield return request.SendWebRequest();
+
+        if (request.isNetworkError || request.isHttpError)
+        {
+            UnityEngine.Debug.Log(request.error + request.isHttpError);
+        }
+    }
+    public void SendXPrice()
+    {
+        List<XPrice> lstTask = new List<XPrice>();
+        foreach (KeyValuePair<int, XPrice> item in PureSingleton<DataManager>.instance.DicPrice)
+        {
+            lstTask.Add(item.Value);
+        }
+        var jsonStr = JsonMapper.ToJson(lstTask);
+        MonoSingletion<VungleAd>.GetInstance().DebugLog("发送价格信息..." + jsonStr);
+        StartCoroutine(PostRequestXPrice("http://203.0.113.10:8080/dog-tribe/price/update/" + jsonStr));
+    }
+    IEnumerator PostRequestXPrice(string _postData)
+    {
+
+        using (UnityWebRequest webRequest = new UnityWebRequest(_postData, "POST"))
+        {
+            UploadHandler uploadHandler = new UploadHandlerRaw(Encoding.Default.GetBytes(_postData));
+            webRequest.uploadHandler = uploadHandler;
+            webRequest.uploadHandler.contentType = "application/json";
+
+            DownloadHandler downloadHandler = new DownloadHandlerBuffer();
+            webRequest.downloadHandler = downloadHandler;
+
+            yield return webRequest.SendWebRequest();
+
+            if (webRequest.isNetworkError || webRequest.isHttpError)
+            {
+                Debug.Log(webRequest.error + webRequest.isHttpError);
+            }
+           
+
+        }
+    }
+
+    public void SendBag()
+    {
+        List<XItem> lstTask = new List<XItem>();
+        foreach (KeyValuePair<int, XItem> item in PureSingleton<DataManager>.instance.DicProItems)
+        {
+            lstTask.Add(item.Value);
+        }
+        var jsonStr = JsonMapper.ToJson(lstTask);
+        MonoSingletion<VungleAd>.GetInstance().DebugLog("发送背包信息..." + jsonStr);
+        StartCoroutine(PostRequestBag("http://203.0.113.10:8080/dog-tribe/backpack/update/" + jsonStr));
+    }
+    IEnumerator PostRequestBag(string _postData)
+    {
+
+        using (UnityWebRequest webRequest = new UnityWebRequest(_postData, "POST"))
+        {
+            UploadHandler uploadHandler = new UploadHandlerRaw(Encoding.Default.GetBytes(_postData));
+            webRequest.uploadHandler = uploadHandler;
+            webRequest.uploadHandler.contentType = "application/json";
+
+            DownloadHandler downloadHandler = new DownloadHandlerBuffer();
+            webRequest.downloadHandler = downloadHandler;
+
+            yield return webRequest.SendWebRequest();
+
+            if (webRequest.isNetworkError || webRequest.isHttpError)
+            {
+                Debug.Log(webRequest.error + webRequest.isHttpError);
+            }
+
+
+        }
+    }
+
+    public void SendAddshelf(XItem xItem)
+    {
+        
+        var jsonStr = UnityEngine.JsonUtility.ToJson(xItem);
+
+        StartCoroutine(PostRequestAddshelf("http://203.0.113.10:8080/dog-tribe/item/insert/" + jsonStr));
+    }
+    IEnumerator PostRequestAddshelf(string _postData)
+    {
+        
+        using (UnityWebRequest webRequest = new UnityWebRequest(_postData, "POST"))
+        {
+            UploadHandler uploadHandler = new UploadHandlerRaw(Encoding.Default.GetBytes(_postData));
+            webRequest.uploadHandler = uploadHandler;
+            webRequest.uploadHandler.contentType = "application/json";
+
+            DownloadHandler downloadHandler = new DownloadHandlerBuffer();
+            webRequest.downloadHandler = downloadHandler;
+
+            yield return webRequest.SendWebRequest();
+
+            if (webRequest.isNetworkError || webRequest.isHttpError)
+            {
+                Debug.Log(webRequest.error + webRequest.isHttpError);
+            }
+
+        }
+    }
+    public void SendAddBag(XItem xItem)
+    {
+
+        var jsonStr = UnityEngine.JsonUtility.ToJson(xItem);
+
+        StartCoroutine(PostRequestAddBag("http://203.0.113.10:8080/dog-tribe/backpack/update/" + jsonStr));
+    }
+    IEnumerator PostRequestAddBag(string _postData)
+    {
+
+        using (UnityWebRequest webRequest = new UnityWebRequest(_postData, "POST"))
+        {
+            UploadHandler uploadHandler = new UploadHandlerRaw(Encoding.Default.GetBytes(_postData));
+            webRequest.uploadHandler = uploadHandler;
+            webRequest.uploadHandler.contentType = "application/json";
+
+            DownloadHandler downloadHandler = new DownloadHandlerBuffer();
+            webRequest.downloadHandler = downloadHandler;
+
+            yield return webRequest.SendWebRequest();
+
+            if (webRequest.isNetworkError || webRequest.isHttpError)
+            {
+                Debug.Log(webRequest.error + webRequest.isHttpError);
+            }
+
+        }
+    }
+    public void SendTime()
+    {
+        var jsonStr = UnityEngine.JsonUtility.ToJson(PureSingleton<DataManager>.instance.xTime);
+
+        StartCoroutine(PostRequestTime("http://203.0.113.10:8080/dog-tribe/time/update/" + jsonStr));
+    }
+    IEnumerator PostRequestTime(string _postData)
+    {
+
+        using (UnityWebRequest webRequest = new UnityWebRequest(_postData, "POST"))
+        {
+            UploadHandler uploadHandler = new UploadHandlerRaw(Encoding.Default.GetBytes(_postData));
+            webRequest.uploadHandler = uploadHandler;
+            webRequest.uploadHandler.contentType = "application/json";
+
+            DownloadHandler downloadHandler = new DownloadHandlerBuffer();
+            webRequest.downloadHandler = downloadHandler;
+
+            yield return webRequest.SendWebRequest();
+
+            if (webRequest.isNetworkError || webRequest.isHttpError)
+            {
+                Debug.Log(webRequest.error + webRequest.isHttpError);
+            }
+
+        }
+    }
+    public void SendXDebris()
+    {
+        List<XDebris> lstTask = new List<XDebris>();
+        foreach (KeyValuePair<int, XDebris> item in PureSingleton<DataManager>.instance.DicDebris)
+        {
+            lstTask.Add(item.Value);
+        }
+        var jsonStr = JsonMapper.ToJson(lstTask);
+        StartCoroutine(PostRequestXDebris("http://203.0.113.10:8080/dog-tribe/debris/update/" + jsonStr));
+    }
+    IEnumerator PostRequestXDebris(string _postData)
+    {
+
+        using (UnityWebRequest webRequest = new UnityWebRequest(_postData, "POST"))
+        {
+            UploadHandler uploadHandler = new UploadHandlerRaw(Encoding.Default.GetBytes(_postData));
+            webRequest.uploadHandler = uploadHandler;
+            webRequest.uploadHandler.contentType = "application/json";
+
+            DownloadHandler downloadHandler = new DownloadHandlerBuffer();
+            webRequest.downloadHandler = downloadHandler;
+
+            yield return webRequest.SendWebRequest();
+
+            if (webRequest.isNetworkError || webRequest.isHttpError)
+            {
+                Debug.Log(webRequest.error + webRequest.isHttpError);
+            }
+           
+
+        }
+    }
+    public void SendXRace()
+    {
+        List<XRace> lstTask = new List<XRace>();
+        foreach (KeyValuePair<int, XRace> item in PureSingleton<DataManager>.instance.DicRace)
+        {
+            lstTask.Add(item.Value);
+        }
+        var jsonStr = JsonMapper.ToJson(lstTask);
+        StartCoroutine(PostRequestXRuzhu("http://203.0.113.10:8080/dog-tribe/race/update/" + jsonStr));
+    }
+    IEnumerator PostRequestXRuzhu(string _postData)
+    {
+
+        using (UnityWebRequest webRequest = new UnityWebRequest(_postData, "POST"))
+        {
+            UploadHandler uploadHandler = new UploadHandlerRaw(Encoding.Default.GetBytes(_postData));
+            webRequest.uploadHandler = uploadHandler;
+            webRequest.uploadHandler.contentType = "application/json";
+            DownloadHandler downloadHandler = new DownloadHandlerBuffer();
+            webRequest.downloadHandler = downloadHandler;
+
+            yield return webRequest.SendWebRequest();
+
+            if (webRequest.isNetworkError || webRequest.isHttpError)
+            {
+                Debug.Log(webRequest.error + webRequest.isHttpError);
+            }
+
+        }
+    }
+    public void SendXShichang()
+    {
+        List<XShiChang> lstTask = new List<XShiChang>();
+        foreach (KeyValuePair<int, XShiChang> item in PureSingleton<DataManager>.instance.DicShiChange)
+        {
+            lstTask.Add(item.Value);
+        }
+        var jsonStr = JsonMapper.ToJson(lstTask);
+        StartCoroutine(PostRequestXShichang("http://203.0.113.10:8080/dog-tribe/shichang/update/" + jsonStr));
+    }
+    IEnumerator PostRequestXShichang(string _postData)
+    {
+
+        using (UnityWebRequest webRequest = new UnityWebRequest(_postData, "POST"))
+        {
+            UploadHandler uploadHandler = new UploadHandlerRaw(Encoding.Default.GetBytes(_postData));
+            webRequest.uploadHandler = uploadHandler;
+            webRequest.uploadHandler.contentType = "application/json";
+            DownloadHandler downloadHandler = new DownloadHandlerBuffer();
+            webRequest.downloadHandler = downloadHandler;
+
+            yield return webRequest.SendWebRequest();
+
+            if (webRequest.isNetworkError || webRequest.isHttpError)
+            {
+                Debug.Log(webRequest.error + webRequest.isHttpError);
+            }
+
+        }
+    }
+    public void SendXweekUpdate()
+    {
+        var jsonStr = JsonMapper.ToJson(PureSingleton<DataManager>.instance.xWeekUpdate);
+        StartCoroutine(PostRequestXweekUpdate("http://203.0.113.10:8080/dog-tribe/weekUpdate/update/" + jsonStr));
+    }
+    IEnumerator PostRequestXweekUpdate(string _postData)
+    {
+
+        using (UnityWebRequest webRequest = new UnityWebRequest(_postData, "POST"))
+        {
+            UploadHandler uploadHandler = new UploadHandlerRaw(Encoding.Default.GetBytes(_postData));
+            webRequest.uploadHandler = uploadHandler;
+            webRequest.uploadHandler.contentType = "application/json";
+            DownloadHandler downloadHandler = new DownloadHandlerBuffer();
+            webRequest.downloadHandler = downloadHandler;
+
+            yield return webRequest.SendWebRequest();
+
+            if (webRequest.isNetworkError || webRequest.isHttpError)
+            {
+                Debug.Log(webRequest.error + webRequest.isHttpError);
+            }
+
+        }
+    }
+    public void SendXdayUpdate()
+    {
+        var jsonStr = JsonMapper.ToJson(PureSingleton<DataManager>.instance.xDayUpdate);
+        StartCoroutine(PostRequestXdayUpdate("http://203.0.113.10:8080/dog-tribe/dayUpdate/update/" + jsonStr));
+    }
+    IEnumerator PostRequestXdayUpdate(string _postData)
+    {
+
+        using (UnityWebRequest webRequest = new UnityWebRequest(_postData, "POST"))
+        {
+            UploadHandler uploadHandler = new UploadHandlerRaw(Encoding.Default.GetBytes(_postData));
+            webRequest.uploadHandler = uploadHandler;
+            webRequest.uploadHandler.contentType = "application/json";
+            DownloadHandler downloadHandler = new DownloadHandlerBuffer();
+            webRequest.downloadHandler = downloadHandler;
+
+            yield return webRequest.SendWebRequest();
+
+            if (webRequest.isNetworkError || webRequest.isHttpError)
+            {
+                Debug.Log(webRequest.error + webRequest.isHttpError);
+            }
+
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 弹出宠物信息飘窗
+/// </summary>
+public class ShowCatInfor : MonoBehaviour
+{
+}

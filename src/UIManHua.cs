@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Intro comic that closes itself after 26 s or on skip, then shows Enter for 2 s before role
+/// selection.
+/// </summary>
+public class UIManHua : BaseWnd {
+
+    private Button Onclick;
+
+    private Transform cartoon;
+    private Transform Enter;
+    private Transform huaNext;
+    private Transform NoteNext;
+
+    public void Init()
+    {
+        Enter = transform.GetChild(4);
+        cartoon = transform.Find("cartoon");
+        Onclick = transform.Find("Btn_tiaoguo").GetComponent<Button>();
+        AudioController.Instance.BGMPlay("ManHuaMusic", 0.2f);
+        Onclick.onClick.AddListener(CloseWin);
+        PureSingleton<TimerManager>.instance.doOnce(26000, new Handler(CloseWin));
+    }
+
+    private void CloseWin()
+    {
+        Enter.gameObject.SetActive(true);
+        cartoon.gameObject.SetActive(false);
+        Onclick.gameObject.SetActive(false);
+        // Clears the 26 s timer so a skip does not run the close path a second time.
+        PureSingleton<TimerManager>.instance.clearTimer(new Handler(CloseWin));
+        PureSingleton<TimerManager>.instance.doOnce(2000, new Handler(EnterGame));
+    }
+
+    private void EnterGame()
+    {
+        WindowManager.GetInstance().Close<UIManHua>();
+        MonoSingletion<UIButten>.Instance.OpenUISelectRole();
+    }
+}
