@@ -81,8 +81,8 @@ public class DisposeAction: PureSingleton<DisposeAction>
      /// <param name="scene"></param>
     public Transform InitShowSheif(int num,Transform parent,GameObject scene)
     {
-        Transform _transform = Instantiate(Resources.Load<GameObject>("Prefab/Gezi")).transform;
-        JiaZi = Instantiate(Resources.Load<GameObject>("Prefab/JiaZi")).transform;
+        Transform _transform = GameObject.Instantiate(Resources.Load<GameObject>("Prefab/Gezi")).transform;
+        JiaZi = GameObject.Instantiate(Resources.Load<GameObject>("Prefab/JiaZi")).transform;
         _transform.SetParent(parent);
         _transform.localScale = Vector3.one * (float)PureSingleton<DataManager>.instance.CurRole.size;
         _transform.position = parent.position;
@@ -154,7 +154,7 @@ public class DisposeAction: PureSingleton<DisposeAction>
         {
             position = GameObject.Find("ModelNote").transform;
         }
-        man = Instantiate(Resources.Load<GameObject>("Model/"+name));
+        man = GameObject.Instantiate(Resources.Load<GameObject>("Model/"+name));
         man.transform.position = position.position;
         _animator = man.transform.GetChild(0).GetComponent<Animator>();
         GuideMan();
@@ -1203,11 +1203,11 @@ public class DisposeAction: PureSingleton<DisposeAction>
         GameObject _go;
         if (PureSingleton<DataManager>.instance.CurRole.rolemodel == "man")
         {
-            _go = Instantiate(Resources.Load<GameObject>("Model/WomanIdleBig"));
+            _go = GameObject.Instantiate(Resources.Load<GameObject>("Model/WomanIdleBig"));
         }
         else
         {
-            _go = Instantiate(Resources.Load<GameObject>("Model/ManIdleBig"));
+            _go = GameObject.Instantiate(Resources.Load<GameObject>("Model/ManIdleBig"));
         }
         Transform _position = GameObject.Find("GuideModelNote").transform;
         _go.transform.position = _position.position;

@@ -111,7 +111,7 @@ public class EffectAction : PureSingleton<EffectAction>
         effect.transform.localPosition = Vector3.zero;
         effect.name = effecetName;
         // Destroyed after time seconds, not milliseconds, and not added to the tracked list.
-        Destroy(effect, time);
+        GameObject.Destroy(effect, time);
         return effect;
     }
     /// <summary>
@@ -134,7 +134,7 @@ public class EffectAction : PureSingleton<EffectAction>
         if (effectgameobj != null)
         {
             efffectsList.Remove(effectgameobj);
-            Destroy(effectgameobj);
+            GameObject.Destroy(effectgameobj);
         }
     }
 

@@ -8,6 +8,7 @@ using UnityEngine.Networking;
 public class HTTPDate : MonoSingletion<HTTPDate>
 {
     public bool comeback;
+    public static string BaseUrl = "http://203.0.113.10:8080/dog-tribe/";
 
     public void PostRole(string url, string accountid)
     {
@@ -46,7 +47,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         jsonData["id"] = id;
         byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
 
-        StartCoroutine(UnityWebRequestPostShelf("http://203.0.113.10:8080/dog-tribe/item/get/" + id, postBytes));
+        StartCoroutine(UnityWebRequestPostShelf(HTTPDate.BaseUrl + "item/get/" + id, postBytes));
     }
     IEnumerator UnityWebRequestPostShelf(string url, byte[] postBytes)
     {
@@ -72,7 +73,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
             }
             if (!PureSingleton<DataManager>.instance.isFirstLogon)
             {
-                PostRanking("http://203.0.113.10:8080/dog-tribe/role/desc");
+                PostRanking(HTTPDate.BaseUrl + "role/desc");
             }
         }
     }
@@ -110,7 +111,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         jsonData["id"] = RoleID;
         byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
 
-        StartCoroutine(UnityWebRequestPostTask("http://203.0.113.10:8080/dog-tribe/task/addList/"+ RoleID, postBytes));
+        StartCoroutine(UnityWebRequestPostTask(HTTPDate.BaseUrl + "task/addList/"+ RoleID, postBytes));
     }
     IEnumerator UnityWebRequestPostTask(string url, byte[] postBytes)
     {
@@ -159,7 +160,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         jsonData["id"] = RoleID;
         byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
 
-        StartCoroutine(UnityWebRequestPostPhotoPrice("http://203.0.113.10:8080/dog-tribe/price/get/" + RoleID, postBytes));
+        StartCoroutine(UnityWebRequestPostPhotoPrice(HTTPDate.BaseUrl + "price/get/" + RoleID, postBytes));
     }
     IEnumerator UnityWebRequestPostPhotoPrice(string url, byte[] postBytes)
     {
@@ -196,7 +197,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         jsonData["id"] = RoleID;
         byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
 
-        StartCoroutine(UnityWebRequestPostBog("http://203.0.113.10:8080/dog-tribe/backpack/add/" + RoleID, postBytes));
+        StartCoroutine(UnityWebRequestPostBog(HTTPDate.BaseUrl + "backpack/add/" + RoleID, postBytes));
     }
     IEnumerator UnityWebRequestPostBog(string url, byte[] postBytes)
     {
@@ -230,7 +231,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         jsonData["id"] = RoleID;
         byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
 
-        StartCoroutine(UnityWebRequestPostSelfRanking("http://203.0.113.10:8080/dog-tribe/role/descRoleId/" + RoleID, postBytes));
+        StartCoroutine(UnityWebRequestPostSelfRanking(HTTPDate.BaseUrl + "role/descRoleId/" + RoleID, postBytes));
     }
     IEnumerator UnityWebRequestPostSelfRanking(string url, byte[] postBytes)
     {
@@ -261,7 +262,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         jsonData["id"] = RoleID;
         byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
 
-        StartCoroutine(UnityWebRequestPostSelfTime("http://203.0.113.10:8080/dog-tribe/time/addList/" + RoleID, postBytes));
+        StartCoroutine(UnityWebRequestPostSelfTime(HTTPDate.BaseUrl + "time/addList/" + RoleID, postBytes));
     }
     IEnumerator UnityWebRequestPostSelfTime(string url, byte[] postBytes)
     {
@@ -295,7 +296,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         jsonData["id"] = RoleID;
         byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
 
-        StartCoroutine(UnityWebRequestPostSelfXweekUpdate("http://203.0.113.10:8080/dog-tribe/weekUpdate/addList/" + RoleID, postBytes));
+        StartCoroutine(UnityWebRequestPostSelfXweekUpdate(HTTPDate.BaseUrl + "weekUpdate/addList/" + RoleID, postBytes));
     }
     IEnumerator UnityWebRequestPostSelfXweekUpdate(string url, byte[] postBytes)
     {
@@ -328,7 +329,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         jsonData["id"] = RoleID;
         byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
 
-        StartCoroutine(UnityWebRequestPostSelfXdayUpdate("http://203.0.113.10:8080/dog-tribe/dayUpdate/addList/" + RoleID, postBytes));
+        StartCoroutine(UnityWebRequestPostSelfXdayUpdate(HTTPDate.BaseUrl + "dayUpdate/addList/" + RoleID, postBytes));
     }
     IEnumerator UnityWebRequestPostSelfXdayUpdate(string url, byte[] postBytes)
     {
@@ -361,7 +362,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         jsonData["id"] = RoleID;
         byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
 
-        StartCoroutine(UnityWebRequestPostSelfXDebris("http://203.0.113.10:8080/dog-tribe/debris/select/" + RoleID, postBytes));
+        StartCoroutine(UnityWebRequestPostSelfXDebris(HTTPDate.BaseUrl + "debris/select/" + RoleID, postBytes));
     }
     IEnumerator UnityWebRequestPostSelfXDebris(string url, byte[] postBytes)
     {
@@ -394,7 +395,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         jsonData["id"] = RoleID;
         byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
 
-        StartCoroutine(UnityWebRequestPostSelfXRace("http://203.0.113.10:8080/dog-tribe/race/adds/" + RoleID, postBytes));
+        StartCoroutine(UnityWebRequestPostSelfXRace(HTTPDate.BaseUrl + "race/adds/" + RoleID, postBytes));
     }
     IEnumerator UnityWebRequestPostSelfXRace(string url, byte[] postBytes)
     {
@@ -427,7 +428,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         jsonData["id"] = RoleID;
         byte[] postBytes = Encoding.Default.GetBytes(jsonData.ToJson());
 
-        StartCoroutine(UnityWebRequestPostSelfXshichang("http://203.0.113.10:8080/dog-tribe/shichang/adds/" + RoleID, postBytes));
+        StartCoroutine(UnityWebRequestPostSelfXshichang(HTTPDate.BaseUrl + "shichang/adds/" + RoleID, postBytes));
     }
     IEnumerator UnityWebRequestPostSelfXshichang(string url, byte[] postBytes)
     {
@@ -535,7 +536,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         PureSingleton<DataManager>.instance.CurRole.leavetime = string.Format("{0}-{1}-{2} {3}", System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, System.DateTime.Now.ToLongTimeString());
         string jsonStr = UnityEngine.JsonUtility.ToJson(PureSingleton<DataManager>.instance.CurRole);
         MonoSingletion<VungleAd>.GetInstance().DebugLog("发送账户信息..."+ jsonStr);
-        StartCoroutine(PostRequest("http://203.0.113.10:8080/dog-tribe/role/update/" + jsonStr));
+        StartCoroutine(PostRequest(HTTPDate.BaseUrl + "role/update/" + jsonStr));
     }
     IEnumerator PostRequest(string _postData)
     {
@@ -562,7 +563,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
       
 
         var jsonStr = JsonMapper.ToJson(lstTask);
-        StartCoroutine(PostRequestJiaZi("http://203.0.113.10:8080/dog-tribe/item/update/" + jsonStr));
+        StartCoroutine(PostRequestJiaZi(HTTPDate.BaseUrl + "item/update/" + jsonStr));
     }
     IEnumerator PostRequestJiaZi(string _postData)
     {
@@ -599,7 +600,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
        
         var jsonStr = JsonMapper.ToJson(lstTask);
         MonoSingletion<VungleAd>.GetInstance().DebugLog("发送任务信息..." + jsonStr);
-        StartCoroutine(UnityWebRequestPostSendTask("http://203.0.113.10:8080/dog-tribe/task/update/" + jsonStr));
+        StartCoroutine(UnityWebRequestPostSendTask(HTTPDate.BaseUrl + "task/update/" + jsonStr));
     }
     IEnumerator UnityWebRequestPostSendTask(string url)
     {
@@ -622,7 +623,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         }
         var jsonStr = JsonMapper.ToJson(lstTask);
         MonoSingletion<VungleAd>.GetInstance().DebugLog("发送价格信息..." + jsonStr);
-        StartCoroutine(PostRequestXPrice("http://203.0.113.10:8080/dog-tribe/price/update/" + jsonStr));
+        StartCoroutine(PostRequestXPrice(HTTPDate.BaseUrl + "price/update/" + jsonStr));
     }
     IEnumerator PostRequestXPrice(string _postData)
     {
@@ -656,7 +657,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         }
         var jsonStr = JsonMapper.ToJson(lstTask);
         MonoSingletion<VungleAd>.GetInstance().DebugLog("发送背包信息..." + jsonStr);
-        StartCoroutine(PostRequestBag("http://203.0.113.10:8080/dog-tribe/backpack/update/" + jsonStr));
+        StartCoroutine(PostRequestBag(HTTPDate.BaseUrl + "backpack/update/" + jsonStr));
     }
     IEnumerator PostRequestBag(string _postData)
     {
@@ -686,7 +687,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         
         var jsonStr = UnityEngine.JsonUtility.ToJson(xItem);
 
-        StartCoroutine(PostRequestAddshelf("http://203.0.113.10:8080/dog-tribe/item/insert/" + jsonStr));
+        StartCoroutine(PostRequestAddshelf(HTTPDate.BaseUrl + "item/insert/" + jsonStr));
     }
     IEnumerator PostRequestAddshelf(string _postData)
     {
@@ -714,7 +715,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
 
         var jsonStr = UnityEngine.JsonUtility.ToJson(xItem);
 
-        StartCoroutine(PostRequestAddBag("http://203.0.113.10:8080/dog-tribe/backpack/update/" + jsonStr));
+        StartCoroutine(PostRequestAddBag(HTTPDate.BaseUrl + "backpack/update/" + jsonStr));
     }
     IEnumerator PostRequestAddBag(string _postData)
     {
@@ -741,7 +742,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
     {
         var jsonStr = UnityEngine.JsonUtility.ToJson(PureSingleton<DataManager>.instance.xTime);
 
-        StartCoroutine(PostRequestTime("http://203.0.113.10:8080/dog-tribe/time/update/" + jsonStr));
+        StartCoroutine(PostRequestTime(HTTPDate.BaseUrl + "time/update/" + jsonStr));
     }
     IEnumerator PostRequestTime(string _postData)
     {
@@ -772,7 +773,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
             lstTask.Add(item.Value);
         }
         var jsonStr = JsonMapper.ToJson(lstTask);
-        StartCoroutine(PostRequestXDebris("http://203.0.113.10:8080/dog-tribe/debris/update/" + jsonStr));
+        StartCoroutine(PostRequestXDebris(HTTPDate.BaseUrl + "debris/update/" + jsonStr));
     }
     IEnumerator PostRequestXDebris(string _postData)
     {
@@ -804,7 +805,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
             lstTask.Add(item.Value);
         }
         var jsonStr = JsonMapper.ToJson(lstTask);
-        StartCoroutine(PostRequestXRuzhu("http://203.0.113.10:8080/dog-tribe/race/update/" + jsonStr));
+        StartCoroutine(PostRequestXRuzhu(HTTPDate.BaseUrl + "race/update/" + jsonStr));
     }
     IEnumerator PostRequestXRuzhu(string _postData)
     {
@@ -834,7 +835,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
             lstTask.Add(item.Value);
         }
         var jsonStr = JsonMapper.ToJson(lstTask);
-        StartCoroutine(PostRequestXShichang("http://203.0.113.10:8080/dog-tribe/shichang/update/" + jsonStr));
+        StartCoroutine(PostRequestXShichang(HTTPDate.BaseUrl + "shichang/update/" + jsonStr));
     }
     IEnumerator PostRequestXShichang(string _postData)
     {
@@ -859,7 +860,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
     public void SendXweekUpdate()
     {
         var jsonStr = JsonMapper.ToJson(PureSingleton<DataManager>.instance.xWeekUpdate);
-        StartCoroutine(PostRequestXweekUpdate("http://203.0.113.10:8080/dog-tribe/weekUpdate/update/" + jsonStr));
+        StartCoroutine(PostRequestXweekUpdate(HTTPDate.BaseUrl + "weekUpdate/update/" + jsonStr));
     }
     IEnumerator PostRequestXweekUpdate(string _postData)
     {
@@ -884,7 +885,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
     public void SendXdayUpdate()
     {
         var jsonStr = JsonMapper.ToJson(PureSingleton<DataManager>.instance.xDayUpdate);
-        StartCoroutine(PostRequestXdayUpdate("http://203.0.113.10:8080/dog-tribe/dayUpdate/update/" + jsonStr));
+        StartCoroutine(PostRequestXdayUpdate(HTTPDate.BaseUrl + "dayUpdate/update/" + jsonStr));
     }
     IEnumerator PostRequestXdayUpdate(string _postData)
     {

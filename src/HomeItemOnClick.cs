@@ -157,7 +157,7 @@ public class HomeItemOnClick : MonoBehaviour
     void ShowHint(string txt)
     {
         WindowManager.GetInstance().Open<UIFewBlackBG>();
-        UIHint uIHint = WindowManager.GetInstance().Open<UIHint>().Init(txt);
+        UIHint uIHint = WindowManager.GetInstance().Open<UIHint>().Init(txt, 0);
         WinPopout.GetInstance().WinDoScale(uIHint.transform);
     }
 

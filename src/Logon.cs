@@ -36,6 +36,15 @@ public class Logon : MonoSingletion<Logon>  {
     public GameObject dog;
     public GameObject texiao;
     public Transform UICanves;
+    void Start() {
+        LoginButton = transform.Find("LoginButton");
+        TouristBtn = LoginButton.Find("TouristBtn").GetComponent<Button>();
+        QQBtn = LoginButton.Find("QQBtn").GetComponent<Button>();
+        weixinBtn = LoginButton.Find("weixinBtn").GetComponent<Button>();
+        exitBtn = LoginButton.Find("exitBtn").GetComponent<Button>();
+        TouristBtn.onClick.AddListener(TouristButtonHandle);
+        QQBtn.onClick.AddListener(QQButtonHandle);
+    }
     #region 加载场景
     public void Init() {
 
@@ -142,7 +151,7 @@ public class Logon : MonoSingletion<Logon>  {
         // Login buttons are hidden so the request is not sent twice.
         LoginButton.gameObject.SetActive(false);
         //拉取协议
-        GetInfor("http://203.0.113.10:8080/dog-tribe/role/adds/",null);
+        GetInfor(HTTPDate.BaseUrl + "role/adds/",null);
     }
     /// <summary>
     /// accountid is null for guests. The loading indicator stays visible while the request is
@@ -175,7 +184,7 @@ public class Logon : MonoSingletion<Logon>  {
             LoginButton.gameObject.SetActive(false);
             //QQ登录
             string UserId = useid;//useid
-            GetInfor("http://203.0.113.10:8080/dog-tribe/role/qq/" + UserId, UserId);
+            GetInfor(HTTPDate.BaseUrl + "role/qq/" + UserId, UserId);
             return;
         }
         #endregion

@@ -47,7 +47,7 @@ public class TaskReward
 }
 public class Task 
 {   
-    public TaskItem taskItem;
+    public TaskItemInfor taskItem;
 
     public int taskID;
 

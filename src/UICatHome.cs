@@ -168,8 +168,8 @@ public class UICatHome : BaseWnd
         // The timer is cleared before the popups are destroyed, so UpdateShow never runs on
         // destroyed objects.
         PureSingleton<TimerManager>.instance.clearTimer(UpdateShow);
-        Destroy(des);
-        Destroy(desLeft);
+        GameObject.Destroy(des);
+        GameObject.Destroy(desLeft);
         AudioController.Instance.SoundPlay("CloseWin", 1f);
         WindowManager.GetInstance().Close<UICatHome>();
     }

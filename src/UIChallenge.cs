@@ -205,10 +205,10 @@ public class UIChallenge : BaseWnd
         Btn_shuaxinDog.gameObject.SetActive(false);
         time.gameObject.SetActive(true);
         // The old models are destroyed before ShowChallenge builds new ones on the same slots.
-        Destroy(cha1);
-        Destroy(cha2);
-        Destroy(cha3);
-        Destroy(cha4);
+        GameObject.Destroy(cha1);
+        GameObject.Destroy(cha2);
+        GameObject.Destroy(cha3);
+        GameObject.Destroy(cha4);
         ShowChallenge();
         ShowTime();
     }
@@ -247,10 +247,10 @@ public class UIChallenge : BaseWnd
         TimerManager.instance.clearTimer(ShowTime);
         EffectAction.instance.DestroyEffect("xuanzhongxiaoguo");
         EffectAction.instance.DestroyEffect("xinqingzhidi2");
-        Destroy(cha1);
-        Destroy(cha2);
-        Destroy(cha3);
-        Destroy(cha4);
+        GameObject.Destroy(cha1);
+        GameObject.Destroy(cha2);
+        GameObject.Destroy(cha3);
+        GameObject.Destroy(cha4);
         UIRace.Instance.BtnSetActive(false);
         WindowManager.GetInstance().Close<UIChallenge>();
     }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+using RaceGame;
 
 /// <summary>
 /// Asks to go to the recovery screen; confirming closes this first.

@@ -21,7 +21,7 @@ public class UIJianZhuTuBiao : BaseWnd
 
         for (int i = 1; i <= 8; i++)
         {
-            GameObject clon = Instantiate(go);
+            GameObject clon = GameObject.Instantiate(go);
             clon.transform.SetParent(transform);            //添加投币到他的canvas下
             clon.transform.localScale = Vector3.one;
             clon.transform.position= POS(i);

@@ -78,7 +78,7 @@ public class UIShiChang : BaseWnd
             if (grade >= item.Value.grade)
             {
                 currentItemCount++;
-                GameObject itemcontent = Instantiate(shichangItem);
+                GameObject itemcontent = GameObject.Instantiate(shichangItem);
                 itemcontent.transform.SetParent(Content);
                 itemcontent.transform.localScale = Vector3.one;
                 itemcontent.AddComponent<ShichangItem>().Init(item.Value);

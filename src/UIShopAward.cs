@@ -221,14 +221,14 @@ public class UIShopAward : BaseWnd
         PureSingleton<TimerManager>.instance.clearTimer<GameObject>(ShowTwo);
         PureSingleton<TimerManager>.instance.clearTimer<GameObject>(ShowThree);
         // obj1 always exists after Init, so only obj2 and obj3 are checked.
-        Destroy(obj1);
+        GameObject.Destroy(obj1);
         if (obj2)
         {
-            Destroy(obj2);
+            GameObject.Destroy(obj2);
         }
         if (obj3)
         {
-            Destroy(obj3);
+            GameObject.Destroy(obj3);
         }
         PureSingleton<EffectAction>.instance.ShowEffect("wupinhuode", false);
         WindowManager.GetInstance().Close<UIShopAward>();

@@ -6,13 +6,13 @@ public class UIAward : BaseWnd
     string Icon;
     string Num;
     Transform Award;
-    private TaskItem taskItem;
+    private TaskItemInfor taskItem;
     private Sprite sprite;
     private MyAtlasManager sprites = MyAtlasManager.Instance();
     public UIAward Init(TaskEventArgs Task)
     {
         Award = transform.Find("Award/Viewport/Content");
-        GameObject item = Instantiate(Resources.Load<GameObject>("UI/AwardItem"));
+        GameObject item = GameObject.Instantiate(Resources.Load<GameObject>("UI/AwardItem"));
         // Passing false keeps the prefab's local layout when it goes under the content.
         item.transform.SetParent(Award, false);
         item.transform.Find("awardName").GetComponent<Text>().text = "x" + Task.Award;
@@ -61,7 +61,7 @@ public class UIAward : BaseWnd
         transform.Find("Btn_Affirm").GetComponent<Button>().onClick.AddListener(CloseWin);
         transform.Find("Btn_close").GetComponent<Button>().onClick.AddListener(CloseWin);
         var item = Resources.Load<GameObject>("UI/AwardItem");
-        GameObject item1 = Instantiate(item);
+        GameObject item1 = GameObject.Instantiate(item);
         item1.transform.SetParent(Award);
         item1.transform.localScale = Vector3.one;
         item1.transform.Find("awardIcon").GetComponent<Image>().sprite = LoadSprite(award1.CfgId);
@@ -75,7 +75,7 @@ public class UIAward : BaseWnd
         }
         if (award2 != null)
         {
-            GameObject item2 = Instantiate(item);
+            GameObject item2 = GameObject.Instantiate(item);
             item2.transform.SetParent(Award);
             item2.transform.localScale = Vector3.one;
             item2.transform.Find("awardIcon").GetComponent<Image>().sprite = LoadSprite(award2.CfgId);
@@ -99,7 +99,7 @@ public class UIAward : BaseWnd
         }
         if (award3 != null)
         {
-            GameObject item3 = Instantiate(item);
+            GameObject item3 = GameObject.Instantiate(item);
             item3.transform.SetParent(Award);
             item3.transform.localScale = Vector3.one;
             item3.transform.Find("awardIcon").GetComponent<Image>().sprite = LoadSprite(award3.CfgId);

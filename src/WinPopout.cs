@@ -23,6 +23,11 @@ public class WinPopout
     /// 0.05 s. Each timer delay equals the previous tween's duration, so the steps run back to back
     /// for 0.5 s.
     /// </summary>
+    public void WinDoScale(Transform win)
+    {
+        WinDoScale<Transform>(win);
+    }
+
     public void WinDoScale<T>(Transform win)
     {
         win.localScale = new Vector3(0.3f, 0.3f, 0.3f);
