@@ -16,6 +16,199 @@ public static class Host
         HeadlessPlayer.RegisterScene("Game", Game);
         HeadlessPlayer.RegisterScene("Race", Race);
         HeadlessPlayer.RegisterScene("PlayDog", PlayDog);
+        Resources.prefabLoaded = AddPrefabComponents;
+    }
+
+    // Components the prefabs hold: prefab path, child path ("" = the prefab itself), component type.
+    static readonly (string, string, System.Type)[] Prefabs =
+    {
+        ("Prefab/UITask", "", typeof(TaskManager)),
+        ("Prefab/UITask", "DateView", typeof(TaskDateSign)),
+        ("Prefab/UICatPhotoes", "cat", typeof(CatPhotos)),
+        ("Prefab/UICatPhotoes", "nobility", typeof(NobilityPhoto)),
+        ("Prefab/UICatPhotoes", "decorate", typeof(DecoratePhoto)),
+        ("UI/reqiqiu", "", typeof(XiangZiYu)),
+        ("UI/reqiqiu", "", typeof(BoxCollider2D)),
+    };
+
+    static void AddPrefabComponents(string path, GameObject prefab)
+    {
+        foreach (var (at, child, type) in Prefabs)
+            if (at == path) (child == "" ? prefab : prefab.transform.Find(child).gameObject).AddComponent(type);
+        RacePrefabs(path, prefab);
+        HomePrefabs(path, prefab);
+        PlayDogPrefabs(path, prefab);
+        GuidePrefabs(path, prefab);
+        // The album's tabs scroll their Viewport/Content; the dogs' tab shows first, the others are faded out.
+        if (path == "Prefab/UICatPhotoes")
+            foreach (string tab in new[] { "cat", "nobility", "decorate" })
+            {
+                prefab.transform.Find(tab).GetComponent<ScrollRect>().content = (RectTransform)prefab.transform.Find(tab + "/Viewport/Content");
+                if (tab == "cat") continue;
+                CanvasGroup faded = prefab.transform.Find(tab).GetComponent<CanvasGroup>();
+                faded.alpha = 0;
+                faded.interactable = false;
+                faded.blocksRaycasts = false;
+            }
+        // An album row: PhotoItem takes its offers (gold, ad, 1000 and 100 diamonds; only the one on offer shows) and its lock by index.
+        if (path == "UI/DogItem")
+        {
+            foreach (string child in new[] { "Btn_Icon", "txt_name", "bg" }) prefab.transform.Find(child); // Btn_price is child 3 (the album guide takes it by index)
+            Transform offers = prefab.transform.Find("Btn_price/Btn_price");
+            offers.Find("gold");
+            Off(offers, "guanggao").transform.GetChild(2).name = "txt_times";
+            Off(offers, "zuan50");
+            Off(offers, "zuan100");
+            Off(prefab.transform, "Btn_price/lock");
+        }
+        // An accessory slot: its icon (child 0), fragment bar (1) and, hidden, its wear and remove buttons (2).
+        if (path == "Prefab/UIShowDog" || path == "UI/DecorateItem")
+            for (int i = 1; i <= 3; i++)
+            {
+                Transform slot = prefab.transform.Find((path == "UI/DecorateItem" ? "" : "shipin/") + "Icon" + i);
+                slot.Find("icon_shipin");
+                slot.Find("debris");
+                Off(slot, "Btn/Btn_wear");
+                Off(slot, "Btn/Btn_remove");
+            }
+        // Boxes and pets (DogPrefab/<cfgid>): a tap opens a box (Button, CreatCat); pets (cfgid > 1000) are dragged (CatMove)
+        // and found by tag under a drop.
+        if (path.StartsWith("DogPrefab/"))
+        {
+            prefab.AddComponent<Button>();
+            prefab.AddComponent<CreatCat>();
+            if (int.Parse(path.Substring(10)) > 1000)
+            {
+                prefab.tag = "PlayerPetItem";
+                prefab.AddComponent<CatMove>();
+            }
+        }
+        // The shop's building and noble offers: UIShop takes the speed-up (child 2) and the locked hints (5, 6) by index.
+        if (path == "Prefab/UIShop")
+            foreach (string offer in new[] { "jianzu", "guizugou" })
+            {
+                Transform shop = prefab.transform.Find("shop/Viewport/Content/" + offer + "shop");
+                shop.Find("Btn_" + offer);
+                shop.Find("Btn_" + offer + "dia");
+                shop.GetChild(2).name = "Btn_" + offer + "jiasu";
+                if (offer == "jianzu")
+                    for (int i = 5; i <= 6; i++)
+                    {
+                        shop.GetChild(i).name = i == 5 ? "Btn_no" : "Btn_Diano";
+                        shop.GetChild(i).gameObject.SetActive(false); // shown only before step 11
+                    }
+            }
+        // The slot machine's reel: LuckyDraw spins four images.
+        if (path == "Prefab/UILuckyDraw")
+        {
+            LuckyDraw reel = prefab.AddComponent<LuckyDraw>();
+            reel.ArardImgArr = new Image[4];
+            for (int i = 0; i < 4; i++) reel.ArardImgArr[i] = prefab.transform.Find("reel/" + i).gameObject.AddComponent<Image>();
+        }
+        // A task row: the sign-in row (SignTime) takes its sign button as child 4/child 0, after the row's named parts.
+        if (path == "UI/TaskItem")
+            foreach (string part in new[] { "icon_item", "txt_Caption", "txt_num", "award", "sign/Btn_Sign" }) prefab.transform.Find(part);
+        // The balloon is found by tag under a tap.
+        if (path == "UI/reqiqiu") prefab.tag = "reqiqiu";
+        // The shelf's slots 1-30: child i holds the drop target named i, tagged "Grid".
+        if (path == "Prefab/Gezi")
+            for (int i = 1; i <= 30; i++)
+            {
+                Transform slot = prefab.transform.GetChild(i);
+                slot.name = "Gezi" + i;
+                slot.GetChild(0).name = i.ToString();
+                slot.GetChild(0).tag = "Grid";
+            }
+    }
+
+    // The race's prefabs: dogs that run it, the track placed where its logic runs the dogs, the challenge window's cards.
+    // The home's prefabs (UIScene2 and its windows).
+    static void HomePrefabs(string path, GameObject prefab)
+    {
+        // UICatHome's dog and noble tabs scroll their Viewport/Content; the noble tab lists the noble dogs.
+        if (path == "Prefab/UICatHome")
+        {
+            prefab.transform.Find("ShopPrefab2").gameObject.AddComponent<NobilityPhoto>();
+            foreach (string tab in new[] { "ShopPrefab1", "ShopPrefab2" })
+                prefab.transform.Find(tab).GetComponent<ScrollRect>().content = (RectTransform)prefab.transform.Find(tab + "/Viewport/Content");
+        }
+        // Buildings (JIanZhuPre/<cfgid>): the tapped part (child 0/0/0) holds the slot (HomeItemInfor.pos) with a 2-D box
+        // tagged "jianzhu". The market is a 2-D box tagged "shichang".
+        DBItem item = path.StartsWith("JIanZhuPre/") ? PureSingleton<ZTConfig>.instance.GetDBItem(int.Parse(path.Substring(11))) : null;
+        if (item != null)
+        {
+            if (item.Type == "shichang")
+            {
+                prefab.tag = "shichang";
+                prefab.AddComponent<BoxCollider2D>();
+            }
+            else if (item.Type == "jianzhu" || item.Type == "zhuangshi")
+            {
+                Transform tap = prefab.transform.Find("jianzhu/sprite/click");
+                tap.gameObject.tag = "jianzhu";
+                tap.gameObject.AddComponent<BoxCollider2D>();
+                tap.gameObject.AddComponent<HomeItemInfor>().pos = item.Pos;
+            }
+        }
+        // The home's 3-D dog answers taps on the layer "model".
+        if (path.StartsWith("DogModel/")) prefab.layer = LayerMask.NameToLayer("model");
+        if (path == "Prefab/UIXingQing") prefab.transform.Find("HomeHeartUI/MoodSlider").gameObject.AddComponent<Slider>().maxValue = 100;
+        // The building list and the market scroll their Viewport/Content.
+        foreach (string list in new[] { "Prefab/UIShowJianZhu/jianzhu", "Prefab/UIShiChang/shichang" })
+            if (list.StartsWith(path + "/"))
+            {
+                string tab = list.Substring(path.Length + 1);
+                prefab.transform.Find(tab).GetComponent<ScrollRect>().content = (RectTransform)prefab.transform.Find(tab + "/Viewport/Content");
+            }
+    }
+
+    // The tour's overlay takes its step panels by index (1-10, each with its button first), the rest by name.
+    static void GuidePrefabs(string path, GameObject prefab)
+    {
+        if (path != "Prefab/UINewPlayerGuide") return;
+        prefab.transform.Find("Guide_dialogue");
+        for (int i = 1; i <= 10; i++) prefab.transform.Find("panel" + i + "/Btn").parent.gameObject.SetActive(false);
+    }
+
+    // The dog-care windows' item slots (OnclickPlayDog takes them by index): three a page in UIPlayDog, four in UIProPlayDog.
+    static void PlayDogPrefabs(string path, GameObject prefab)
+    {
+        string[] pages = path == "Prefab/UIPlayDog" ? new[] { "Food", "Muyu", "YaoPin" } : path == "Prefab/UIProPlayDog" ? new[] { "pro1", "pro2", "pro3", "pro4" } : new string[0];
+        foreach (string page in pages)
+            for (int i = 0; i < (pages.Length == 3 ? 3 : 4); i++) prefab.transform.Find(page + "/Viewport/Content").GetChild(i).name = "item" + (i + 1);
+    }
+
+    static void RacePrefabs(string path, GameObject prefab)
+    {
+        Transform t = prefab.transform;
+        // Dogs (DogModel/<cfgid>) run laps on A* (RaceGameAIDog) and touch the finish line with a model-sized box.
+        if (path.StartsWith("DogModel/"))
+        {
+            prefab.AddComponent<RaceGameAIDog>();
+            prefab.AddComponent<BoxCollider>().size = Vector3.one * 0.1f;
+        }
+        // The track, away from the podium at the origin: both birth points within reach (2) of RaceTarget's child 2, the loop
+        // 2 -> 0 -> 1 -> 2, and the finish line across the first leg, crossed once a lap (the first crossing is lap 0).
+        if (path == "ScenePre/race")
+        {
+            t.Find("birth1").position = new Vector3(0, 0, 20);
+            t.Find("birth2").position = new Vector3(0, 0, 21);
+            Vector3[] targets = { new Vector3(10, 0, 20.5f), new Vector3(5, 0, 26), new Vector3(0, 0, 20.5f) };
+            for (int i = 0; i < 3; i++) t.Find("RaceTarget/" + i).position = targets[i];
+            Transform line = t.Find("Cube_destination");
+            line.position = new Vector3(5, 0, 20.5f);
+            BoxCollider box = line.gameObject.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(0.5f, 4, 3);
+        }
+        // The challenge window's four rival cards, three skill cards (child 0 the "recommended" mark) and the skill re-roll (child 1 of skill).
+        if (path == "Prefab/UIChallenge")
+        {
+            for (int i = 1; i <= 4; i++) t.Find("Content/rival" + i);
+            for (int i = 1; i <= 3; i++) t.Find("skill/Scroll View/Viewport/Content/skill" + i + "/tuijian");
+            t.Find("skill/Btn_shuaxinSkill");
+            t.Find("xinqingzhi/MoodSlider").gameObject.AddComponent<Slider>().maxValue = 100;
+        }
     }
 
     public static void Start()
@@ -133,6 +326,7 @@ public static class Host
         home.HeadCanvas = scene2.Find("HomeHeadPanelCanvas");
         home.hint = scene2.Find("hint");
 
+        scene2.Find("HomeHeadPanelCanvas/HeadPanel/HomeHeartUI/MoodSlider").gameObject.AddComponent<Slider>().maxValue = 100;
         // The home screen waits off until the player enters the homeland.
         scene2.gameObject.AddComponent<UIHome>().LevelOne = one;
         scene2.gameObject.SetActive(false);
@@ -162,6 +356,7 @@ public static class Host
         race.UP = ui.Find("Anchors/UP");
         race.UpLocation = ui.Find("Anchors/UpLocation");
         race.HeadCanvas = ui.Find("HendPanel");
+        ui.Find("HendPanel/AiXinUI/MoodSlider").gameObject.AddComponent<Slider>().maxValue = 100;
         race.ShowQuanshu = ui.Find("ShowQuanshu");
         race.xinzengquanshu = ui.Find("xinzengquanshu").gameObject;
         race.MyTab = ui.Find("MyTab");
@@ -194,5 +389,9 @@ public static class Host
         manager.LevelTwo = ui.Find("LevelTwo");
         manager.LevelThree = ui.Find("LevelThree");
         manager.modelNote = modelNote;
+        ui.Find("UIScene/HomeHeadPanelCanvas/HeadPanel/HomeHeartUI/MoodSlider").gameObject.AddComponent<Slider>().maxValue = 100;
+        // The switch buttons sit at the screen's left and right edges; a swipe is a drag from one to the other.
+        ui.Find("UIScene/move/left").position = new Vector3(100, 960, 0);
+        ui.Find("UIScene/move/right").position = new Vector3(980, 960, 0);
     }
 }

@@ -1108,7 +1108,7 @@ public class DisposeAction: PureSingleton<DisposeAction>
 
     /// <summary>
     /// Walks the sign config in dictionary order. Each matching key advances signTimes by one until
-    /// the key passes signTimes + times.
+    /// the key reaches signTimes + times.
     /// </summary>
     public void Sign(int signTimes,int times)
     {
@@ -1122,7 +1122,7 @@ public class DisposeAction: PureSingleton<DisposeAction>
         {
             if (data.Key == signTimes)
             {
-                if (data.Key>_signNum)
+                if (data.Key>=_signNum)
                 {
                     break;
                 }
@@ -1159,6 +1159,7 @@ public class DisposeAction: PureSingleton<DisposeAction>
                 // Coins equal the ordinary day count × earnings × 20. For example, 3 days with
                 // earnings 5 gives 300.
                 double money = monmeyTimes * PureSingleton<DataManager>.instance.CurRole.earnings * 20;
+                PureSingleton<DataManager>.instance.CurRole.goldnum += money;
                 MonoSingletion<GlobalManager>.Instance.OpenAward(money,1);
                 break;
             case 1://碎片

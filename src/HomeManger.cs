@@ -250,6 +250,8 @@ public class HomeManger : MonoSingletion<HomeManger>
         Transform pos = ChangeOnclick.GetChild(7);
         shichang = Instantiate<GameObject>(Resources.Load<GameObject>("JIanZhuPre/" + cfgid));
         shichang.transform.position = pos.position;
+        // The market fills slot 8, which UIHome.ExamineJianZhu counts among the built slots.
+        Jianzh[8] = shichang;
     }
     public void YuLanShiChang(int cfgid)
     {

@@ -232,6 +232,7 @@ public class PhotoItem : MonoBehaviour
             {
                 if (Compound(_dBItem.CfgId))
                 {
+                    PureSingleton<DataManager>.instance.CurRole.goldnum -= price;
                     PriceReduce(_dBItem.Grade);
                     Effect();
                 }

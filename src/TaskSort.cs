@@ -293,7 +293,7 @@ public class TaskSort : MonoSingletion<TaskSort>
         {
             if (item.Key == signTimes)
             {
-                if (item.Key > yesterday)
+                if (item.Key >= yesterday)
                 {
                     break;
                 }

@@ -133,7 +133,7 @@ public class VungleAd : MonoSingletion<VungleAd>
 
     /// <summary>
     /// Chooses the reward from DataManager.FinishedEvent, which the caller must set before showing
-    /// the ad. Codes 3 to 6 grant nothing here. Code 14, any code above 19, and any other unlisted
+    /// the ad. Codes 3, 4 and 6 grant nothing here. Code 14, any code above 19, and any other unlisted
     /// code also do nothing.
     /// </summary>
     private void FinishedEvent()
@@ -148,8 +148,9 @@ public class VungleAd : MonoSingletion<VungleAd>
 
         else if (PureSingleton<DataManager>.instance.FinishedEvent == 3 ||
             PureSingleton<DataManager>.instance.FinishedEvent == 4 ||
-            PureSingleton<DataManager>.instance.FinishedEvent == 5 ||
             PureSingleton<DataManager>.instance.FinishedEvent == 6) { }
+
+        else if (PureSingleton<DataManager>.instance.FinishedEvent == 5) { WindowManager.GetInstance().Get<UILuckyDraw>().OnAdFinished(); }
 
         else if (PureSingleton<DataManager>.instance.FinishedEvent == 10) { WindowManager.GetInstance().Get<UIShop>().OnAdFinishedzuanshi(); }
 

@@ -18,7 +18,14 @@ public class Vungle
     public static event Action<string> onAdStartedEvent;
     public static event Action<string, AdFinishedEventArgs> onAdFinishedEvent;
 
-    public static void init(string appId) { onInitializeEvent?.Invoke(); }
+    // A new start of the game (each test starts one) drops the handlers the previous start added.
+    public static void init(string appId)
+    {
+        onAdStartedEvent = null;
+        onAdFinishedEvent = null;
+        adPlayableEvent = null;
+        onInitializeEvent?.Invoke();
+    }
 
     public static void loadAd(string placementID)
     {

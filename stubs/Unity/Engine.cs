@@ -86,6 +86,8 @@ namespace UnityEngine
     public static class Resources
     {
         internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        // Host hook: adds to a new prefab placeholder the components the prefab would hold (path, prefab).
+        public static Action<string, GameObject> prefabLoaded;
 
         public static Object Load(string path) { return Load<GameObject>(path); }
         public static T Load<T>(string path) where T : Object
@@ -101,7 +103,7 @@ namespace UnityEngine
             if (!cache.TryGetValue(key, out o))
             {
                 string name = path.Substring(path.LastIndexOf('/') + 1);
-                if (typeof(T) == typeof(GameObject)) o = new GameObject(name, null) { asset = true };
+                if (typeof(T) == typeof(GameObject)) { o = new GameObject(name, null) { asset = true }; prefabLoaded?.Invoke(path, (GameObject)o); }
                 else { o = (Object)Activator.CreateInstance(typeof(T), true); o.name = name; }
                 cache[key] = o;
             }
@@ -125,6 +127,7 @@ namespace UnityEngine
         public Material() { }
         public Material(string name) { this.name = name; }
         public void SetInt(string name, int value) { ints[name] = value; }
+        public int GetInt(string name) { int v; ints.TryGetValue(name, out v); return v; }
     }
     public class ScriptableObject : Object { }
 

@@ -8,6 +8,7 @@ namespace UnityEngine
         public const float Deg2Rad = (float)Math.PI / 180f, Rad2Deg = 180f / (float)Math.PI;
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
+        public static float MoveTowards(float current, float target, float maxDelta) { return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta; }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static int Min(int a, int b) { return Math.Min(a, b); }
     }

@@ -78,8 +78,6 @@ public class ManagerTests
         data.CurRole.grade = 11;
         data.DicTask[21].targetnext = 0;
         data.DicTask[21].awardtimes = 2; // levels 4 and 11 both reached
-        // The task window's prefab holds the TaskManager that lists the rows.
-        Resources.Load<GameObject>("Prefab/UITask").AddComponent<TaskManager>();
         GameFixture.Run("click UICanvas/UIScene1/hint/taskSortNote/TaskSort(Clone)/Get/Btn_Get", "wait 1");
         string get = "click UICanvas/LevelOne/UITask/principalDateView/Viewport/Content/TaskItem(Clone)/Btn/Btn_Get";
 

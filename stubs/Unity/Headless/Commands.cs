@@ -11,7 +11,7 @@ namespace UnityEngine.Headless
 {
     public static class Commands
     {
-        const int DragFrames = 6;
+        const int DragFrames = 5; // a 1/6-s drag: PlayDogManger.OnGUI tests a swipe every 0.1 s of dragging, so it switches once
 
         public static void Run(TextReader input, TextWriter output)
         {
@@ -198,7 +198,8 @@ namespace UnityEngine.Headless
         static void Call<T>(GameObject go, Action<T> call) where T : class
         {
             if (go == null) return;
-            foreach (T h in Handlers<T>(go)) call(h);
+            // As Unity's ExecuteEvents: an exception in a handler is logged and the run goes on.
+            foreach (T h in Handlers<T>(go)) try { call(h); } catch (Exception e) { Debug.LogException(e); }
         }
 
         static GameObject Send<T>(GameObject go, Action<T> call) where T : class
