@@ -165,9 +165,11 @@ public static class Host
     // The tour's overlay takes its step panels by index (1-10, each with its button first), the rest by name.
     static void GuidePrefabs(string path, GameObject prefab)
     {
+        // The build menu holds one child before its 8 icons: the guide lifts child 1 as slot 1 (step 12), child 5 as slot 5 (step 22).
+        if (path == "Prefab/UIJianZhuTuBiao") prefab.transform.Find("bg");
         if (path != "Prefab/UINewPlayerGuide") return;
         prefab.transform.Find("Guide_dialogue");
-        for (int i = 1; i <= 10; i++) prefab.transform.Find("panel" + i + "/Btn").parent.gameObject.SetActive(false);
+        for (int i = 1; i <= 12; i++) prefab.transform.Find("panel" + i + "/Btn").parent.gameObject.SetActive(false);
     }
 
     // The dog-care windows' item slots (OnclickPlayDog takes them by index): three a page in UIPlayDog, four in UIProPlayDog.

@@ -98,6 +98,47 @@ public class GuideTests
     }
 
     [Fact]
+    public void B4TheHomeAndRaceStepsOpenOnTheirTriggersAndClose()
+    {
+        DataManager data = AtStep(11, 7);
+        for (int dog = 1001; dog <= 1007; dog++) data.DicProItems[dog] = new XItem(dog, data.CurRole.roleid, 0);
+        GameFixture.Run("click UICanvas/UIScene1/UILobby/bottomPanel/Btn_homeland", "wait 2", "click UICanvas/LevelOne/UINewPlayerGuide/panel1/Btn", "wait 2",
+            "click UICanvas/LevelTwo/UINewPlayerMask/temp/Btn_jianzu", "wait 5");
+        Assert.Equal(12, data.CurRole.step);
+        Assert.Equal(1, data.DicDebris[6001].num);
+
+        GameFixture.Run("click UICanvas/LevelTwo/UIShopAward/Btn_closeWin", "wait 1", "click UICanvas/LevelOne/UIShop/Btn_close", "wait 2",
+            "click UICanvas/LevelOne/UINewPlayerGuide/panel7/Btn", "wait 2", "click UICanvas/LevelTwo/UINewPlayerMask/temp/BtnJianZhu(Clone)/Btn_icon", "wait 1",
+            "click UICanvas/UINewPlayerMask/temp/Btn_item", "wait 1", "click UICanvas/UINewPlayerMask/temp/Btn_Ok", "wait 1");
+        Assert.Equal(14, data.CurRole.step);
+        Assert.Equal("XSjianzhu", data.DicDebris[6001].type);
+
+        GameFixture.Run("click UICanvas/UIScene2/Btn_zhuangxiu", "wait 2", "click UICanvas/LevelOne/UINewPlayerGuide/panel8/Btn", "wait 2",
+            "click UICanvas/LevelTwo/UINewPlayerMask/temp/Btn_ruzhuzhong", "wait 1");
+        Assert.Equal(15, data.CurRole.step);
+        Assert.Equal(1005, data.CurRole.rzcfgid); // the home list starts 4 below the grade-7 dog
+
+        GameFixture.Run("click UICanvas/LevelOne/UICatHome/Btn_close", "wait 1", "click UICanvas/UIScene2/HomebottomPanelCanvas/bottomPanel/Btn_Return", "wait 2",
+            "click UICanvas/LevelOne/UINewPlayerGuide/panel9/Btn", "wait 2");
+        Assert.Equal(16, data.CurRole.step);
+        Assert.NotNull(RaceGame.UIRace.Instance);
+
+        GameFixture.Run("click UICanvas/LevelOne/UINewPlayerGuide/panel10/Btn", "wait 2");
+        Assert.NotNull(WindowManager.GetInstance().Get<UIChallenge>());
+        Assert.Equal(18, data.CurRole.step); // 16 → 17 on the tap, 17 → 18 once the rivals are dealt
+
+        GameFixture.Run("click UICanvas/LevelOne/UIChallenge/Content/rival1", "click UICanvas/LevelOne/UIChallenge/Btn_Begin", "wait 4.1");
+        for (int i = 0; i < 90 && !WindowManager._windows.ContainsKey("UIRaceAward"); i++) GameFixture.Run("wait 1");
+        GameFixture.Run("wait 1", "click UICanvas/UINewPlayerMask/temp/Btn_close", "wait 1", "click UICanvas/UINewPlayerGuide/panel4/Btn", "wait 2");
+        Assert.Equal(19, data.CurRole.step);
+        Assert.Equal(2, data.intCanves);
+
+        GameFixture.Run("click UICanvas/LevelOne/UINewPlayerGuide/panel12/Btn", "wait 2", "click UICanvas/LevelTwo/UINewPlayerMask/temp/Btn_mianfei", "wait 2");
+        Assert.Equal(20, data.CurRole.step);
+        Assert.NotNull(WindowManager.GetInstance().Get<UIAward>());
+    }
+
+    [Fact]
     public void B5TheBoxUpgradeIsOfferedAt1600000Gold()
     {
         DataManager data = AtStep(23, 6);
