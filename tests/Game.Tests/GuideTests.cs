@@ -139,6 +139,26 @@ public class GuideTests
     }
 
     [Fact]
+    public void B4ThePlaygroundAndStreetLampStepsClose()
+    {
+        DataManager data = AtStep(20, 7);
+        data.CurRole.rzcfgid = 1005; // the resident dog moved in at step 14
+        GameFixture.Run("click UICanvas/UIScene1/UILobby/bottomPanel/Btn_homeland", "wait 2", "click UICanvas/LevelOne/UINewPlayerGuide/panel11/bg", "wait 3");
+        Assert.Equal(21, data.CurRole.step);
+        Assert.Equal(4, data.intCanves); // the playground (PlayDog)
+
+        data.CurRole.isludeng = true; // set by task 28's second stage
+        GameFixture.Run("click UICanvas/UIScene/HomeHeadPanelCanvas/HeadPanel/Btn_CloseWin", "wait 2", "click UICanvas/UIScene2/HomebottomPanelCanvas/bottomPanel/Btn_Return", "wait 2",
+            "click UICanvas/LevelOne/UINewPlayerGuide/panel4/Btn", "wait 3");
+        Assert.Equal(22, data.CurRole.step);
+
+        GameFixture.Run("click UICanvas/LevelOne/UINewPlayerGuide/panel7/Btn", "wait 2", "click UICanvas/LevelTwo/UINewPlayerMask/temp/BtnJianZhu(Clone)/Btn_icon", "wait 1",
+            "click UICanvas/UINewPlayerMask/temp/Btn_item", "wait 1", "click UICanvas/UINewPlayerMask/temp/Btn_Ok", "wait 1");
+        Assert.Equal(23, data.CurRole.step);
+        Assert.False(data.CurRole.isludeng);
+    }
+
+    [Fact]
     public void B5TheBoxUpgradeIsOfferedAt1600000Gold()
     {
         DataManager data = AtStep(23, 6);
