@@ -14,13 +14,12 @@ public class AlbumTests
     // A guest in the lobby past the guide whose best dog has the given grade (album prices 1000 a grade), with the album open.
     static DataManager OpenAlbum(int doggrade)
     {
-        GameFixture.Start();
-        GameFixture.Run("click Logon/LoginButton/TouristBtn", "wait 1");
-        DataManager data = DataManager.instance;
-        data.CurRole.step = 23;
-        data.CurRole.doggrade = doggrade;
-        for (int grade = 1; grade <= doggrade; grade++) data.DicPrice[grade] = new XPrice(data.CurRole.roleid, grade, 1000 * grade);
-        GameFixture.Run("wait 9", "click UICanvas/UIScene1/UILobby/bottomPanel/Btn_Photo", "wait 1");
+        DataManager data = GameFixture.Guest(d =>
+        {
+            d.CurRole.doggrade = doggrade;
+            for (int grade = 1; grade <= doggrade; grade++) d.DicPrice[grade] = new XPrice(d.CurRole.roleid, grade, 1000 * grade);
+        });
+        GameFixture.Run("click UICanvas/UIScene1/UILobby/bottomPanel/Btn_Photo", "wait 1");
         return data;
     }
 
@@ -163,13 +162,12 @@ public class AlbumTests
     [Fact]
     public void TheNobleDogsShowTheirFragments()
     {
-        GameFixture.Start();
-        GameFixture.Run("click Logon/LoginButton/TouristBtn", "wait 1");
-        DataManager data = DataManager.instance;
-        data.CurRole.step = 23;
-        data.DicDebris[1101] = new XDebris { cfgid = 1101, num = 0, debrisnum = 4 };
-        data.DicDebris[1102] = new XDebris { cfgid = 1102, num = 1 };
-        GameFixture.Run("wait 9", "click UICanvas/UIScene1/UILobby/bottomPanel/Btn_Photo", "click " + Album + "Btn/Btn_nobility");
+        GameFixture.Guest(data =>
+        {
+            data.DicDebris[1101] = new XDebris { cfgid = 1101, num = 0, debrisnum = 4 };
+            data.DicDebris[1102] = new XDebris { cfgid = 1102, num = 1 };
+        });
+        GameFixture.Run("click UICanvas/UIScene1/UILobby/bottomPanel/Btn_Photo", "click " + Album + "Btn/Btn_nobility");
 
         Transform[] rows = Find(Album + "nobility/Viewport/Content").transform.Cast<Transform>().ToArray();
         Assert.Equal(9, rows.Length);

@@ -32,6 +32,18 @@ public static class GameFixture
         Host.Start();
     }
 
+    // A guest whose role is set as a saved one would be (past the guide: step 23, then ready) before the lobby starts; then the lobby.
+    public static DataManager Guest(Action<DataManager> ready = null)
+    {
+        Start();
+        Run("click Logon/LoginButton/TouristBtn", "wait 1");
+        DataManager data = DataManager.instance;
+        data.CurRole.step = 23;
+        if (ready != null) ready(data);
+        Run("wait 9");
+        return data;
+    }
+
     static bool IsSingleton(Type t, Type singleton)
     {
         return t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == singleton;

@@ -67,13 +67,12 @@ public class GuideTests
     // A guest in the lobby at a given guide step, past the comic and the first merge.
     static DataManager AtStep(int step, int doggrade)
     {
-        GameFixture.Start();
-        GameFixture.Run("click Logon/LoginButton/TouristBtn", "wait 1");
-        DataManager.instance.CurRole.step = step;
-        DataManager.instance.CurRole.doggrade = doggrade;
-        for (int grade = 1; grade <= doggrade; grade++) DataManager.instance.DicPrice[grade] = new XPrice(DataManager.instance.CurRole.roleid, grade, 1000 * grade);
-        GameFixture.Run("wait 9");
-        return DataManager.instance;
+        return GameFixture.Guest(data =>
+        {
+            data.CurRole.step = step;
+            data.CurRole.doggrade = doggrade;
+            for (int grade = 1; grade <= doggrade; grade++) data.DicPrice[grade] = new XPrice(data.CurRole.roleid, grade, 1000 * grade);
+        });
     }
 
     [Fact]

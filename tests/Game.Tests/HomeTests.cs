@@ -12,17 +12,14 @@ public class HomeTests
     // A guest past the guide (its resident dog chosen at step 14) with a grade-6 dog, in the lobby; ready runs before the scene loads.
     static DataManager Lobby(Action<DataManager> ready = null)
     {
-        GameFixture.Start();
-        GameFixture.Run("click Logon/LoginButton/TouristBtn", "wait 1");
-        DataManager data = DataManager.instance;
-        data.CurRole.step = 23;
-        data.CurRole.doggrade = 6;
-        data.CurRole.rzcfgid = 1001;
-        data.CurRole.isupgradebox = true; // no box-upgrade offer over rich players
-        for (int dog = 1002; dog <= 1006; dog++) data.DicProItems[dog] = new XItem(dog, data.CurRole.roleid, 0);
-        if (ready != null) ready(data);
-        GameFixture.Run("wait 9");
-        return data;
+        return GameFixture.Guest(data =>
+        {
+            data.CurRole.doggrade = 6;
+            data.CurRole.rzcfgid = 1001;
+            data.CurRole.isupgradebox = true; // no box-upgrade offer over rich players
+            for (int dog = 1002; dog <= 1006; dog++) data.DicProItems[dog] = new XItem(dog, data.CurRole.roleid, 0);
+            if (ready != null) ready(data);
+        });
     }
 
     static DataManager AtHome(Action<DataManager> ready = null)

@@ -19,13 +19,7 @@ public class LobbyMoreTests
     // A guest in the lobby past the new-player guide; before lets a test change what the login loaded.
     static DataManager Lobby(Action<DataManager> before = null)
     {
-        GameFixture.Start();
-        GameFixture.Run("click Logon/LoginButton/TouristBtn", "wait 1");
-        DataManager data = DataManager.instance;
-        data.CurRole.step = 23;
-        before?.Invoke(data);
-        GameFixture.Run("wait 9");
-        return data;
+        return GameFixture.Guest(before);
     }
 
     static GameObject Find(string path)

@@ -10,15 +10,12 @@ public class LobbyTests
     // A guest past the new-player guide; the role as saved (pets from slot 1 on, other fields) is set before the lobby loads.
     static DataManager Lobby(System.Action<XRole> role, params int[] pets)
     {
-        GameFixture.Start();
-        GameFixture.Run("click Logon/LoginButton/TouristBtn", "wait 1");
-        DataManager data = DataManager.instance;
-        data.CurRole.step = 23;
-        data.CurRole.doggrade = 9;
-        for (int i = 0; i < pets.Length; i++) data.DicItem[i + 1].cfgid = pets[i];
-        role?.Invoke(data.CurRole);
-        GameFixture.Run("wait 9");
-        return data;
+        return GameFixture.Guest(data =>
+        {
+            data.CurRole.doggrade = 9;
+            for (int i = 0; i < pets.Length; i++) data.DicItem[i + 1].cfgid = pets[i];
+            role?.Invoke(data.CurRole);
+        });
     }
 
     static DataManager Lobby(params int[] pets)

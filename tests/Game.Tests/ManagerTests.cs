@@ -11,11 +11,7 @@ public class ManagerTests
     // A guest in the lobby past the new-player guide.
     static DataManager Lobby()
     {
-        GameFixture.Start();
-        GameFixture.Run("click Logon/LoginButton/TouristBtn", "wait 1");
-        DataManager.instance.CurRole.step = 23;
-        GameFixture.Run("wait 9");
-        return DataManager.instance;
+        return GameFixture.Guest();
     }
 
     static GameObject Find(string path)

@@ -13,17 +13,16 @@ public class PlayDogTests
     // mood window to a building (Btn_dougou playground, Btn_shiwu/Btn_yaopin canteen, Btn_qingjie pool).
     static DataManager Enter(string button, int mood, params int[] items)
     {
-        GameFixture.Start();
-        GameFixture.Run("click Logon/LoginButton/TouristBtn", "wait 1");
-        DataManager data = DataManager.instance;
-        data.CurRole.step = 23;
-        data.CurRole.doggrade = 6;
-        data.CurRole.rzcfgid = 1006;
-        data.CurRole.moodvalue = mood;
-        foreach (int id in items)
-            if (data.DicDebris.ContainsKey(id)) data.DicDebris[id].num++;
-            else data.DicDebris[id] = new XDebris { cfgid = id, num = 1 };
-        GameFixture.Run("wait 9", "click UICanvas/UIScene1/UILobby/bottomPanel/Btn_homeland", "wait 1",
+        DataManager data = GameFixture.Guest(d =>
+        {
+            d.CurRole.doggrade = 6;
+            d.CurRole.rzcfgid = 1006;
+            d.CurRole.moodvalue = mood;
+            foreach (int id in items)
+                if (d.DicDebris.ContainsKey(id)) d.DicDebris[id].num++;
+                else d.DicDebris[id] = new XDebris { cfgid = id, num = 1 };
+        });
+        GameFixture.Run("click UICanvas/UIScene1/UILobby/bottomPanel/Btn_homeland", "wait 1",
             "click UICanvas/UIScene2/HomeHeadPanelCanvas/HeadPanel/HomeHeartUI/Btn_openWin", "click " + Window + "UIXingQing/" + button, "wait 1");
         return data;
     }

@@ -13,16 +13,13 @@ public class RaceTests
     // In the lobby: past the guide, a grade-7 dog living at home (rzcfgid), 1000 charm, 45 diamonds.
     static DataManager Lobby(int doggrade)
     {
-        GameFixture.Start();
-        GameFixture.Run("click Logon/LoginButton/TouristBtn", "wait 1");
-        XRole role = DataManager.instance.CurRole;
-        role.step = 23;
-        role.doggrade = doggrade;
-        role.rzcfgid = 1007;
-        role.charmvalue = 1000;
-        role.diamondnum = 45;
-        GameFixture.Run("wait 9");
-        return DataManager.instance;
+        return GameFixture.Guest(data =>
+        {
+            data.CurRole.doggrade = doggrade;
+            data.CurRole.rzcfgid = 1007;
+            data.CurRole.charmvalue = 1000;
+            data.CurRole.diamondnum = 45;
+        });
     }
 
     // In the race lobby, earning 3 a second (a lap pays 20 times that).
