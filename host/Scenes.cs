@@ -121,7 +121,6 @@ public static class Host
             }
     }
 
-    // The race's prefabs: dogs that run it, the track placed where its logic runs the dogs, the challenge window's cards.
     // The home's prefabs (UIScene2 and its windows).
     static void HomePrefabs(string path, GameObject prefab)
     {
@@ -162,7 +161,7 @@ public static class Host
             }
     }
 
-    // The tour's overlay takes its step panels by index (1-10, each with its button first), the rest by name.
+    // The tour's overlay takes its step panels by index (1-12, each with its button first), the rest by name.
     static void GuidePrefabs(string path, GameObject prefab)
     {
         // The build menu holds one child before its 8 icons: the guide lifts child 1 as slot 1 (step 12), child 5 as slot 5 (step 22).
@@ -180,6 +179,7 @@ public static class Host
             for (int i = 0; i < (pages.Length == 3 ? 3 : 4); i++) prefab.transform.Find(page + "/Viewport/Content").GetChild(i).name = "item" + (i + 1);
     }
 
+    // The race's prefabs: dogs that run it, the track placed where its logic runs the dogs, the challenge window's cards.
     static void RacePrefabs(string path, GameObject prefab)
     {
         Transform t = prefab.transform;
