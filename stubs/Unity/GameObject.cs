@@ -91,18 +91,7 @@ namespace UnityEngine
         }
 
         // A live active object by name, or by slash path ("UICanvas/UIFewBlackBG"); null if none.
-        public static GameObject Find(string name)
-        {
-            string[] parts = name.Trim('/').Split('/');
-            foreach (GameObject g in Player.ActiveObjects())
-            {
-                if (g._name != parts[0]) continue;
-                Transform t = g._transform;
-                for (int i = 1; i < parts.Length && t != null; i++) t = t.Child(parts[i]);
-                if (t != null && t.go.activeInHierarchy) return t.go;
-            }
-            return null;
-        }
+        public static GameObject Find(string name) { return Player.Walk(Player.ActiveObjects(), name, true); }
     }
 
     public abstract class Component : Object

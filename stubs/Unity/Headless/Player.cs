@@ -55,15 +55,18 @@ namespace UnityEngine.Headless
             }
         }
 
-        public static GameObject Find(string path)
+        public static GameObject Find(string path) { return Walk(Roots, path, false); }
+
+        // The object at a slash path from one of the starting objects (only an active one if asked); null if none.
+        internal static GameObject Walk(IEnumerable<GameObject> from, string path, bool active)
         {
             string[] parts = path.Trim('/').Split('/');
-            foreach (GameObject g in Roots)
+            foreach (GameObject g in from)
             {
                 if (g._name != parts[0]) continue;
                 Transform t = g.transform;
                 for (int i = 1; i < parts.Length && t != null; i++) t = Child(t, parts[i]);
-                if (t != null) return t.go;
+                if (t != null && (!active || t.go.activeInHierarchy)) return t.go;
             }
             return null;
         }
