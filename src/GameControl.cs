@@ -297,7 +297,8 @@ public class GameControl : MonoSingletion<GameControl> {
 	/// <summary>
 	/// Income for one 3 s tick: the earnings of each dog times (1 + accessory bonus + Speed).
 	/// Example: earnings 10, accessories 1 and 3 (0.20), Speed 1 gives 10*2.2=22, halved to 11 if
-	/// mood is below 20.
+	/// mood is below 20. While double gold runs (doublegoldtime > 0) the gold credited is twice that;
+	/// earnings keeps the plain rate.
 	/// </summary>
 	private void GetGold()//找已经放置的狗架来产生利润//主刷新
 	{
@@ -336,7 +337,7 @@ public class GameControl : MonoSingletion<GameControl> {
 			}
 		}
 
-        PureSingleton<DataManager>.instance.CurRole.goldnum += gain*DieBuff;
+        PureSingleton<DataManager>.instance.CurRole.goldnum += gain*DieBuff*(PureSingleton<DataManager>.instance.doublegoldtime > 0 ? 2 : 1);
         // earnings stores this tick's total income, not a running sum.
         PureSingleton<DataManager>.instance.CurRole.earnings = gain * DieBuff;
 

@@ -130,14 +130,14 @@ public class RaceGameAIDog : MonoBehaviour
         if (other.gameObject.name == "Cube_destination")
         {
             quanshu++;
-            // Laps 1 to 5 each pay MyDog earnings × 20. With earnings 3 that is 60 per lap and 300
-            // for the race. Other dogs earn nothing.
+            // Laps 1 to 5 each pay MyDog earnings × 20 × GoldCoefficient. With earnings 3 that is 60 per
+            // lap and 300 for the race, twice that with the gold x2 skill. Other dogs earn nothing.
             if (quanshu >= 1)
             {
 
                 if (this.gameObject.name == "MyDog")
                 {
-                    double prodouction0 = PureSingleton<DataManager>.instance.CurRole.earnings * 20;
+                    double prodouction0 = PureSingleton<DataManager>.instance.CurRole.earnings * 20 * MonoSingletion<RaceGame.UIRace>.Instance.GoldCoefficient;
                     PureSingleton<DataManager>.instance.CurRole.goldnum+= prodouction0;
                     MonoSingletion<RaceGame.UIRace>.Instance.awakeNum += prodouction0;
                     if (quanshu >= 1)

@@ -167,7 +167,7 @@ namespace RaceGame
         /// <summary>
         /// 增加金币的倍数
         /// </summary>
-        private int GoldCoefficient = 1;
+        public int GoldCoefficient = 1;
         private void CreatScene()
         {
             raceScene = Instantiate(Resources.Load<GameObject>("ScenePre/race"));

@@ -199,6 +199,10 @@ public class LobbyTests
         Assert.Equal(299, data.doublegoldtime);
         Assert.True(data.dicGold[1].transform.GetChild(0).GetChild(1).gameObject.activeSelf);
         Assert.Contains("\"04:59\"", GameFixture.Run("show " + Scene + "BufferCanvas/Btn_DoubleGold"));
+        double gold = data.CurRole.goldnum;
+        GameFixture.Run("wait 3");
+        Assert.True(data.CurRole.earnings > 0);
+        Assert.Equal(gold + 2 * data.CurRole.earnings, data.CurRole.goldnum, 3);
         Assert.Contains("txt_hint \"双倍金币中...\"", GameFixture.Run("click " + Scene + "BufferCanvas/Btn_DoubleGold", "show UICanvas/Hint(Clone)"));
     }
 

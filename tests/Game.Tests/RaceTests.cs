@@ -110,9 +110,12 @@ public class RaceTests
     }
 
     [Fact]
-    public void ARaceRunsFiveLapsAndTheLapsPayGold()
+    public void ARaceRunsFiveLapsAndTheLapsPayGoldTwiceWithTheGoldSkill()
     {
         DataManager data = Race();
+        data.xTime.skill1 = 4; // gold x2: no button
+        data.xTime.skill2 = 7;
+        data.xTime.skill3 = 8;
         double gold = data.CurRole.goldnum;
         GameFixture.Run("click " + Bottom + "Btn_start", "wait 1", "click " + Challenge + "Btn_Begin", "wait 1.5");
         Assert.Equal(80, data.CurRole.moodvalue);
@@ -124,8 +127,8 @@ public class RaceTests
         RunToTheEnd();
 
         Assert.Equal("5", Text("UICanvas/ShowQuanshu/txt_times"));
-        Assert.Equal(gold + 5 * 60, data.CurRole.goldnum);
-        Assert.Equal(5 * 60, UIRace.Instance.awakeNum);
+        Assert.Equal(gold + 5 * 120, data.CurRole.goldnum);
+        Assert.Equal(5 * 120, UIRace.Instance.awakeNum);
         Assert.True(HeadlessPlayer.Find(Award + "shengli").activeSelf);
         Assert.True(rival == null); // the beaten rival leaves the track
     }
