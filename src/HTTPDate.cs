@@ -136,7 +136,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
                 {
                     if (i <= 10)
                     {
-                        lstTask[i] = ItemBoxLists[i];
+                        PureSingleton<DataManager>.instance.DicTask[ItemBoxLists[i].taskid] = ItemBoxLists[i];
                     }
                 }
 

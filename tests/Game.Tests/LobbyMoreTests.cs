@@ -196,6 +196,7 @@ public class LobbyMoreTests
     {
         DataManager data = Lobby();
         data.xDayUpdate.xiangziyutimes = 10;
+        data.DicTask[3].isfinish = 1;
         GameFixture.Run("wait 7");
         Assert.Equal(10, data.xDayUpdate.xiangziyutimes);
 
@@ -203,10 +204,11 @@ public class LobbyMoreTests
         FieldInfo server = typeof(GameFixture).GetField("server", BindingFlags.NonPublic | BindingFlags.Static);
         var roles = (Dictionary<int, Dictionary<string, JsonNode>>)typeof(GameServer).GetField("roles", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(server.GetValue(null));
         DateTime yesterday = DateTime.Now.AddDays(-1);
-        roles[data.CurRole.roleid]["dayUpdate.day"] = yesterday.ToString("yyyy-MM-dd");
+        roles[data.CurRole.roleid]["dayUpdate.day"] = roles[data.CurRole.roleid]["task.day"] = yesterday.ToString("yyyy-MM-dd");
         data.xTime.logintime = yesterday.ToString("yyyy-M-d HH:mm:ss");
         GameFixture.Run("wait 61");
         Assert.Equal(0, data.xDayUpdate.xiangziyutimes);
+        Assert.Equal(0, data.DicTask[3].isfinish);
     }
 
     [Fact]
