@@ -31,7 +31,7 @@ public class UIPaiZhaoHint : BaseWnd
     {
         AudioController.Instance.SoundPlay("CloseWin", 1);
         CloseWin();
-        WindowManager.GetInstance().Open<UIPaiZhao>(null);
+        WindowManager.GetInstance().Open<UIPaiZhao>(null).Init();
         GameControl.Instance.UIScene2.gameObject.SetActive(false);
     }
 }

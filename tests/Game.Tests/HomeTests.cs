@@ -231,5 +231,9 @@ public class HomeTests
         GameFixture.Run("click UICanvas/LevelTwo/UIPaiZhaoHint/Btn_Affirm");
         Assert.False(HeadlessPlayer.Find("UICanvas/UIScene2").activeSelf);
         Assert.NotNull(WindowManager.GetInstance().Get<UIPaiZhao>());
+
+        GameFixture.Run("click UICanvas/UIPaiZhao/Btn_close");
+        Assert.True(HeadlessPlayer.Find("UICanvas/UIScene2").activeSelf);
+        Assert.False(WindowManager._windows.ContainsKey("UIPaiZhao"));
     }
 }
