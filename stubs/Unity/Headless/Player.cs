@@ -65,17 +65,18 @@ namespace UnityEngine.Headless
             {
                 if (g._name != parts[0]) continue;
                 Transform t = g.transform;
-                for (int i = 1; i < parts.Length && t != null; i++) t = Child(t, parts[i]);
+                for (int i = 1; i < parts.Length && t != null; i++) t = Child(t, parts[i], active);
                 if (t != null && (!active || t.go.activeInHierarchy)) return t.go;
             }
             return null;
         }
 
-        // A path part "Name#n" is the n-th child called Name (rows of one prefab share a name).
-        static Transform Child(Transform t, string part)
+        // A path part "Name#n" is the n-th child called Name (rows of one prefab share a name);
+        // a plain "Name" is the active child of that name, where one is and only an active one is asked.
+        static Transform Child(Transform t, string part, bool active)
         {
             int hash = part.LastIndexOf('#'), n;
-            if (hash < 0 || !int.TryParse(part.Substring(hash + 1), out n)) return t.Child(part);
+            if (hash < 0 || !int.TryParse(part.Substring(hash + 1), out n)) return (active ? t.children.Find(c => c.go._name == part && c.go.activeSelf) : null) ?? t.Child(part);
             foreach (Transform c in t) if (c.go._name == part.Substring(0, hash) && --n == 0) return c;
             return null;
         }
