@@ -20,7 +20,6 @@ public sealed class GameServer
     readonly HttpListener listener = new HttpListener();
     readonly Dictionary<int, Dictionary<string, JsonNode>> roles = new Dictionary<int, Dictionary<string, JsonNode>>();
     readonly List<JsonObject> others = new List<JsonObject>();   // the other players in the ranking
-    int lastRoleId;
 
     public GameServer(int port)
     {
@@ -131,13 +130,11 @@ public sealed class GameServer
         return Write(d[key]);
     }
 
-    // A save replaces that part of the role the payload names (its roleid, or the first row's; else the last role saved).
+    // A save replaces that part of the role the payload names (its roleid, or the first row's); one that names none is stored nowhere.
     string Save(string key, JsonNode payload)
     {
         JsonNode first = payload is JsonArray a ? a.FirstOrDefault() : payload;
         int id = (int)Number(first?["roleid"]);
-        if (id == 0) id = lastRoleId;
-        if (key == "role") lastRoleId = id;
         if (id > 0) Role(id, null)[key] = payload;
         return "{}";
     }

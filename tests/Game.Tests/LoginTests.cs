@@ -33,6 +33,26 @@ public class LoginTests
     }
 
     [Fact]
+    public void AReturningQqPlayerGetsTheirShelfAndTasksBackAfterAnotherStartQuitOnTheLoginScreen()
+    {
+        GameFixture.Start();
+        ShareSDK.UserId = "qq-returning";
+        GameFixture.Run(QQ, "wait 1");
+        int roleid = DataManager.instance.CurRole.roleid;
+        DataManager.instance.DicItem[1].cfgid = 1003;
+        HeadlessPlayer.Quit();
+
+        GameFixture.Start();
+        HeadlessPlayer.Quit();
+
+        GameFixture.Start();
+        GameFixture.Run(QQ, "wait 1");
+        Assert.Equal(roleid, DataManager.instance.CurRole.roleid);
+        Assert.Equal(1003, DataManager.instance.DicItem[1].cfgid);
+        Assert.Contains(2, DataManager.instance.DicTask.Keys);
+    }
+
+    [Fact]
     public void FailedQqAuthorisationKeepsTheLoginScreen()
     {
         GameFixture.Start();
