@@ -67,7 +67,7 @@ namespace UnityEngine.Headless
         static GameObject Live(string command, string path, TextWriter output)
         {
             GameObject go = path.Length == 0 ? null : Player.Walk(Player.Roots, path, true);
-            if (go != null && go.activeInHierarchy) return go;
+            if (go != null) return go;
             output.WriteLine(command + ": no active object " + path);
             return null;
         }
