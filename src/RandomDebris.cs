@@ -427,9 +427,8 @@ public class RandomDebris : PureSingleton<RandomDebris>
         {
             if (pair.Value.type == "jz" || pair.Value.type == "XSjianzhu" || pair.Value.type == "jianzhu")
             {
-                // This method is called from IsUnlockJianzhu before that entry's num is assigned.
-                // The building that triggers the call is therefore counted only if it was already
-                // marked.
+                // IsUnlockJianzhu marks the building that triggers the call before calling, so it
+                // is counted too.
                 if (pair.Value.num == 1 && PureSingleton<ZTConfig>.instance.GetDBItem(pair.Value.cfgid).Grade == k)
                 {
                     grade += 1;
@@ -524,8 +523,8 @@ public class RandomDebris : PureSingleton<RandomDebris>
     }
 
     /// <summary>
-    /// Reaching Price runs the grade check, adds charm and advances main task 26. Unlike the
-    /// accessory version, it does not set num here. The caller stores the returned 1.
+    /// Reaching Price marks the entry (num 1), runs the grade check, adds charm and advances main
+    /// task 26. The caller stores the returned 1 as well.
     /// </summary>
     int IsUnlockJianzhu(XDebris xDebris)
     {
@@ -533,6 +532,7 @@ public class RandomDebris : PureSingleton<RandomDebris>
         if (xDebris.debrisnum >= dBItem.Price)
         {
             //解锁
+            xDebris.num = 1;
             JiQIJianZhu();
             PureSingleton<DataManager>.instance.CurRole.charmvalue += dBItem.Charmvalue;
             PureSingleton<DataManager>.instance.UpdateMainTask(26);

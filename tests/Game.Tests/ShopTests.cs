@@ -143,6 +143,20 @@ public class ShopTests
         Assert.DoesNotContain("jiasu", GameFixture.Run("show " + C));
     }
 
+    // Six grade-1 buildings owned and the seventh one fragment short: the free blueprint completes the grade.
+    [Fact]
+    public void TheSeventhBuildingOfAGradeRaisesTheBuildingGrade()
+    {
+        DataManager data = OpenShop("shop-building-grade");
+        for (int id = 6001; id <= 6007; id++)
+            data.DicDebris[id] = new XDebris { roleid = data.CurRole.roleid, cfgid = id, pos = id - 6000, type = "jz", debrisnum = id < 6007 ? 6 : 5, num = id < 6007 ? 1 : 0 };
+        GameFixture.Run("click " + C + "jianzushop/Btn_jianzu");
+
+        Assert.Equal(1, data.DicDebris[6007].num);
+        Assert.Equal(2, data.CurRole.jzgrade);
+        Assert.True(data.CurRole.ispaizhao);
+    }
+
     [Fact]
     public void ACareItemCosts200DiamondsAndShowsInTheAwardWindow()
     {
