@@ -205,11 +205,11 @@ public class TaskItemInfor : MonoBehaviour {
         else if (_xTask.taskid == 29)
         {
             int a = 0;
-            // Past 300 points the caption shows the current tier's target as progress; this read
-            // uses targetnext unclamped.
+            // Past 300 points the caption shows the current tier's target as progress, the last
+            // tier once every tier is passed.
             if (_xTask.finishtimes >= 300)
             {
-                a = TaskData.jifenNum[_xTask.targetnext];
+                a = TaskData.jifenNum[Math.Min(_xTask.targetnext, TaskData.jifenNum.Count - 1)];
             }
             else
             {
