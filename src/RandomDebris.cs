@@ -1102,7 +1102,7 @@ public class RandomDebris : PureSingleton<RandomDebris>
 
         foreach (var pair in PureSingleton<ZTConfig>.instance.DicItem)
         {
-            if (pair.Value.CfgId >= 2001 && pair.Value.CfgId <= 2001 + ShiPinRange)
+            if (pair.Value.CfgId >= 2001 && pair.Value.CfgId <= 2000 + ShiPinRange)
             {
                 if (!PureSingleton<DataManager>.instance.DicDebris.ContainsKey(pair.Value.CfgId) ||
                     (PureSingleton<DataManager>.instance.DicDebris.ContainsKey(pair.Value.CfgId) && PureSingleton<DataManager>.instance.DicDebris[pair.Value.CfgId].num != 1))
@@ -1112,7 +1112,7 @@ public class RandomDebris : PureSingleton<RandomDebris>
             }
 
 
-            if (pair.Value.CfgId == 2001 + ShiPinRange)
+            if (pair.Value.CfgId == 2000 + ShiPinRange)
             {
                 break;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net.Http;
 using UnityEngine;
 using Xunit;
@@ -173,6 +174,26 @@ public class TaskTests
         Assert.Equal(streak + days, data.CurRole.signnum);
         Assert.Equal(streak + days == 7 ? gold : gold + days * 20 * Earnings, data.CurRole.goldnum);
         if (streak + days == 7) Assert.NotEqual(debris, data.DicDebris.Count);
+    }
+
+    // Day 7 grants an accessory of the role's range, 2001 to 2000 + shipinrange, which then grows by one;
+    // streak after streak, until the range takes in the last accessory (2033).
+    [Fact]
+    public void DaySevenGrantsAnAccessoryOfTheRolesRange()
+    {
+        DataManager data = Lobby();
+        for (int range = data.CurRole.shipinrange; range < 33; range = data.CurRole.shipinrange)
+        {
+            data.CurRole.signnum = 6;
+            data.CurRole.signdata = DateTime.Now.AddDays(-1).ToLongDateString();
+            data.DicTask[2].isfinish = 0;
+            List<int> owned = new List<int>(data.DicDebris.Keys);
+            GameFixture.Run("click " + Banner + "Get/Btn_Get", "click " + Task + "Btn/Btn_Close", "click " + Banner + "Get/mask/Btn_GetTask", "click UICanvas/LevelTwo/UIAward/Btn_Affirm");
+
+            int got = Assert.Single(data.DicDebris.Keys, id => !owned.Contains(id));
+            Assert.InRange(got, 2001, 2000 + range);
+            Assert.Equal(range + 1, data.CurRole.shipinrange);
+        }
     }
 
     // Weekly race chests: race wins make 41 claimable; claiming opens its chest in the strip.
