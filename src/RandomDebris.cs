@@ -1257,7 +1257,7 @@ public class RandomDebris : PureSingleton<RandomDebris>
 
         int r = list[Random.Range(0, list.Count)];
         //解锁图纸
-        AwardItem a = new AwardItem(r, 100);
+        AwardItem a = new AwardItem(r, 100, PureSingleton<ZTConfig>.instance.GetDBItem(r).Pos);
         JianZhuSuiPianUnlock(a);
 
         AwardItem awardItem1 = null;
