@@ -122,6 +122,7 @@ public class TaskItemInfor : MonoBehaviour {
         award.GetChild(0).GetChild(0).Find("txt_num").GetComponent<Text>().text = dBTaskAward.Award1Num.ToString();
         if (dBTaskAward.AwardID2 != null)
         {
+            award.GetChild(0).GetChild(1).gameObject.SetActive(true);
             award.GetChild(0).GetChild(1).Find("icon").GetComponent<Image>().sprite = MyAtlasManager.Instance().LoadSprite("TuBiaoSpriteAtlas", dBTaskAward.AwardID2);
             award.GetChild(0).GetChild(1).Find("txt_num").GetComponent<Text>().text = dBTaskAward.Award2Num.ToString();
         }
@@ -131,6 +132,7 @@ public class TaskItemInfor : MonoBehaviour {
         }
         if (dBTaskAward.AwardID3 != null)
         {
+            award.GetChild(0).GetChild(2).gameObject.SetActive(true);
             award.GetChild(0).GetChild(2).Find("icon").GetComponent<Image>().sprite = MyAtlasManager.Instance().LoadSprite("TuBiaoSpriteAtlas", dBTaskAward.AwardID3);
             award.GetChild(0).GetChild(2).Find("txt_num").GetComponent<Text>().text = dBTaskAward.Award3Num.ToString();
         }
