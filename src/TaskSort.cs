@@ -60,9 +60,9 @@ public class TaskSort : MonoSingletion<TaskSort>
         targetGold = MonoSingletion<UIButten>.Instance.UICanvas.Find("Note/Note/targetGold");
         targetDia = MonoSingletion<UIButten>.Instance.UICanvas.Find("Note/Note/targetdia");
         note = transform.Find("note");
-        Init();
-        // Progress checks run once at start, after the banner has already been built by Init.
+        // Progress checks run once at start, before Init builds the banner, so it shows them.
         UpdateTask();
+        Init();
     }
     //执行检测任务的函数
     private void UpdateTask()
