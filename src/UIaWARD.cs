@@ -22,8 +22,8 @@ public class UIAward : BaseWnd
     }
 
     /// <summary>
-    /// Chooses an atlas by ID range: 2001-2999 uses ShiPin, 1001-1999 uses Dog, and 3001-3079,
-    /// 6002-6999 or anything over 5000 uses TuBiao.
+    /// Chooses an atlas by ID range: 2001-2999 uses ShiPin, 1001-1999 uses Dog, and every other
+    /// id uses TuBiao.
     /// </summary>
     private Sprite LoadSprite(int AwardTypeID)
     {
@@ -31,7 +31,7 @@ public class UIAward : BaseWnd
         {
             sprite = sprites.LoadSprite("ShiPinSpriteAtlas", AwardTypeID.ToString());
         }
-        else if (AwardTypeID > 6001 && AwardTypeID < 7000 || AwardTypeID > 3000 && AwardTypeID < 3080 || AwardTypeID > 5000)
+        else if (AwardTypeID <= 1000 || AwardTypeID >= 2000)
         {
             sprite = sprites.LoadSprite("TuBiaoSpriteAtlas", AwardTypeID.ToString());
         }
@@ -39,8 +39,6 @@ public class UIAward : BaseWnd
         {
             sprite = sprites.LoadSprite("DogSpriteAtlas", AwardTypeID.ToString());
         }
-        // IDs in no range return the sprite loaded last, since the field is not reset between
-        // calls.
         return sprite;
     }
 
