@@ -16,10 +16,11 @@ public class Transition : PureSingleton<Transition>
         stringBuilder.Clear();
 
         // Rounding to a whole number first makes the string length equal the digit count used to
-        // choose the unit.
+        // choose the unit; "F0" writes every digit, where the default form turns large amounts to
+        // exponent form.
         goldNum = Math.Round(goldNum, 0);
 
-        string gold = goldNum.ToString();
+        string gold = goldNum.ToString("F0");
 
         int a = gold.Length;
 

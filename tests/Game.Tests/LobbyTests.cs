@@ -47,7 +47,7 @@ public class LobbyTests
     [Fact]
     public void EnteringTheLobbyBuildsTheShelfWithTheRolesPetsAndStartsTheTimers()
     {
-        DataManager data = Lobby(r => r.grade = 3, 1003, 0, 1005);
+        DataManager data = Lobby(r => { r.grade = 3; r.goldnum = 1.234e17; }, 1003, 0, 1005);
         string shelf = GameFixture.Run("show Canvas");
 
         Assert.Contains("Gezi" + data.CurRole.shelfnum, shelf);
@@ -63,6 +63,7 @@ public class LobbyTests
         Assert.NotEqual(time, GameFixture.Run("show " + Speed + "Time"));
         Assert.Equal(Earnings(1003, 1005) * 2, data.CurRole.earnings);
         Assert.Contains("GoldNum \"" + Transition.instance.ChangeChinese(data.CurRole.goldnum) + "\"", GameFixture.Run("show " + Scene + "HeadCanvas"));
+        Assert.Contains("GoldNum \"12.34万兆\"", GameFixture.Run("show " + Scene + "HeadCanvas"));
     }
 
     [Fact]
