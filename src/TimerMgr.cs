@@ -72,13 +72,13 @@ public class TimerMgr : MonoBehaviour
     public static TimerMgr GetIGobalnstance(string timerName)
     {
         // Named timers are shared and live across scene loads; asking again with the same name
-        // returns the existing one.
-        if (!_instanceDic.ContainsKey(timerName))
+        // returns the existing one, or a new one where that one was destroyed when it ended.
+        if (!_instanceDic.ContainsKey(timerName) || _instanceDic[timerName] == null)
         {
             GameObject go = new GameObject(timerName);
             TimerMgr timerMgr = go.AddComponent<TimerMgr>();
             DontDestroyOnLoad(go);		//不销毁
-            _instanceDic.Add(timerName, timerMgr);
+            _instanceDic[timerName] = timerMgr;
         }
         return _instanceDic[timerName];
     }
