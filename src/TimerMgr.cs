@@ -22,6 +22,7 @@ public class TimerMgr : MonoBehaviour
     private bool _isIngoreTimeScale;//是否不受缩放影响的计时
     private float _pauseTimer;//暂停时间
     private float _now;//计时过程时间
+    private bool _isAppPause;//是否因程序进入后台而暂停
 
     private float time
     {
@@ -115,11 +116,14 @@ public class TimerMgr : MonoBehaviour
     }
     void OnApplicationPause(bool isPause)
     {
+        // Only a timer that was running when the app paused goes on when it returns; one the caller
+        // paused, or never started, stays as it was.
         if (isPause)
         {
+            _isAppPause = _isTimer;
             PauseTimer();
         }
-        else
+        else if (_isAppPause)
         {
             ContinueTimer();
         }
