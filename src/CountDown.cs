@@ -43,9 +43,10 @@ public class CountDown : MonoSingletion<CountDown>
     private void DownTime()
     {
         Countdown = Countdown - 1;
-        // For example, 125 ticks down to 124, which gives minute 2 and second 4.
-        minute = Countdown / 60;
-        second = Countdown - 60 * minute;
+        // For example, 3725 ticks down to 3724, which gives clock 1, minute 2 and second 4.
+        clock = Countdown / 3600;
+        minute = (Countdown - 3600 * clock) / 60;
+        second = Countdown - 3600 * clock - 60 * minute;
     }
 
     float ctime;
