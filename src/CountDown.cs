@@ -5,7 +5,8 @@ using UnityEngine;
 /// </summary>
 public class CountDown : MonoSingletion<CountDown>
 {
-    private int Countdown;
+    // Public so the inspector sets it: the engine makes the component without the constructor below.
+    public int Countdown;
 
     private int minute;
 
