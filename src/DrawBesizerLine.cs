@@ -15,7 +15,7 @@ public class DrawBesizerLine : MonoBehaviour
     /// <summary>
     /// 历史轨迹
     /// </summary>
-    public static List<Vector3> lsPoint = new List<Vector3>();
+    public List<Vector3> lsPoint = new List<Vector3>();
     private float length;
     /// <summary>
     /// 线轨迹
