@@ -61,11 +61,11 @@ public class DrawBesizerLine : MonoBehaviour
     public void GetTrackPoint(Vector3[] track)
     {
         Vector3[] bezierPoint = PathControlPointGenerator(track);//得到贝塞尔控制的点
-        // For example, 4 points × 50 gives 200 line positions. The loop starts at 1, so 199 points
-        // are added to lsPoint.
+        // For example, 4 points × 50 gives 200 line positions, each set from 0 (the first base
+        // point) on, and the same 200 points are added to lsPoint.
         int lineLenth = track.Length * baseCount;    //一段节点生成baseCount个点,其中的0号点为基本点
         lineRender.positionCount = lineLenth;//设置点数
-        for (int i = 1; i < lineLenth; i++)
+        for (int i = 0; i < lineLenth; i++)
         {
             float rate = (float)i / (float)lineLenth;//返回运动距离的比例
                                                      //获取这个比例下的贝塞尔点
