@@ -10,6 +10,7 @@ public class PlayerAnimatorController : MonoBehaviour
     public AnimStates CurrentAnimState { get; private set; }
     private Animator anim;
     private PlayerAnimatorHash animHash;
+    private int enterHash;
 
     private void Awake()
     {
@@ -36,6 +37,7 @@ public class PlayerAnimatorController : MonoBehaviour
     void SetCurrentAnimatorState(int hashName)
     {
         Debug.Log("CurrentJieFeiPanState         " + hashName);
+        enterHash = hashName;
 
         if (hashName == animHash.JieFeiPanState)
         {
@@ -67,11 +69,13 @@ public class PlayerAnimatorController : MonoBehaviour
 
     /// <summary>
     /// Exit also records the state being left, so CurrentAnimState can still name that state after
-    /// it ends.
+    /// it ends. In a transition the next state's enter comes first; its exit then leaves
+    /// CurrentAnimState to the state entered.
     /// </summary>
     void SetCurrentAnimtorExit(int hashName)
     {
         Debug.Log("Exit          " + hashName);
+        if (hashName != enterHash) return;
 
         if (hashName == animHash.JieFeiPanState)
         {
