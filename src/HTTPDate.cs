@@ -463,6 +463,8 @@ public class HTTPDate : MonoSingletion<HTTPDate>
 
     void OnApplicationQuit()
     {
+        // Before the login chain has loaded the whole role there is nothing to save.
+        if (!PureSingleton<DataManager>.instance.isFirstLogon) return;
         SendXJiaZi();
         SendTask();
         SendXRole();
