@@ -498,7 +498,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
     {
         if (pause)
         {
-            PureSingleton<DataManager>.instance.CurRole.leavetime = string.Format("{0}-{1}-{2} {3}", System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, System.DateTime.Now.ToLongTimeString());
+            if (PureSingleton<DataManager>.instance.CurRole != null) PureSingleton<DataManager>.instance.CurRole.leavetime = string.Format("{0}-{1}-{2} {3}", System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, System.DateTime.Now.ToLongTimeString());
             
         }
         else
