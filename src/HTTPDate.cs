@@ -615,6 +615,7 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         {
             UnityEngine.Debug.Log(request.error + request.isHttpError);
         }
+        request.Dispose();
     }
     public void SendXPrice()
     {
