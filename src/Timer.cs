@@ -8,11 +8,11 @@ public class Timer : MonoSingletion<Timer>
     private void Update()
     {
         ctime += UnityEngine.Time.deltaTime;
-        // Resetting to zero drops the fraction beyond one second, and at most one tick happens per
-        // frame.
+        // Taking one second off keeps the fraction beyond it for the next tick, and at most one
+        // tick happens per frame.
         if (ctime >= 1)
         {
-            ctime = 0;
+            ctime -= 1;
             // Counts only while intCanves is neither 1 nor 2.
             if (PureSingleton<DataManager>.instance.intCanves != 1 && PureSingleton<DataManager>.instance.intCanves != 2)
             {
