@@ -95,12 +95,12 @@ public class GlobalManager : MonoSingletion<GlobalManager>
   
     void Request()
     {
-        // Only the day of the month is compared. A last login on the 3rd checked on the 4th gives
-        // 1, which sends the reset.
+        // The whole dates are compared, so a last login on the 3rd checked on the 4th, or on the
+        // 3rd of the next month, sends the reset.
         if (DataManager.instance.isFirstLogon)
         {
             DateTime DTtime = GTTools.StringToTime(DataManager.instance.xTime.logintime);
-            if (DateTime.Now.Day - DTtime.Day != 0) { SendTime(); }
+            if (DateTime.Now.Date != DTtime.Date) { SendTime(); }
         }
     }
     /// <summary>
