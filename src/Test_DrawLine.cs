@@ -45,12 +45,11 @@ public class Test_DrawLine : MonoBehaviour
         }
 
         linePointList = new List<Vector3>();//创建贝塞尔曲线列表
-        // Samples t = i / 25, so t runs from 0 to 0.96 in steps of 0.04. The point at t = 1, the
-        // last waypoint, is never produced.
+        // Samples t = i / 24, so t runs from 0 to 1 and the last sample is the last waypoint.
         for (int i = 0; i < pointCount; i++)
         {
             // With no child waypoints, this throws on p[0].
-            Vector3 pos = Bezier((float)i / (float)pointCount, wayPoint);
+            Vector3 pos = Bezier((float)i / (float)(pointCount - 1), wayPoint);
 
             linePointList.Add(pos);
         }
