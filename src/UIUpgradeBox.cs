@@ -73,6 +73,7 @@ public class UIUpgradeBox : BaseWnd
         {
             txt_grade.text = null;
             txt_condition.text = "已满级";
+            iscan = false;
             return;
         }
         // At box grade 4 or below, the dog needs only to be at least one grade above the box.
@@ -127,9 +128,10 @@ public class UIUpgradeBox : BaseWnd
             PureSingleton<DataManager>.instance.CurRole.gradebox++;
             PureSingleton<DataManager>.instance.CurRole.goldnum = PureSingleton<DataManager>.instance.CurRole.goldnum - Gold;
             PureSingleton<DataManager>.instance.UpdateMainTask(22);
-            // Re-run after the grade bump so the condition and the price apply to the next level.
-            Dispose();
             txt_grade.text = string.Format("{0}级狗箱", PureSingleton<DataManager>.instance.CurRole.gradebox + 1);
+            // Re-run after the grade bump so the condition and the price apply to the next level; at
+            // the maximum it clears the label.
+            Dispose();
             MonoSingletion<UIButten>.Instance.BoxHint();
             if(!PureSingleton<DataManager>.instance.CurRole.isupgradebox)
             {

@@ -144,13 +144,14 @@ public class LobbyMoreTests
         Assert.Contains("txt_grade \"3级狗箱\"", window);
     }
 
-    // Sets the role, opens the box window and presses upgrade; returns the toasts and hints shown.
-    static string Upgrade(DataManager data, int box, int dog, double gold)
+    // Sets the role, opens the box window and presses upgrade (presses times); returns the toasts and hints shown.
+    static string Upgrade(DataManager data, int box, int dog, double gold, int presses = 1)
     {
         data.CurRole.gradebox = box;
         data.CurRole.doggrade = dog;
         data.CurRole.goldnum = gold;
-        GameFixture.Run("click " + Lobby1 + "UILobby/bottomPanel/Btn_upgradeBox", "click " + Box + "TaskItem/Btn_Get");
+        GameFixture.Run("click " + Lobby1 + "UILobby/bottomPanel/Btn_upgradeBox");
+        for (int i = 0; i < presses; i++) GameFixture.Run("click " + Box + "TaskItem/Btn_Get");
         string shown = GameFixture.Run("show UICanvas/LevelTwo");
         GameFixture.Run("click " + Box + "Btn_close");
         return shown;
@@ -173,6 +174,10 @@ public class LobbyMoreTests
         Assert.Equal(0, data.CurRole.goldnum);
         Assert.Contains("\"已满级\"", Upgrade(data, 18, 50, 1e12));
         Assert.Equal(18, data.CurRole.gradebox);
+        // Box 17 to 18 is paid once; a second press in the same window is refused.
+        Assert.Contains("\"已满级\"", Upgrade(data, 17, 50, 3e7, 2));
+        Assert.Equal(18, data.CurRole.gradebox);
+        Assert.Equal(8e6, data.CurRole.goldnum);
     }
 
     [Fact]
