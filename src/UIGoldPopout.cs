@@ -18,6 +18,7 @@ public class UIGoldPopout : BaseWnd
     public UIGoldPopout Init(Transform disappearNote,double num=0)
     {
         BirthNote = transform.Find("note");
+        this.disappearNote = disappearNote;
         
         PureSingleton<EffectAction>.instance.ShowEffect("zhuanpan", true);
 
@@ -62,10 +63,7 @@ public class UIGoldPopout : BaseWnd
         GameObject add = PureSingleton<EffectAction>.instance.ShowEffect("jinbiyidong", true);
         
         add.transform.position = BirthNote.GetChild(0).position;
-        // Coins fly toward the shop's gold counter; this needs UIShop to be open, otherwise Get
-        // likely returns nothing to read from. The parameter of the same name in Init is not used
-        // here.
-        Transform disappearNote = WindowManager.GetInstance().Get<UIShop>().GoldNote.transform;
+        // Coins fly toward the target passed to Init.
         add.GetComponent<BezierDrawLine>().Init(1, BirthNote, disappearNote);
     }
 }
