@@ -16,7 +16,7 @@ public class BoxYaoHuang : MonoBehaviour
         boxName = this.transform.parent.name;
         if (boxName == "103")
         {
-            // Plays every 5 seconds; the timer is not cleared in OnDisable.
+            // Plays every 5 seconds, also while disabled; the timer is cleared when the box is destroyed.
             PureSingleton<TimerManager>.instance.doLoop(5000, YaoHuang);
         }else if(boxName == "惊喜箱")
         {
@@ -37,5 +37,11 @@ public class BoxYaoHuang : MonoBehaviour
     private void OnDisable()
     {
         
+    }
+
+    private void OnDestroy()
+    {
+        PureSingleton<TimerManager>.instance.clearTimer(YaoHuang);
+        PureSingleton<TimerManager>.instance.clearTimer(JInxiYaoHuang);
     }
 }
