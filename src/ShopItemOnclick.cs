@@ -21,8 +21,8 @@ public class ShopItemOnclick : MonoBehaviour
     private void ShopItem()
     {
         // Gold is checked first. With a free shelf the price is paid and a new item of item.grade
-        // is placed. With no free shelf a merge is tried instead and no gold is taken. Task 5 is
-        // updated on both paths.
+        // is placed. With no free shelf a merge is tried instead, and paid only when it merges. Task
+        // 5 is updated only when something was placed or merged.
         int i = PureSingleton<DataManager>.instance.CurRole.step;
 
         price = PureSingleton<Transition>.instance.ChangeNum(txt_showPrice.text);
@@ -38,13 +38,13 @@ public class ShopItemOnclick : MonoBehaviour
                 PureSingleton<DisposeAction>.instance.CreatItem(item.grade, position, null, false);
                 Effect();
                 PriceReduce(item.grade);
+                PureSingleton<DataManager>.instance.UpdateEveryTask(5); //更新商店购买物品任务
             }
             else
             {
                 Debug.Log(item);
                 Compound(item.cfgid);
             }
-            PureSingleton<DataManager>.instance.UpdateEveryTask(5); //更新商店购买物品任务
         }
         else
         {
@@ -77,8 +77,10 @@ public class ShopItemOnclick : MonoBehaviour
                 DBItem dBItem = PureSingleton<ZTConfig>.instance.GetDBItem(cfgid);
                 GameObject GameItem = PureSingleton<DataManager>.instance.dicInsItem[pos];
                 PureSingleton<DisposeAction>.instance.RecycleUpgrade(pos, GameItem);
+                PureSingleton<DataManager>.instance.CurRole.goldnum -= price;
                 PriceReduce(dBItem.Grade);
                 Effect();
+                PureSingleton<DataManager>.instance.UpdateEveryTask(5);
             }
             catch (System.Exception ex)
             {
