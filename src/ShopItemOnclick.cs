@@ -98,9 +98,9 @@ public class ShopItemOnclick : MonoBehaviour
     }
     private void PriceReduce(int grade)
     {
-        // Next price is the current price times 2.13, keeping only the text before the decimal
-        // point. For example, 100 becomes 213 and 150 becomes 319.
-        double d = double.Parse((price * 2.13f).ToString().Split('.')[0]);//获取商品当前价格
+        // Next price is the current price times 2.13, rounded down. For example, 100 becomes 213
+        // and 150 becomes 319.
+        double d = System.Math.Floor(price * 2.13f);//获取商品当前价格
         string priceS = PureSingleton<Transition>.instance.ChangeChinese(d);//把价格用汉语
         txt_showPrice.text = priceS;
         // Stored per grade in DicPrice.
