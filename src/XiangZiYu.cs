@@ -31,6 +31,7 @@ public class XiangZiYu : MonoBehaviour
                     {
                         if (hit.collider.tag == "reqiqiu")
                         {
+                            times = 20;
                             this.gameObject.SetActive(false);
                             // Claiming starts a 300 cooldown on the balloon timer and returns
                             // early, so the 20 s lifetime countdown is skipped for that frame.

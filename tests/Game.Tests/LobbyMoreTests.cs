@@ -68,6 +68,21 @@ public class LobbyMoreTests
     }
 
     [Fact]
+    public void ABalloonTappedLateComesBackForTwentySeconds()
+    {
+        DataManager data = Lobby(d => d.CurRole.grade = 4);
+        GameFixture.Run("wait 20"); // the first balloon is gone
+        data.reqiqiuTime = 0;
+        GameFixture.Run("wait 17"); // the next shows within 3 s and has a few seconds left
+        GameObject balloon = Find("reqiqiu(Clone)");
+        GameFixture.Run("click reqiqiu(Clone)", "click " + Rain + "Btn_close");
+        Assert.False(balloon.activeSelf);
+        data.reqiqiuTime = 0;
+        GameFixture.Run("wait 13");
+        Assert.True(balloon.activeSelf);
+    }
+
+    [Fact]
     public void TheSlotMachineBoxGivesItsPrizeAndTheAdRaisesItOneGrade()
     {
         DataManager data = Lobby(d => d.CurRole.doggrade = 5);
