@@ -112,8 +112,8 @@ public class GameControl : MonoSingletion<GameControl> {
         NewPlayerGuideStep();
         TaskReadShow.SetActive(false);
         UpdateGrade();
-        // Offline box count is allTime / SpeedTime, computed with the SpeedTime field as it stands
-        // here, because TimeReduce has not yet loaded the saved speedTime.
+        // Offline box count is allTime / DataManager.speedTime, because TimeReduce has not yet
+        // loaded it into the SpeedTime field here.
         CreatBox();//重新开启游戏，计算离线时间内的合成完成的狗架
         InitScene();
         StartGame();
@@ -793,7 +793,7 @@ public class GameControl : MonoSingletion<GameControl> {
         int sum = 0;
         if(allTime >= 5)
         {
-            sum = allTime / (int)SpeedTime;
+            sum = allTime / PureSingleton<DataManager>.instance.speedTime;
         }
         if(sum == 0)
         {
