@@ -16,8 +16,9 @@ public class LuckyDraw : MonoSingletion<LuckyDraw>
     public float AniMoveSpeed = 3;//图标移动速度
 
     /// <summary>
-    /// One entry per image, one slot apart. ArardImgArr must hold at most five images, and
-    /// _Arrcfgid at least as many ids.
+    /// One entry per image, one slot apart. ArardImgArr must hold at most four images (the five
+    /// positions make four segments, so a fifth would wrap onto the first), and _Arrcfgid at least as
+    /// many ids.
     /// </summary>
     float[] progress = new float[] { 0, 1, 2, 3, 4 };
     Vector3[] AniPosV3 = new Vector3[] { Vector3.up * 348,
