@@ -128,6 +128,7 @@ public class UIShowDog : BaseWnd
     public override void CloseWin()
     {
         AudioController.Instance.SoundPlay("CloseWin", 1);
+        PureSingleton<TimerManager>.instance.clearTimer(CreatDOG);
         // The model is a scene object, not part of the window hierarchy, so it has to be destroyed
         // here or it stays in the scene after the window closes.
         GameObject.Destroy(obj);
