@@ -30,15 +30,14 @@ public class NobilityPhoto : MonoBehaviour
 
     public void SetScroller()
     {
-        SetContentHeight();
         InitCountent();
+        SetContentHeight();
     }
 
     public void SetContentHeight()
     {
-        // Height is itemHeight × datasNum = 205 × 10 = 2050, whatever number of rows InitCountent
-        // actually creates.
-        mContentRect.sizeDelta = new Vector2(mContentRect.sizeDelta.x, itemHeight * datasNum);
+        // Height is itemHeight × the rows InitCountent created: 205 × 9 = 1845 for nine noble dogs.
+        mContentRect.sizeDelta = new Vector2(mContentRect.sizeDelta.x, itemHeight * currentItemCount);
     }
 
     /// <summary>
