@@ -176,8 +176,8 @@ public class UIShopAward : BaseWnd
     }
     /// <summary>
     /// Each animated item is destroyed and rebuilt inside the Award list, because the animated copy
-    /// carries the tweened position and scale. The "suipian" hiding from Init is not reapplied
-    /// here.
+    /// carries the tweened position and scale. The "suipian" hiding from Init is reapplied to the
+    /// first item.
     /// </summary>
     void AllShow()
     {
@@ -187,6 +187,10 @@ public class UIShopAward : BaseWnd
             GameObject.Destroy(obj1);
             obj1 = CreatItem(_award1);
             obj1.transform.SetParent(Award);
+            if (_award1.CfgId >= 3021 && _award1.CfgId <= 3050)
+            {
+                obj1.transform.Find("suipian").gameObject.SetActive(false);
+            }
         }
 
         if (obj2)
