@@ -35,7 +35,7 @@ namespace RaceGame
 				PureSingleton<DataManager>.instance.CurRole.diamondnum += num;
 				this.shengli.gameObject.SetActive(true);
 				this.shibai.gameObject.SetActive(false);
-				PureSingleton<EffectAction>.instance.CreatEffect("bisaishengli", true, 1f).transform.position = transform.Find("shengli/effectnote ").position;
+				PureSingleton<EffectAction>.instance.CreatEffect("bisaishengli", true, 1f).transform.position = transform.Find("shengli/effectnote").position;
 				string text = PureSingleton<Transition>.instance.ChangeChinese(MonoSingletion<UIRace>.Instance.awakeNum);
 				this.shengli.Find("txt_gold").GetComponent<Text>().text = string.Format("+{0}", text);
 				this.shengli.Find("DiaNum").GetComponent<Text>().text = string.Format("+{0}", num);
