@@ -348,10 +348,17 @@ public class UIChallenge : BaseWnd
 
     /// <summary>
     /// Costs 20 mood, flies a heart effect to the button, then starts the race one second later,
-    /// when the flight ends.
+    /// when the flight ends. With less than 20 mood the window closes and the race lobby sends the
+    /// player to the play screen, as its start button does.
     /// </summary>
     public void Begin(List<DBSkill> _cfgidSkill, Transform POS)
     {
+        if (DataManager.instance.CurRole.moodvalue < 20)
+        {
+            CloseWin();
+            UIRace.Instance.SelectObj();
+            return;
+        }
         skills = _cfgidSkill;
         DataManager.instance.CurRole.moodvalue -= 20;
 

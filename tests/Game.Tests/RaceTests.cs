@@ -107,6 +107,14 @@ public class RaceTests
         GameFixture.Run("click " + Bottom + "Btn_start");
         Assert.True(WindowManager._windows.ContainsKey("UIGoPlayDog"));
         Assert.False(WindowManager._windows.ContainsKey("UIChallenge"));
+
+        GameFixture.Run("click UICanvas/LevelOne/UIGoPlayDog/Btn_close");
+        data.CurRole.moodvalue = 100;
+        data.hangzangTime = 1; // the dog gets dirty with the window open: mood drops to 10
+        GameFixture.Run("click " + Bottom + "Btn_start", "wait 1.5", "click " + Challenge + "Btn_Begin");
+        Assert.Equal(10, data.CurRole.moodvalue);
+        Assert.True(WindowManager._windows.ContainsKey("UIGoPlayDog"));
+        Assert.False(WindowManager._windows.ContainsKey("UIChallenge"));
     }
 
     [Fact]
