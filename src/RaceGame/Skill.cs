@@ -205,6 +205,7 @@ namespace RaceGame
                 PureSingleton<EffectAction>.instance.DestroyEffect("xuanyun");
                 PureSingleton<EffectAction>.instance.DestroyEffect("zhadan");
                 PureSingleton<EffectAction>.instance.DestroyEffect("xiangjiaopi");
+                PureSingleton<EffectAction>.instance.DestroyEffect("dici");
             }
         }
 

@@ -161,6 +161,7 @@ public class RaceTests
 
         GameFixture.Run("wait 1.2");
         Assert.True(rival.canMove);
+        Assert.Null(HeadlessPlayer.Find("UICanvas/dici")); // the spike effect ends with the trip
         GameFixture.Run(Skill, "wait 0.1");
         Assert.False(UIRace.Instance.opponent.GetComponent<Animator>().enabled); // stunned
         Assert.Equal(1, buttons.childCount);
