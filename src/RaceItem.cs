@@ -59,6 +59,7 @@ public class RaceItem : MonoBehaviour
             }
         }
 
+        GetComponent<Button>().onClick.RemoveListener(Click);
         GetComponent<Button>().onClick.AddListener(Click);
 
         return obj;

@@ -320,21 +320,27 @@ public class UIChallenge : BaseWnd
         {
             GameObject cha = Content.GetChild(i - 1).gameObject;
             Transform note = cha.transform.Find("note");
+            // A refresh builds the rivals again on the same slots, so a slot keeps its one RaceItem.
+            RaceItem item = cha.GetComponent<RaceItem>();
+            if (item == null)
+            {
+                item = cha.AddComponent<RaceItem>();
+            }
             if (i == 1)
             {
-                cha1 = cha.AddComponent<RaceItem>().Init(DataManager.instance.DicRace[i], note);
+                cha1 = item.Init(DataManager.instance.DicRace[i], note);
             }
             else if (i == 2)
             {
-                cha2 = cha.AddComponent<RaceItem>().Init(DataManager.instance.DicRace[i], note);
+                cha2 = item.Init(DataManager.instance.DicRace[i], note);
             }
             else if (i == 3)
             {
-                cha3 = cha.AddComponent<RaceItem>().Init(DataManager.instance.DicRace[i], note);
+                cha3 = item.Init(DataManager.instance.DicRace[i], note);
             }
             else if (i == 4)
             {
-                cha4 = cha.AddComponent<RaceItem>().Init(DataManager.instance.DicRace[i], note);
+                cha4 = item.Init(DataManager.instance.DicRace[i], note);
             }
         }
         // Selects the first rival by default.

@@ -93,6 +93,7 @@ public class RaceTests
         Assert.Equal(25, data.CurRole.diamondnum);
         Assert.Equal(new[] { 395, 1000, 1605, 2610 }, new[] { data.DicRace[1].charmvalue, data.DicRace[2].charmvalue, data.DicRace[3].charmvalue, data.DicRace[4].charmvalue });
         Assert.Equal("2610", Text(Challenge + "Content/rival4/txt_value"));
+        Assert.Single(HeadlessPlayer.Find(Challenge + "Content/rival1").GetComponents<RaceItem>());
         Assert.False(HeadlessPlayer.Find(Challenge + "Btn_shuaxinDog").activeSelf);
 
         GameFixture.Run("click " + Challenge + "skill/Btn_shuaxinSkill", "click " + Challenge + "skill/Btn_shuaxinSkill");
