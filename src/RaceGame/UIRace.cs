@@ -634,8 +634,9 @@ namespace RaceGame
         public void Begin(List<DBSkill> cfgidSkill)
         {
             AudioController.Instance.SoundPlay("bisaikaipao");
-            // awakeNum is reset for each race before anything adds to it.
+            // awakeNum and the gold multiplier are reset for each race before anything adds to it.
             awakeNum = 0;
+            GoldCoefficient = 1;
            
             // Clicks are locked for the whole race and only unlocked again in RaceShengLi.
             IsCanClick = false;                 //按钮不可点击
@@ -1057,8 +1058,8 @@ namespace RaceGame
                 DBSkill skillItem = skll[i];
                 if (skillItem.CfgId == 4)
                 {//金币双倍
-                    // Item 4 gives no button; it only doubles the gold multiplier. Nothing in this
-                    // class resets the multiplier to 1 afterwards.
+                    // Item 4 gives no button; it only doubles the gold multiplier, which Begin sets
+                    // back to 1 before each race's skills.
                     GoldCoefficient = 2;
                 }
                 else

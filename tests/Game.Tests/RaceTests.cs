@@ -140,6 +140,11 @@ public class RaceTests
         Assert.Equal(5 * 120, UIRace.Instance.awakeNum);
         Assert.True(HeadlessPlayer.Find(Award + "shengli").activeSelf);
         Assert.True(rival == null); // the beaten rival leaves the track
+
+        gold = data.CurRole.goldnum; // a race with one other skill pays the lap gold once
+        GameFixture.Run("click " + Award + "shengli/Btn_close", "click " + Bottom + "Btn_start", "wait 1", "click " + Challenge + "skill/Scroll View/Viewport/Content/skill2", "wait 4.1");
+        RunToTheEnd();
+        Assert.Equal(gold + 5 * 60, data.CurRole.goldnum);
     }
 
     [Fact]
