@@ -59,6 +59,11 @@ public class RaceGameAIDog : MonoBehaviour
 
 
     }
+    // The walk loop ends with its dog, so a dog swapped out at home leaves no loop behind.
+    void OnDestroy()
+    {
+        PureSingleton<TimerManager>.instance.clearTimer(MoveBegan);
+    }
     /// <summary>
     /// 初始化AI
     /// </summary>
