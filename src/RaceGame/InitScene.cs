@@ -263,8 +263,7 @@ namespace RaceGame
             {
                 tempEffect.transform.localScale = Vector3.one * 0.04f;
             }
-            // An all-zero quaternion is assigned as the rotation.
-            tempEffect.transform.rotation = new Quaternion(0, 0, 0, 0);
+            tempEffect.transform.rotation = Quaternion.identity;
 
             return opponent;
         }

@@ -63,7 +63,7 @@ namespace RaceGame
             {
                 tempEffect.transform.localScale = Vector3.one * 0.04f;
             }
-            tempEffect.transform.rotation = new Quaternion(0, 0, 0, 0);
+            tempEffect.transform.rotation = Quaternion.identity;
         }
 
         void MyJIasu()
