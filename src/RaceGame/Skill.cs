@@ -179,8 +179,7 @@ namespace RaceGame
                 isSkill = false;
                 opponent.GetComponent<Animator>().enabled = true;
                 ShowOpponentYanWu(true);
-                // Here isshuaidao is set to true, while DongZuoSkill sets it to false.
-                _opponentAnimator.SetBool("isshuaidao", true);
+                _opponentAnimator.SetBool("isshuaidao", false);
                 _opponentAnimator.SetBool("ismove", true);
                 opponent.GetComponent<AIPath>().canMove = true;
                 PureSingleton<EffectAction>.instance.DestroyEffect("bingdong");
