@@ -300,12 +300,12 @@ public class HomeManger : MonoSingletion<HomeManger>
         ShowDialogue("好漂亮的家，我以后就住在这里汪！");
     }
     /// <summary>
-    /// No bubble is shown while the building panel is open. A new line replaces the old one, each
-    /// is removed after 5 seconds, and the rzDog anchor must exist.
+    /// No bubble is shown while the building panel is open or while no dog (the rzDog anchor) lives
+    /// here. A new line replaces the old one, and each is removed after 5 seconds.
     /// </summary>
     public void ShowDialogue(string txt)
     {
-        if (MonoSingletion<UIHome>.GetInstance().isOpenJianZhu)
+        if (MonoSingletion<UIHome>.GetInstance().isOpenJianZhu || rzDog == null)
         {
             return;
         }

@@ -213,6 +213,13 @@ public class HomeTests
     }
 
     [Fact]
+    public void AnUnhappyHomeWithNoDogYetShowsNoLine()
+    {
+        AtHome(d => { d.CurRole.step = 13; d.CurRole.rzcfgid = 0; d.CurRole.moodvalue = 10; });
+        Assert.DoesNotContain("DialogueHint", GameFixture.Run("wait 31", "show " + Home + "hint"));
+    }
+
+    [Fact]
     public void TheMoodWindowShowsTheMoodAndLeadsToThePool()
     {
         DataManager data = AtHome(d => d.CurRole.moodvalue = 40);
