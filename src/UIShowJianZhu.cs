@@ -143,6 +143,7 @@ public class UIShowJianZhu : BaseWnd
             {
                 string txt = "建筑还没解锁呢，快去解锁吧！";
                 HintCreat(txt);
+                return;
             }
             else
             {
@@ -173,7 +174,7 @@ public class UIShowJianZhu : BaseWnd
             }
         }
         // These tutorial steps advance only when the building path completes. The market path
-        // always returns earlier.
+        // and a locked building always return earlier.
         if (PureSingleton<DataManager>.instance.CurRole.step == 12)
         {
             WindowManager.GetInstance().Get<UINewPlayerMask>().CloseJianZhuconfirm();

@@ -146,7 +146,8 @@ public class GuideTests
         Assert.Equal(21, data.CurRole.step);
         Assert.Equal(4, data.intCanves); // the playground (PlayDog)
 
-        data.CurRole.isludeng = true; // set by task 28's second stage
+        data.CurRole.isludeng = true; // set by task 28's second stage, which also unlocks the lamp 3061
+        data.DicDebris[3061] = new XDebris { cfgid = 3061, debrisnum = 10, num = 1, pos = 5, type = "jz" };
         GameFixture.Run("click UICanvas/UIScene/HomeHeadPanelCanvas/HeadPanel/Btn_CloseWin", "wait 2", "click UICanvas/UIScene2/HomebottomPanelCanvas/bottomPanel/Btn_Return", "wait 2",
             "click UICanvas/LevelOne/UINewPlayerGuide/panel4/Btn", "wait 3");
         Assert.Equal(22, data.CurRole.step);
@@ -155,6 +156,18 @@ public class GuideTests
             "click UICanvas/UINewPlayerMask/temp/Btn_item", "wait 1", "click UICanvas/UINewPlayerMask/temp/Btn_Ok", "wait 1");
         Assert.Equal(23, data.CurRole.step);
         Assert.False(data.CurRole.isludeng);
+        Assert.Equal("XSjianzhu", data.DicDebris[3061].type);
+    }
+
+    [Fact]
+    public void B4AStreetLampStillLockedIsRefusedAndTheStepStays()
+    {
+        DataManager data = AtStep(22, 7);
+        GameFixture.Run("click UICanvas/UIScene1/UILobby/bottomPanel/Btn_homeland", "wait 2", "click UICanvas/LevelOne/UINewPlayerGuide/panel7/Btn", "wait 2",
+            "click UICanvas/LevelTwo/UINewPlayerMask/temp/BtnJianZhu(Clone)/Btn_icon", "wait 1", "click UICanvas/UINewPlayerMask/temp/Btn_item", "wait 1",
+            "click UICanvas/UINewPlayerMask/temp/Btn_Ok");
+        Assert.Contains("建筑还没解锁呢，快去解锁吧！", GameFixture.Run("show UICanvas/LevelTwo/UIHint"));
+        Assert.Equal(22, data.CurRole.step);
     }
 
     [Fact]
