@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using RaceGame;
 
 /// <summary>
-/// Mood window: each care button loads the PlayDog scene with a different jzid.
+/// Mood window: each care button loads the PlayDog scene at its own building (jzid) and page.
 /// </summary>
 public class UIXingQing : BaseWnd
 {
@@ -116,8 +116,9 @@ public class UIXingQing : BaseWnd
         }
         else
         {
-            // jzid 3 is the same value GoShiWu sets, so both buttons open the same PlayDog mode.
+            // jzid 3 is the canteen, as GoShiWu sets; PlayIndex 4 opens it on the medicine page.
             PureSingleton<DataManager>.instance.jzid = 3;
+            PureSingleton<DataManager>.instance.PlayIndex = 4;
             PureSingleton<DataManager>.instance.intCanves = 4;
             PureSingleton<TimerManager>.instance.clearAllTimer();
             PoolManager.Instance.ClearPool();

@@ -1,3 +1,4 @@
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using HeadlessPlayer = UnityEngine.Headless.Player;
@@ -84,7 +85,8 @@ public class PlayDogTests
     public void MedicineFruitAndBeefLiftMoodTo60And80And100AndAreRefusedWhenItIsHighEnough()
     {
         DataManager data = Enter("Btn_yaopin", 30, 3031, 3031, 3032, 3032, 3033);
-        GameFixture.Run("click " + Window + "UIPlayDog/BtnPaging/Btn_YaoPin", Pills + "1/Btn_item", "wait 5");
+        Assert.Equal(1, HeadlessPlayer.Find(Window + "UIPlayDog/YaoPin").GetComponent<CanvasGroup>().alpha); // the medicine page, not the food page
+        GameFixture.Run(Pills + "1/Btn_item", "wait 5");
         Assert.Equal(60, data.CurRole.moodvalue);
         GameFixture.Run(Pills + "2/Btn_item", "wait 5");
         Assert.Equal(80, data.CurRole.moodvalue);
