@@ -59,7 +59,8 @@ public class UIAddCat : BaseWnd
 
         Btn_OK.onClick.AddListener(CloseWin);
         Btn_Share.onClick.AddListener(OnShareClick);
-        // Adds a handler on every Init; only a successful share closes the window.
+        // Adds a handler on every Init and CloseWin removes it; only a successful share closes the
+        // window.
         shareSdk.shareHandler += ShareResultHandler;
         return this;
     }
@@ -101,8 +102,10 @@ public class UIAddCat : BaseWnd
     /// </summary>
     public override void CloseWin()
     {
-        // Also closes the Black overlay and stops the zhuanpan effect started in Init.
+        // Also closes the Black overlay and stops the zhuanpan effect and share handler started in
+        // Init.
         AudioController.Instance.SoundPlay("CloseWin", 1f);
+        shareSdk.shareHandler -= ShareResultHandler;
         GameObject.Destroy(model);
         WindowManager.GetInstance().Close<Black>();
         WindowManager.GetInstance().Close<UIAddCat>();

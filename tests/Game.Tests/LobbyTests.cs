@@ -162,6 +162,7 @@ public class LobbyTests
 
         GameFixture.Run("click UICanvas/UIAddCat/Btn_Share");
         Assert.False(WindowManager._windows.ContainsKey("UIAddCat"));
+        Assert.Null(UnityEngine.Headless.Player.Find("Launcher").GetComponent<ShareSDK>().shareHandler); // the closed window no longer listens
     }
 
     [Fact]
