@@ -156,9 +156,9 @@ public class UINewPlayerMask : BaseWnd
     //关闭引导
     public void CloseXiangceGuide()
     {
-        // Returns the button with no sibling index, so it lands last among its siblings instead of
-        // back at index 3.
+        // Returns the button to index 3, where XiangceGuide took it from.
         Btn_price.SetParent(WindowManager.GetInstance().Get<UICatPhotoes>().Content.GetChild(0));
+        Btn_price.SetSiblingIndex(3);
         CloseWin();
         // Both this and the gold shop close set step 10, which Init does not handle, so the next
         // guide must be started from elsewhere.
@@ -511,6 +511,7 @@ public class UINewPlayerMask : BaseWnd
     {
         //将按钮还回去
         Btn_item.transform.SetParent(zhuangxiu);
+        Btn_item.transform.SetSiblingIndex(3);
         //在任务窗口上显示点击引导
         confirm = WindowManager.GetInstance().Get<UIShowJianZhu>().Btn_Ok.transform;
         confirm.transform.SetParent(temp);
