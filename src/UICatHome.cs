@@ -378,17 +378,16 @@ public class UICatHome : BaseWnd
     /// </summary>
     private void YingCang()
     {
-        // Any change in the scroll value hides both popups. value is only updated while a popup is
-        // showing, so a scroll made while both are hidden still counts as a change the next time a
-        // popup appears.
+        // Any change in the scroll value hides both popups. value follows every change, so a scroll
+        // made while both are hidden does not hide the next popup that appears.
         if (Math.Abs(bar.value-value)>0)
         {
             if (des.activeInHierarchy == true || desLeft.activeInHierarchy==true)
             {
                 des.gameObject.SetActive(false);
                 desLeft.gameObject.SetActive(false);
-                value = bar.value;
             }
+            value = bar.value;
         }
     }
 
