@@ -15,6 +15,7 @@ public class UIJianKang : BaseWnd
         txt_hint = transform.Find("txt_hint").GetComponent<Text>();
         // txt_debuffer is shown only by ShowState, and only when mood is below 20.
         txt_debuffer = transform.Find("txt_debuffer");
+        ShowState();
         transform.Find("Btn_chiyao").GetComponent<Button>().onClick.AddListener(GoChiYao);
         return this;
     }
