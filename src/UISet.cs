@@ -173,8 +173,7 @@ public class UISet : BaseWnd
         {
             ani.enabled = true;
             AnimatorClipInfo[] myAniInfo = ani.GetCurrentAnimatorClipInfo(0);
-            // With no clip info the default struct is used, and its clip may be null when Play
-            // reads its name.
+            // With no clip info the default struct is used; its clip is null, so nothing is played.
             AnimatorClipInfo myAni = new AnimatorClipInfo();
             if (myAniInfo.Length > 0)
             {
@@ -182,7 +181,10 @@ public class UISet : BaseWnd
             }
             ani.StartPlayback();
             ani.speed = speed;
-            ani.Play(myAni.clip.name, 0, speed < 0 ? 1 : 0);
+            if (myAni.clip != null)
+            {
+                ani.Play(myAni.clip.name, 0, speed < 0 ? 1 : 0);
+            }
         }
     }
 }
