@@ -38,8 +38,10 @@ public class HomeItemOnClick : MonoBehaviour
         select = this.transform.Find("Btn_ruzhuzhong/select");
         txt_ruzhu = this.transform.Find("Btn_ruzhuzhong/txt_ruzhu").GetComponent<Text>();
         this.transform.Find("icon_item").GetComponent<Image>().sprite = LoadSprite(_dBItem.CfgId + "");
-        // Clears old icon handlers so calling Init again does not stack ShowItem calls.
+        // Clears old icon and move-in handlers so calling Init again does not stack ShowItem and
+        // OnclickRuZhu calls, nor leave a locked entry able to move in.
         Btn_item.onClick.RemoveAllListeners();
+        this.transform.Find("Btn_ruzhuzhong").GetComponent<Button>().onClick.RemoveAllListeners();
         if (isjiedsuo == false)
         {
             // RuzhuState is 0 for locked, 1 for in the home and 2 for unlocked but not in the
