@@ -204,7 +204,7 @@ public class HomeManger : MonoSingletion<HomeManger>
         if (rzDog)
         {
             rzDog.gameObject.SetActive(isshow);
-            if( (PureSingleton<DataManager>.instance.CurRole.rzcfgid %2) ==0 )
+            if(PureSingleton<DataManager>.instance.CurRole.rzcfgid < 1100 && (PureSingleton<DataManager>.instance.CurRole.rzcfgid %2) ==0 )
             {
                 rzDog.GetComponent<Animator>().SetBool("isidle2", true);
             }
