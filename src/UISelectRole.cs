@@ -123,12 +123,12 @@ public class UISelectRole : BaseWnd
     {
         string source = "震南洛栩嘉光琛潇闻鹏宇斌威汉火科技梦琪忆柳之召腾飞慕青问兰尔岚元香初夏沛菡傲珊曼文乐菱痴珊恨玉惜香寒新柔语蓉海安夜蓉涵柏水桃醉蓝春语琴从彤傲晴语菱碧彤元霜怜梦紫寒妙彤曼易南莲紫翠雨寒易烟如萱若南寻真晓亦向珊慕灵以蕊寻雁映易雪柳孤岚笑霜海云凝天沛珊寒云冰旋宛儿绿真盼晓霜碧凡夏菡曼香若烟半梦雅绿冰蓝灵槐平安书翠翠风香巧代云梦曼幼翠友巧听寒梦柏醉易访旋亦玉凌萱访卉怀亦笑蓝春翠靖柏夜蕾冰夏梦松书雪乐枫念薇靖雁寻春恨山从寒忆香觅波静曼凡旋以亦念露芷蕾千帅新波代真新蕾雁玉冷卉紫千琴恨天傲芙盼山怀蝶冰山柏翠萱恨松问旋南白易问筠如霜半芹丹珍冰彤亦寒寒雁怜云寻文乐丹翠柔谷山之瑶冰露尔珍谷雪乐萱涵菡海莲傲蕾青槐洛冬易梦惜雪宛海之柔夏青妙菡春竹痴梦紫蓝晓巧幻柏元风冰枫访蕊南春芷蕊凡蕾凡柔安蕾天荷含玉书雅琴书瑶春雁从安夏槐念芹怀萍代曼幻珊谷丝秋翠白晴海露代荷含玉书蕾听访琴灵雁秋春雪青乐瑶含烟涵双平蝶雅蕊傲之灵薇绿春含蕾梦蓉初丹听听蓉语芙夏彤凌瑶忆翠幻灵怜菡紫南依珊妙竹访烟怜蕾映寒友绿冰萍惜霜凌香芷蕾雁卉迎梦元柏代萱紫真千青凌寒紫安寒安怀蕊秋荷涵雁以山凡梅盼曼翠彤谷新巧冷安千萍冰烟雅友绿南松诗云飞风寄灵书芹幼蓉以蓝笑寒忆寒秋烟芷巧水香映之醉波幻莲夜山芷卉向彤小玉幼";
         string FirstName, SecondName, ThirdName, FourthName;
-        // The int Random.Range excludes its upper bound, so the final character of source is never
-        // picked.
-        FirstName = source[Random.Range(0, source.Length - 1)] + "";
-        SecondName = source[Random.Range(0, source.Length - 1)] + "";
-        ThirdName = source[Random.Range(0, source.Length - 1)] + "";
-        FourthName = source[Random.Range(0, source.Length - 1)] + "";
+        // The int Random.Range excludes its upper bound, so source.Length lets every character of
+        // source be picked.
+        FirstName = source[Random.Range(0, source.Length)] + "";
+        SecondName = source[Random.Range(0, source.Length)] + "";
+        ThirdName = source[Random.Range(0, source.Length)] + "";
+        FourthName = source[Random.Range(0, source.Length)] + "";
         return string.Format("{0}{1}{2}{3}", FirstName, SecondName, ThirdName, FourthName);
     }
 }
