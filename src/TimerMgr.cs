@@ -70,7 +70,7 @@ public class TimerMgr : MonoBehaviour
     /// 生成唯一的计时器,如果计时器已经存在则取出，如果没有则重新生成
     /// </summary>
     /// <param name="timerName">计时器标识</param>
-    public static TimerMgr GetIGobalnstance(string timerName)
+    public static TimerMgr GetGlobalInstance(string timerName)
     {
         // Named timers are shared and live across scene loads; asking again with the same name
         // returns the existing one, or a new one where that one was destroyed when it ended.
