@@ -55,7 +55,7 @@ public class TimerMgr : MonoBehaviour
                 }
                 if (!_isRepeate)
                 {
-                    MyResult();
+                    EndTimer();
                 }
                 else
                 {
@@ -105,7 +105,7 @@ public class TimerMgr : MonoBehaviour
     /// <summary>
     /// 设置当前计时为结束状态
     /// </summary>
-    private void MyResult()
+    private void EndTimer()
     {
         _isTimer = false;
         _isEnd = true;
