@@ -4,7 +4,7 @@
 public class Timer : MonoSingletion<Timer>
 {
     float ctime;
-    private bool trun;
+    private bool pairFound;
     private void Update()
     {
         ctime += UnityEngine.Time.deltaTime;
@@ -236,8 +236,8 @@ public class Timer : MonoSingletion<Timer>
 
                         iFromTilIndex = itemFrom.pos;
                         iToTilIndex = itemTo.pos;
-                        trun = true;
-                        // Leaves only the inner loop; trun then stops the outer loop at the first
+                        pairFound = true;
+                        // Leaves only the inner loop; pairFound then stops the outer loop at the first
                         // match.
                         break;
 
@@ -245,14 +245,14 @@ public class Timer : MonoSingletion<Timer>
 
                 }
 
-                if (trun) { break; }
+                if (pairFound) { break; }
             }
 
-            if (trun)
+            if (pairFound)
             {
                 PureSingleton<DisposeAction>.instance.Compound(iFromTilIndex, objburrowA, iToTilIndex, objburrowB);
-                // trun is a field, so clearing it lets the next call start fresh.
-                trun = false;
+                // pairFound is a field, so clearing it lets the next call start fresh.
+                pairFound = false;
             }
         }
     }
