@@ -32,27 +32,27 @@ public class WinPopout
     {
         win.localScale = new Vector3(0.3f, 0.3f, 0.3f);
         win.DOScale(new Vector3(1.05f, 1.05f, 1.05f),0.3f);
-        TimerManager.instance.doOnce<Transform>(300, InactivePanel,win);
+        TimerManager.instance.doOnce<Transform>(300, BounceDown,win);
     }
 
-    private void InactivePanel(Transform win)
+    private void BounceDown(Transform win)
     {
-        TimerManager.instance.clearTimer<Transform>(InactivePanel);
+        TimerManager.instance.clearTimer<Transform>(BounceDown);
         win.DOScale(new Vector3(0.95f, 0.95f, 0.95f), 0.1f);
-        TimerManager.instance.doOnce<Transform>(100, InactivePanel2, win);
+        TimerManager.instance.doOnce<Transform>(100, BounceUp, win);
     }
 
-    private void InactivePanel2(Transform win)
+    private void BounceUp(Transform win)
     {
-        TimerManager.instance.clearTimer<Transform>(InactivePanel2);
+        TimerManager.instance.clearTimer<Transform>(BounceUp);
         win.DOScale(new Vector3(1.05f, 1.05f, 1.05f), 0.05f);
-        TimerManager.instance.doOnce<Transform>(50, InactivePanel3, win);
+        TimerManager.instance.doOnce<Transform>(50, BounceSettle, win);
     }
 
 
-    private void InactivePanel3(Transform win)
+    private void BounceSettle(Transform win)
     {
-        TimerManager.instance.clearTimer<Transform>(InactivePanel3);
+        TimerManager.instance.clearTimer<Transform>(BounceSettle);
         win.DOScale(new Vector3(1f, 1f, 1f), 0.05f);
     }
 
