@@ -22,18 +22,18 @@ public class Transition : PureSingleton<Transition>
 
         string gold = goldNum.ToString("F0");
 
-        int a = gold.Length;
+        int digitCount = gold.Length;
 
         float numOut = float.Parse(gold);
 
         // Amounts under five digits after rounding are shown whole with no unit.
-        if (a < 5)
+        if (digitCount < 5)
         {
             stringBuilder.Append(goldNum);
 
             return stringBuilder.ToString();
         }
-        else if (a < 9)
+        else if (digitCount < 9)
         {
             digit = CutOut(numOut, 10000);
 
@@ -42,7 +42,7 @@ public class Transition : PureSingleton<Transition>
             stringBuilder.Append(num);
             stringBuilder.Append("万");
         }
-        else if (a < 13)
+        else if (digitCount < 13)
         {
             digit = CutOut(numOut, 100000000);
 
@@ -51,7 +51,7 @@ public class Transition : PureSingleton<Transition>
             stringBuilder.Append(num);
             stringBuilder.Append("亿");
         }
-        else if (a < 17)
+        else if (digitCount < 17)
         {
             digit = CutOut(numOut, 1000000000000);
 
@@ -60,7 +60,7 @@ public class Transition : PureSingleton<Transition>
             stringBuilder.Append(num);
             stringBuilder.Append("兆");
         }
-        else if (a < 21)
+        else if (digitCount < 21)
         {
             digit = CutOut(numOut, 10000000000000000);
 
