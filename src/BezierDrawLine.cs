@@ -30,10 +30,10 @@ public class BezierDrawLine : MonoSingletion<BezierDrawLine>
             {
                 wayPoint.Add(item.position);
             }
-            var array = wayPoint.Select(u => u).ToArray();
+            var path = wayPoint.Select(u => u).ToArray();
             // CatmullRom passes through every waypoint; SetLookAt(0) turns the object along the
             // path. Duration 1.1 s with a 1.5 s return timer leaves a short pause at the end.
-            transform.DOPath(array, 1.10f, PathType.CatmullRom, PathMode.Ignore, 50).SetOptions(false, AxisConstraint.None, AxisConstraint.None).SetLookAt(0);
+            transform.DOPath(path, 1.10f, PathType.CatmullRom, PathMode.Ignore, 50).SetOptions(false, AxisConstraint.None, AxisConstraint.None).SetLookAt(0);
             // After 1500 ms this object goes back to the pool, so it must have come from
             // PoolManager.
             PureSingleton<TimerManager>.instance.doOnce(1500, Delay);
@@ -53,8 +53,8 @@ public class BezierDrawLine : MonoSingletion<BezierDrawLine>
             {
                 wayPoint.Add(target.position);
             }
-            var array = wayPoint.Select(u => u).ToArray();
-            transform.DOPath(array, 0.60f, PathType.CatmullRom, PathMode.Ignore, 50).SetOptions(false, AxisConstraint.None, AxisConstraint.None);
+            var path = wayPoint.Select(u => u).ToArray();
+            transform.DOPath(path, 0.60f, PathType.CatmullRom, PathMode.Ignore, 50).SetOptions(false, AxisConstraint.None, AxisConstraint.None);
             transform.DOScale(Vector3.one, 0.60f);
             // The 600 ms timer matches the 0.6 s path, so the coin burst appears as the move ends
             // at _target.
@@ -75,8 +75,8 @@ public class BezierDrawLine : MonoSingletion<BezierDrawLine>
             {
                 wayPoint.Add(target.position);
             }
-            var array = wayPoint.Select(u => u).ToArray();
-            transform.DOPath(array, 0.60f, PathType.CatmullRom, PathMode.Ignore, 50).SetOptions(false, AxisConstraint.None, AxisConstraint.None);
+            var path = wayPoint.Select(u => u).ToArray();
+            transform.DOPath(path, 0.60f, PathType.CatmullRom, PathMode.Ignore, 50).SetOptions(false, AxisConstraint.None, AxisConstraint.None);
 
             transform.DOScale(Vector3.one, 0.60f);
         }
@@ -92,8 +92,8 @@ public class BezierDrawLine : MonoSingletion<BezierDrawLine>
             {
                 wayPoint.Add(target.position);
             }
-            var array = wayPoint.Select(u => u).ToArray();
-            transform.DOPath(array, 0.8f, PathType.CatmullRom, PathMode.Ignore, 50).SetOptions(false, AxisConstraint.None, AxisConstraint.None);
+            var path = wayPoint.Select(u => u).ToArray();
+            transform.DOPath(path, 0.8f, PathType.CatmullRom, PathMode.Ignore, 50).SetOptions(false, AxisConstraint.None, AxisConstraint.None);
 
             // The 800 ms timer matches the 0.8 s path, so mood is added and the heart removed on
             // arrival.
@@ -109,8 +109,8 @@ public class BezierDrawLine : MonoSingletion<BezierDrawLine>
             // note is required here; the path has just two points, start and note.
             wayPoint.Add(note.position);
 
-            var array = wayPoint.Select(u => u).ToArray();
-            transform.DOPath(array, 1f, PathType.CatmullRom, PathMode.Ignore, 100).SetOptions(false, AxisConstraint.None, AxisConstraint.None).SetLookAt(0);
+            var path = wayPoint.Select(u => u).ToArray();
+            transform.DOPath(path, 1f, PathType.CatmullRom, PathMode.Ignore, 100).SetOptions(false, AxisConstraint.None, AxisConstraint.None).SetLookAt(0);
 
             // Fires as the 1 s path finishes.
             PureSingleton<TimerManager>.instance.doOnce(1000, RaceJInbiMove);
@@ -122,9 +122,9 @@ public class BezierDrawLine : MonoSingletion<BezierDrawLine>
             wayPoint.Add(transform.position);
             wayPoint.Add(note.position);
 
-            var array = wayPoint.Select(u => u).ToArray();
+            var path = wayPoint.Select(u => u).ToArray();
             // No follow-up timer for this layer; the object stays where the 2.5 s path ends.
-            transform.DOPath(array, 2.5f, PathType.CatmullRom, PathMode.Ignore, 100).SetOptions(false, AxisConstraint.None, AxisConstraint.None).SetLookAt(0);
+            transform.DOPath(path, 2.5f, PathType.CatmullRom, PathMode.Ignore, 100).SetOptions(false, AxisConstraint.None, AxisConstraint.None).SetLookAt(0);
         }
     }
 
