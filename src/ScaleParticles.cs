@@ -33,7 +33,7 @@ public class ScaleParticles : MonoBehaviour
         // Design aspect is 0.5625; a 1080x2340 screen gives 0.4615 / 0.5625 ≈ 0.82 and shrinks
         // particles. Wider screens keep scale 1.
         float designedAspect = 720.0f / 1280.0f;
-        float realityAspect = (float)Screen.width / (float)Screen.height;
+        float realityAspect = (float)Screen.width / Screen.height;
         float aspectFactor = realityAspect / designedAspect;
 
         int index = 0;
