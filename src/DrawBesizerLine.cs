@@ -67,7 +67,7 @@ public class DrawBesizerLine : MonoBehaviour
         lineRender.positionCount = lineLenth;//设置点数
         for (int i = 0; i < lineLenth; i++)
         {
-            float rate = (float)i / (float)lineLenth;//返回运动距离的比例
+            float rate = (float)i / lineLenth;//返回运动距离的比例
                                                      //获取这个比例下的贝塞尔点
             Vector3 pixel = Interp(bezierPoint, rate);
             lineRender.SetPosition(i, pixel);//连线
