@@ -49,7 +49,7 @@ public class Test_DrawLine : MonoBehaviour
         for (int i = 0; i < pointCount; i++)
         {
             // With no child waypoints, this throws on p[0].
-            Vector3 pos = Bezier((float)i / (float)(pointCount - 1), wayPoint);
+            Vector3 pos = Bezier((float)i / (pointCount - 1), wayPoint);
 
             linePointList.Add(pos);
         }
