@@ -19,7 +19,7 @@ public static class GTTools
     /// <summary>
     /// Whole seconds from before to now (callers count the offline time in seconds).
     /// </summary>
-    public static int GetSubMinutes(DateTime now, DateTime before)
+    public static int GetSubSeconds(DateTime now, DateTime before)
     {
         return (int)(now - before).TotalSeconds;
     }

@@ -519,15 +519,15 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         }
         comeback = false;
         System.DateTime time = GTTools.StringToTime(PureSingleton<DataManager>.instance.CurRole.leavetime);
-        int submiutes = GTTools.GetSubMinutes(System.DateTime.Now, time);
-        if (submiutes>8 * 60 * 60)
+        int subSeconds = GTTools.GetSubSeconds(System.DateTime.Now, time);
+        if (subSeconds>8 * 60 * 60)
         {
-            submiutes = 8 * 60 * 60;
+            subSeconds = 8 * 60 * 60;
         }
-        if (submiutes>5*60)
+        if (subSeconds>5*60)
         {
             WindowManager.GetInstance().CloseAllCloseWin();
-            double value = PureSingleton<DataManager>.instance.CurRole.earnings * submiutes / 3d * 0.1f;
+            double value = PureSingleton<DataManager>.instance.CurRole.earnings * subSeconds / 3d * 0.1f;
             MonoSingletion<GlobalManager>.Instance.OpenUIComeBackt(value);
         }
         PureSingleton<DataManager>.instance.UpDateTime();
