@@ -97,8 +97,8 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         }
         else
         {
-            List<XRole> XRole = JsonMapper.ToObject<List<XRole>>(request.downloadHandler.text);
-            PureSingleton<DataManager>.instance.DictRanking = XRole;
+            List<XRole> ranking = JsonMapper.ToObject<List<XRole>>(request.downloadHandler.text);
+            PureSingleton<DataManager>.instance.DictRanking = ranking;
         }
         if (!PureSingleton<DataManager>.instance.isFirstLogon)
         {
@@ -128,24 +128,24 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         }
         else
         {
-            List<XTask> ItemBoxLists = JsonMapper.ToObject<List<XTask>>(request.downloadHandler.text);
+            List<XTask> tasks = JsonMapper.ToObject<List<XTask>>(request.downloadHandler.text);
             Dictionary<int, XTask> lstTask = new Dictionary<int, XTask>();
             if (PureSingleton<DataManager>.instance.isFirstLogon)
             {
-                for (int i = 0; i < ItemBoxLists.Count; i++)
+                for (int i = 0; i < tasks.Count; i++)
                 {
                     if (i <= 10)
                     {
-                        PureSingleton<DataManager>.instance.DicTask[ItemBoxLists[i].taskid] = ItemBoxLists[i];
+                        PureSingleton<DataManager>.instance.DicTask[tasks[i].taskid] = tasks[i];
                     }
                 }
 
             }
             else
             {
-                foreach (XTask gift in ItemBoxLists)
+                foreach (XTask task in tasks)
                 {
-                    lstTask.Add(gift.taskid, gift);
+                    lstTask.Add(task.taskid, task);
                 }
                 PureSingleton<DataManager>.instance.DicTask = lstTask;
 
@@ -177,14 +177,14 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         }
         else
         {
-            List<XPrice> ItemBox = JsonMapper.ToObject<List<XPrice>>(request.downloadHandler.text);
-            if (ItemBox != null)
+            List<XPrice> prices = JsonMapper.ToObject<List<XPrice>>(request.downloadHandler.text);
+            if (prices != null)
             {
-                foreach (XPrice gift in ItemBox)
+                foreach (XPrice price in prices)
                 {
-                    if (!PureSingleton<DataManager>.instance.DicPrice.ContainsKey(gift.grade))
+                    if (!PureSingleton<DataManager>.instance.DicPrice.ContainsKey(price.grade))
                     {
-                        PureSingleton<DataManager>.instance.DicPrice.Add(gift.grade, gift);
+                        PureSingleton<DataManager>.instance.DicPrice.Add(price.grade, price);
                     }
                 }
             }
@@ -214,10 +214,10 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         }
         else
         {
-            List<XItem> XItem = JsonMapper.ToObject<List<XItem>>(request.downloadHandler.text);
-            if (XItem != null)
+            List<XItem> items = JsonMapper.ToObject<List<XItem>>(request.downloadHandler.text);
+            if (items != null)
             {
-                foreach (XItem item in XItem)
+                foreach (XItem item in items)
                 {
                     PureSingleton<DataManager>.instance.DicProItems.Add(item.cfgid, item);
                 }
@@ -248,8 +248,8 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         }
         else
         {
-            List<int> lstTask = JsonMapper.ToObject<List<int>>(request.downloadHandler.text);
-            PureSingleton<DataManager>.instance.selfRanking = lstTask;
+            List<int> selfRanking = JsonMapper.ToObject<List<int>>(request.downloadHandler.text);
+            PureSingleton<DataManager>.instance.selfRanking = selfRanking;
             if (!PureSingleton<DataManager>.instance.isFirstLogon)
             {
                 PostSelfTime(PureSingleton<DataManager>.instance.CurRole.roleid);
@@ -279,10 +279,10 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         }
         else
         {
-            XTime Time = JsonMapper.ToObject<XTime>(request.downloadHandler.text);
-            if (Time != null)
+            XTime xTime = JsonMapper.ToObject<XTime>(request.downloadHandler.text);
+            if (xTime != null)
             {
-                PureSingleton<DataManager>.instance.xTime = Time;
+                PureSingleton<DataManager>.instance.xTime = xTime;
             }
             if (!PureSingleton<DataManager>.instance.isFirstLogon)
             {
@@ -312,10 +312,10 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         }
         else
         {
-            XWeekUpdate Time = JsonMapper.ToObject<XWeekUpdate>(request.downloadHandler.text);
-            if (Time != null)
+            XWeekUpdate xWeekUpdate = JsonMapper.ToObject<XWeekUpdate>(request.downloadHandler.text);
+            if (xWeekUpdate != null)
             {
-                PureSingleton<DataManager>.instance.xWeekUpdate = Time;
+                PureSingleton<DataManager>.instance.xWeekUpdate = xWeekUpdate;
             }
             if (!PureSingleton<DataManager>.instance.isFirstLogon)
             {
@@ -345,10 +345,10 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         }
         else
         {
-            XDayUpdate Time = JsonMapper.ToObject<XDayUpdate>(request.downloadHandler.text);
-            if (Time != null)
+            XDayUpdate xDayUpdate = JsonMapper.ToObject<XDayUpdate>(request.downloadHandler.text);
+            if (xDayUpdate != null)
             {
-                PureSingleton<DataManager>.instance.xDayUpdate = Time;
+                PureSingleton<DataManager>.instance.xDayUpdate = xDayUpdate;
             }
             if (!PureSingleton<DataManager>.instance.isFirstLogon)
             {
@@ -378,10 +378,10 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         }
         else
         {
-            List<XDebris> XDebris = JsonMapper.ToObject<List<XDebris>>(request.downloadHandler.text);
-            if (XDebris != null)
+            List<XDebris> debris = JsonMapper.ToObject<List<XDebris>>(request.downloadHandler.text);
+            if (debris != null)
             {
-                foreach (XDebris item in XDebris)
+                foreach (XDebris item in debris)
                 {
                     PureSingleton<DataManager>.instance.DicDebris.Add(item.cfgid, item);
                 }
@@ -411,10 +411,10 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         }
         else
         {
-            List<XRace> lstTask = JsonMapper.ToObject<List<XRace>>(request.downloadHandler.text);
-            if (lstTask != null)
+            List<XRace> races = JsonMapper.ToObject<List<XRace>>(request.downloadHandler.text);
+            if (races != null)
             {
-                foreach (XRace item in lstTask)
+                foreach (XRace item in races)
                 {
                     PureSingleton<DataManager>.instance.DicRace.Add(item.pos, item);
                 }
@@ -444,10 +444,10 @@ public class HTTPDate : MonoSingletion<HTTPDate>
         }
         else
         {
-            List<XShiChang> lstTask = JsonMapper.ToObject<List<XShiChang>>(request.downloadHandler.text);
-            if (lstTask != null)
+            List<XShiChang> shiChangs = JsonMapper.ToObject<List<XShiChang>>(request.downloadHandler.text);
+            if (shiChangs != null)
             {
-                foreach (XShiChang item in lstTask)
+                foreach (XShiChang item in shiChangs)
                 {
                     if (!PureSingleton<DataManager>.instance.DicShiChange.ContainsKey(item.cfgid))
                     {
