@@ -557,14 +557,14 @@ public class HTTPDate : MonoSingletion<HTTPDate>
     }
     public void SendXJiaZi()
     {
-        List<XItem> lstTask = new List<XItem>();
+        List<XItem> items = new List<XItem>();
         foreach (KeyValuePair<int, XItem> item in PureSingleton<DataManager>.instance.DicItem)
         {
-            lstTask.Add(item.Value);
+            items.Add(item.Value);
         }
       
 
-        var jsonStr = JsonMapper.ToJson(lstTask);
+        var jsonStr = JsonMapper.ToJson(items);
         StartCoroutine(PostRequestJiaZi(HTTPDate.BaseUrl + "item/update/" + jsonStr));
     }
     IEnumerator PostRequestJiaZi(string _postData)
@@ -619,12 +619,12 @@ public class HTTPDate : MonoSingletion<HTTPDate>
     }
     public void SendXPrice()
     {
-        List<XPrice> lstTask = new List<XPrice>();
+        List<XPrice> prices = new List<XPrice>();
         foreach (KeyValuePair<int, XPrice> item in PureSingleton<DataManager>.instance.DicPrice)
         {
-            lstTask.Add(item.Value);
+            prices.Add(item.Value);
         }
-        var jsonStr = JsonMapper.ToJson(lstTask);
+        var jsonStr = JsonMapper.ToJson(prices);
         MonoSingletion<VungleAd>.GetInstance().DebugLog("发送价格信息..." + jsonStr);
         StartCoroutine(PostRequestXPrice(HTTPDate.BaseUrl + "price/update/" + jsonStr));
     }
@@ -653,12 +653,12 @@ public class HTTPDate : MonoSingletion<HTTPDate>
 
     public void SendBag()
     {
-        List<XItem> lstTask = new List<XItem>();
+        List<XItem> items = new List<XItem>();
         foreach (KeyValuePair<int, XItem> item in PureSingleton<DataManager>.instance.DicProItems)
         {
-            lstTask.Add(item.Value);
+            items.Add(item.Value);
         }
-        var jsonStr = JsonMapper.ToJson(lstTask);
+        var jsonStr = JsonMapper.ToJson(items);
         MonoSingletion<VungleAd>.GetInstance().DebugLog("发送背包信息..." + jsonStr);
         StartCoroutine(PostRequestBag(HTTPDate.BaseUrl + "backpack/update/" + jsonStr));
     }
@@ -770,12 +770,12 @@ public class HTTPDate : MonoSingletion<HTTPDate>
     }
     public void SendXDebris()
     {
-        List<XDebris> lstTask = new List<XDebris>();
+        List<XDebris> debris = new List<XDebris>();
         foreach (KeyValuePair<int, XDebris> item in PureSingleton<DataManager>.instance.DicDebris)
         {
-            lstTask.Add(item.Value);
+            debris.Add(item.Value);
         }
-        var jsonStr = JsonMapper.ToJson(lstTask);
+        var jsonStr = JsonMapper.ToJson(debris);
         StartCoroutine(PostRequestXDebris(HTTPDate.BaseUrl + "debris/update/" + jsonStr));
     }
     IEnumerator PostRequestXDebris(string _postData)
@@ -802,12 +802,12 @@ public class HTTPDate : MonoSingletion<HTTPDate>
     }
     public void SendXRace()
     {
-        List<XRace> lstTask = new List<XRace>();
+        List<XRace> races = new List<XRace>();
         foreach (KeyValuePair<int, XRace> item in PureSingleton<DataManager>.instance.DicRace)
         {
-            lstTask.Add(item.Value);
+            races.Add(item.Value);
         }
-        var jsonStr = JsonMapper.ToJson(lstTask);
+        var jsonStr = JsonMapper.ToJson(races);
         StartCoroutine(PostRequestXRuzhu(HTTPDate.BaseUrl + "race/update/" + jsonStr));
     }
     IEnumerator PostRequestXRuzhu(string _postData)
@@ -832,12 +832,12 @@ public class HTTPDate : MonoSingletion<HTTPDate>
     }
     public void SendXShichang()
     {
-        List<XShiChang> lstTask = new List<XShiChang>();
+        List<XShiChang> shiChangs = new List<XShiChang>();
         foreach (KeyValuePair<int, XShiChang> item in PureSingleton<DataManager>.instance.DicShiChange)
         {
-            lstTask.Add(item.Value);
+            shiChangs.Add(item.Value);
         }
-        var jsonStr = JsonMapper.ToJson(lstTask);
+        var jsonStr = JsonMapper.ToJson(shiChangs);
         StartCoroutine(PostRequestXShichang(HTTPDate.BaseUrl + "shichang/update/" + jsonStr));
     }
     IEnumerator PostRequestXShichang(string _postData)
