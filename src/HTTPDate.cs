@@ -808,9 +808,9 @@ public class HTTPDate : MonoSingletion<HTTPDate>
             races.Add(item.Value);
         }
         var jsonStr = JsonMapper.ToJson(races);
-        StartCoroutine(PostRequestXRuzhu(HTTPDate.BaseUrl + "race/update/" + jsonStr));
+        StartCoroutine(PostRequestXRace(HTTPDate.BaseUrl + "race/update/" + jsonStr));
     }
-    IEnumerator PostRequestXRuzhu(string _postData)
+    IEnumerator PostRequestXRace(string _postData)
     {
 
         using (UnityWebRequest webRequest = new UnityWebRequest(_postData, "POST"))
