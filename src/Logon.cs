@@ -64,7 +64,7 @@ public class Logon : MonoSingletion<Logon>  {
         paobu.gameObject.SetActive(true);
         dog.gameObject.SetActive(true);
         dog.GetComponent<Animator>().SetBool("ismove", true);
-        texiao=GameObject.Instantiate(Resources.Load<GameObject>("Effects/loding")) as GameObject;
+        texiao=GameObject.Instantiate(Resources.Load<GameObject>("Effects/loding"));
         texiao.transform.SetParent(UICanves);
         texiao.transform.localScale = Vector3.one;//设置大小为1
 
