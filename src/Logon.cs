@@ -177,13 +177,12 @@ public class Logon : MonoSingletion<Logon>  {
         // login. Fail is logged, and any other state does nothing.
         if(state == ResponseState.Success)
         {
-            var data2 = ssdk.GetAuthInfo(PlatformType.QQ);
-            var json = MiniJSON.jsonEncode(data2);
+            var authInfo = ssdk.GetAuthInfo(PlatformType.QQ);
+            var json = MiniJSON.jsonEncode(authInfo);
             var jsondata = JsonMapper.ToObject(json);//获取用户数据
-            string useid = jsondata["userID"].ToString();//登录的qq唯一标志用户id
+            string UserId = jsondata["userID"].ToString();//登录的qq唯一标志用户id
             LoginButton.gameObject.SetActive(false);
             //QQ登录
-            string UserId = useid;//useid
             GetInfor(HTTPDate.BaseUrl + "role/qq/" + UserId, UserId);
             return;
         }
