@@ -28,7 +28,7 @@ public class UINewPlayerMask : BaseWnd
     private Transform Btn_Get;
     private Transform Btn_jianzhushop;
     private GameObject jianzushop;
-    private Transform UIJianZhuTuBiao;
+    private Transform btnJianZhu;
     private Transform Btn_item;
     private Transform zhuangxiu;
     private Transform confirm;
@@ -266,12 +266,12 @@ public class UINewPlayerMask : BaseWnd
         Click.gameObject.SetActive(true);
         // The mask lifts child 1 of the icon window and then aims at that child's own child 1, so
         // the bubble prefab must keep that order.
-        UIJianZhuTuBiao = WindowManager.GetInstance().Get<UIJianZhuTuBiao>().transform.GetChild(1);
-        UIJianZhuTuBiao.transform.SetParent(temp);
-        UIJianZhuTuBiao.transform.SetSiblingIndex(0);
+        btnJianZhu = WindowManager.GetInstance().Get<UIJianZhuTuBiao>().transform.GetChild(1);
+        btnJianZhu.transform.SetParent(temp);
+        btnJianZhu.transform.SetSiblingIndex(0);
 
         //按钮点击处为当前位置
-        Click.position = UIJianZhuTuBiao.GetChild(1).transform.position;
+        Click.position = btnJianZhu.GetChild(1).transform.position;
         GameObject effect = PureSingleton<EffectAction>.instance.ShowEffect("yindaodianji", true);
         effect.transform.position = Click.position + offect;
 
@@ -288,7 +288,7 @@ public class UINewPlayerMask : BaseWnd
     {
         // Returning the bubble without a sibling index moves it to the end of the icon window's
         // children, which can change its draw order.
-        UIJianZhuTuBiao.SetParent(WindowManager.GetInstance().Get<UIJianZhuTuBiao>().transform);
+        btnJianZhu.SetParent(WindowManager.GetInstance().Get<UIJianZhuTuBiao>().transform);
         CloseWin();
         // Waits 300 timer units for the decoration window to open before the next mask looks up
         // its content.
@@ -453,12 +453,12 @@ public class UINewPlayerMask : BaseWnd
     {
         Click.gameObject.SetActive(true);
         // Same as the build bubble, but using child 5 of the icon window for the street lamp.
-        UIJianZhuTuBiao = WindowManager.GetInstance().Get<UIJianZhuTuBiao>().transform.GetChild(5);
-        UIJianZhuTuBiao.transform.SetParent(temp);
-        UIJianZhuTuBiao.transform.SetSiblingIndex(0);
+        btnJianZhu = WindowManager.GetInstance().Get<UIJianZhuTuBiao>().transform.GetChild(5);
+        btnJianZhu.transform.SetParent(temp);
+        btnJianZhu.transform.SetSiblingIndex(0);
 
         //按钮点击处为当前位置
-        Click.position = UIJianZhuTuBiao.GetChild(1).transform.position;
+        Click.position = btnJianZhu.GetChild(1).transform.position;
         GameObject effect = PureSingleton<EffectAction>.instance.ShowEffect("yindaodianji", true);
         effect.transform.position = Click.position + offect;
         WindowManager.GetInstance().Close<UINewPlayerGuide>();
@@ -470,7 +470,7 @@ public class UINewPlayerMask : BaseWnd
     /// </summary>
     public void OpenludengQiPao()
     {
-        UIJianZhuTuBiao.SetParent(WindowManager.GetInstance().Get<UIJianZhuTuBiao>().transform);
+        btnJianZhu.SetParent(WindowManager.GetInstance().Get<UIJianZhuTuBiao>().transform);
         CloseWin();
         // Same 300 delay as the build flow, giving the decoration window time to fill before
         // GuideClickLuDeng looks up its content.
