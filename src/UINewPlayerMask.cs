@@ -297,8 +297,7 @@ public class UINewPlayerMask : BaseWnd
     private void OpShow()
     {
         // Opens a new mask for the follow-up step, since CloseWin has already closed this one.
-        UINewPlayerMask uINewPlayerMask = WindowManager.GetInstance().Open<UINewPlayerMask>();
-        uINewPlayerMask.ShowJIanZhuGuide();
+        WindowManager.GetInstance().Open<UINewPlayerMask>().ShowJIanZhuGuide();
     }
     /// <summary>
     /// 建造引导点击装修tippy
@@ -478,8 +477,7 @@ public class UINewPlayerMask : BaseWnd
     }
     private void OpenUI()
     {
-        UINewPlayerMask uINewPlayerMask = WindowManager.GetInstance().Open<UINewPlayerMask>();
-        uINewPlayerMask.GuideClickLuDeng();
+        WindowManager.GetInstance().Open<UINewPlayerMask>().GuideClickLuDeng();
     }
     /// <summary>
     /// 引导点击替换路灯
