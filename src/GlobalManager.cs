@@ -69,8 +69,7 @@ public class GlobalManager : MonoSingletion<GlobalManager>
 
     public void OpenUIComeBackt(double s)
     {
-        UIComeBack uiComeBack = WindowManager.GetInstance().Open<UIComeBack>(null);
-        uiComeBack.Init(s);
+        WindowManager.GetInstance().Open<UIComeBack>(null).Init(s);
     }
     public void ErrorHint(string hint)
     {
