@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class UIManHua : BaseWnd {
 
-    private Button Onclick;
+    private Button Btn_tiaoguo;
 
     private Transform cartoon;
     private Transform Enter;
@@ -18,9 +18,9 @@ public class UIManHua : BaseWnd {
     {
         Enter = transform.GetChild(4);
         cartoon = transform.Find("cartoon");
-        Onclick = transform.Find("Btn_tiaoguo").GetComponent<Button>();
+        Btn_tiaoguo = transform.Find("Btn_tiaoguo").GetComponent<Button>();
         AudioController.Instance.BGMPlay("ManHuaMusic", 0.2f);
-        Onclick.onClick.AddListener(CloseWin);
+        Btn_tiaoguo.onClick.AddListener(CloseWin);
         PureSingleton<TimerManager>.instance.doOnce(26000, new Handler(CloseWin));
     }
 
@@ -28,7 +28,7 @@ public class UIManHua : BaseWnd {
     {
         Enter.gameObject.SetActive(true);
         cartoon.gameObject.SetActive(false);
-        Onclick.gameObject.SetActive(false);
+        Btn_tiaoguo.gameObject.SetActive(false);
         // Clears the 26 s timer so a skip does not run the close path a second time.
         PureSingleton<TimerManager>.instance.clearTimer(new Handler(CloseWin));
         PureSingleton<TimerManager>.instance.doOnce(2000, new Handler(EnterGame));
