@@ -171,7 +171,7 @@ public class VungleAd : MonoSingletion<VungleAd>
 
         else if (PureSingleton<DataManager>.instance.FinishedEvent == 18) { WindowManager.GetInstance().Get<UIShop>().OnAdFinishedJiaSu(); }
 
-        else if(PureSingleton<DataManager>.instance.FinishedEvent == 19)
+        else if(PureSingleton<DataManager>.instance.FinishedEvent == DataManager.EventFinished.ShiChang)
         {
             // ShichangItem must have been assigned by the screen that started the ad.
             PureSingleton<DataManager>.instance.ShichangItem.OnAdFinished();
