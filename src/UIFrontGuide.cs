@@ -90,9 +90,9 @@ public class UIFrontGuide : BaseWnd
         // Stops the previous guide clip so voice lines never overlap. GuideAudio keeps the name of
         // the clip now playing.
         AudioController.Instance.SoundStop(DataManager.instance.GuideAudio);
-        string mes = GetMan(DataManager.instance.CurRole.rolemodel) + "_Guide_" + step;
-        AudioController.Instance.SoundPlay(mes, 1);
-        DataManager.instance.GuideAudio = mes;
+        string clip = GetMan(DataManager.instance.CurRole.rolemodel) + "_Guide_" + step;
+        AudioController.Instance.SoundPlay(clip, 1);
+        DataManager.instance.GuideAudio = clip;
     }
 
     /// <summary>
@@ -112,9 +112,9 @@ public class UIFrontGuide : BaseWnd
         Guide_dialogue.GetChild(2).gameObject.SetActive(true);
         DisposeAction.instance.GuideMan();
         DisposeAction.instance.CreatItem(1, 2);
-        string mes = GetMan(DataManager.instance.CurRole.rolemodel) + "_Guide_huanying";
-        AudioController.Instance.SoundPlay(mes, 1);
-        DataManager.instance.GuideAudio = mes;
+        string clip = GetMan(DataManager.instance.CurRole.rolemodel) + "_Guide_huanying";
+        AudioController.Instance.SoundPlay(clip, 1);
+        DataManager.instance.GuideAudio = clip;
     }
 
     /// <summary>
@@ -148,9 +148,9 @@ public class UIFrontGuide : BaseWnd
         black.GetComponent<Guide>().Init(Btn_Speed.gameObject, 150);
 
         AudioController.Instance.SoundStop(DataManager.instance.GuideAudio);
-        string mes = GetMan(DataManager.instance.CurRole.rolemodel) + "_Guide_dianji";
-        AudioController.Instance.SoundPlay(mes, 1);
-        DataManager.instance.GuideAudio = mes;
+        string clip = GetMan(DataManager.instance.CurRole.rolemodel) + "_Guide_dianji";
+        AudioController.Instance.SoundPlay(clip, 1);
+        DataManager.instance.GuideAudio = clip;
     }
 
     /// <summary>
