@@ -64,7 +64,7 @@ public class GameControl : MonoSingletion<GameControl> {
         InitUI();
         // Every 6000 ms the current state is pushed to the server through QuitApp, not only when
         // the app exits.
-        PureSingleton<TimerManager>.instance.doLoop(6000, new Handler(SendData));
+        PureSingleton<TimerManager>.instance.doLoop(6000, SendData);
         PureSingleton<DataManager>.instance.intCanves = 1;
         Screen.sleepTimeout = -1;
         PureSingleton<EffectAction>.instance.InitEffect(UICanvas);
@@ -190,10 +190,10 @@ public class GameControl : MonoSingletion<GameControl> {
 	{
         // Three timers run from here: income every 3 s, the gold and diamond text every 100 ms,
         // and auto-opening every 500 ms.
-        PureSingleton<TimerManager>.instance.doLoop(3000, new Handler(Earnings));
-        PureSingleton<TimerManager>.instance.doLoop(100, new Handler(UpdateNum));
-        PureSingleton<TimerManager>.instance.doLoop(500, new Handler(Automatic));
-        Btn_Speed.onClick.AddListener(new UnityEngine.Events.UnityAction(TimeOnclick));
+        PureSingleton<TimerManager>.instance.doLoop(3000, Earnings);
+        PureSingleton<TimerManager>.instance.doLoop(100, UpdateNum);
+        PureSingleton<TimerManager>.instance.doLoop(500, Automatic);
+        Btn_Speed.onClick.AddListener(TimeOnclick);
 	}
     /// <summary>
     /// 时间减少
@@ -237,7 +237,7 @@ public class GameControl : MonoSingletion<GameControl> {
         if(PureSingleton<DataManager>.instance.xiangziyuTime == 0)
         {
             PureSingleton<DataManager>.instance.xiangziyuTime = -1;
-            PureSingleton<TimerManager>.instance.clearTimer(new Handler(XiangZiYuStart));
+            PureSingleton<TimerManager>.instance.clearTimer(XiangZiYuStart);
         }
          
 		// When the shelves are full the countdown stops and resets its display, so no box is
@@ -584,7 +584,7 @@ public class GameControl : MonoSingletion<GameControl> {
     public void StartXiangziyu()
     {
         CountDown.gameObject.SetActive(true);
-        PureSingleton<TimerManager>.instance.doLoop(1000, new Handler(XiangZiYuStart));
+        PureSingleton<TimerManager>.instance.doLoop(1000, XiangZiYuStart);
     }
     private void ShowCountDown()
     {
@@ -777,7 +777,7 @@ public class GameControl : MonoSingletion<GameControl> {
     /// </summary>
     private void CreatTaskSort()
     {
-        GameObject taskSort = Instantiate(Resources.Load<GameObject>("UI/TaskSort")) as GameObject;
+        GameObject taskSort = Instantiate(Resources.Load<GameObject>("UI/TaskSort"));
         taskSort.transform.SetParent(UIScene1.Find("hint/taskSortNote"));
         taskSort.transform.localPosition = Vector3.zero;
         taskSort.transform.localScale = Vector3.one;
