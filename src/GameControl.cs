@@ -531,9 +531,9 @@ public class GameControl : MonoSingletion<GameControl> {
 
     public void GeZiPosition()
     {
-        StartCoroutine(ShowA());
+        StartCoroutine(DelayedJiaZiPosition());
     }
-    IEnumerator ShowA()
+    IEnumerator DelayedJiaZiPosition()
     {
         yield return new WaitForSeconds(0.7f);
         PureSingleton<DisposeAction>.instance.JiaZiPositiom();
@@ -705,7 +705,7 @@ public class GameControl : MonoSingletion<GameControl> {
             return;
         }
 
-        bool a = true;
+        bool noPair = true;
         for(int i =1;i<= PureSingleton<DataManager>.instance.DicItem.Count;i++)
         {
             if (PureSingleton<DataManager>.instance.DicItem[i].cfgid < 1000)
@@ -723,14 +723,14 @@ public class GameControl : MonoSingletion<GameControl> {
                 {
                     if (item1.cfgid == item2.cfgid && item1!= item2)
                     {
-                        a = false;
+                        noPair = false;
                         break;
                     }
 
                 }
             }
         }
-        if (a)
+        if (noPair)
         {
             PureSingleton<DataManager>.instance.HintTime = 15;
             MonoSingletion<UIButten>.Instance.DogHint("狗架已满，快去相册买狗进行合并吧！");
