@@ -185,7 +185,7 @@ public class UIButten : MonoSingletion<UIButten>
         ShowTime();
 
         // The 1000 ms loop keeps running until LoadScence clears all timers.
-        PureSingleton<TimerManager>.instance.doLoop(1000, new Handler(ShowTime));
+        PureSingleton<TimerManager>.instance.doLoop(1000, ShowTime);
 
         JieSuoBtn();
 
@@ -202,7 +202,7 @@ public class UIButten : MonoSingletion<UIButten>
         // the login flag.
         if (PureSingleton<DataManager>.instance.isDengLu)
         {
-			PureSingleton<EffectAction>.instance.CreatEffectOnce("zhuanchangKAI", 0 + 0.9f, true);
+			PureSingleton<EffectAction>.instance.CreatEffectOnce("zhuanchangKAI", 0.9f, true);
         }
         else PureSingleton<DataManager>.instance.isDengLu = true;
     }
@@ -482,8 +482,7 @@ public class UIButten : MonoSingletion<UIButten>
         if (PureSingleton<DataManager>.instance.hechengtime > 0)
         {
             AudioController.Instance.SoundPlay("错误提示音");
-            string str = "自动合成中...";
-            PureSingleton<PopUpWindows>.instance.Hint(str, UICanvas);
+            PureSingleton<PopUpWindows>.instance.Hint("自动合成中...", UICanvas);
         }
         else
         {
@@ -510,8 +509,7 @@ public class UIButten : MonoSingletion<UIButten>
         if (PureSingleton<DataManager>.instance.doublegoldtime > 0)
         {
             AudioController.Instance.SoundPlay("错误提示音");
-            string str = "双倍金币中...";
-            PureSingleton<PopUpWindows>.instance.Hint(str, UICanvas);
+            PureSingleton<PopUpWindows>.instance.Hint("双倍金币中...", UICanvas);
         }
         else
         {
@@ -664,7 +662,7 @@ public class UIButten : MonoSingletion<UIButten>
 
     void Ball()
     {
-        PureSingleton<TimerManager>.instance.clearTimer(new Handler(Ball));
+        PureSingleton<TimerManager>.instance.clearTimer(Ball);
         Muen.DOMove(new Vector3(location.position.x, location.position.y, location.position.z), 0.2f);
         shade.GetComponent<Button>().enabled = true;
     }
@@ -690,8 +688,7 @@ public class UIButten : MonoSingletion<UIButten>
         if (PureSingleton<DataManager>.instance.CurRole.step <= 10 || PureSingleton<DataManager>.instance.CurRole.doggrade < 6)
         {
             AudioController.Instance.SoundPlay("错误提示音");
-            string str = "升级至六级狗狗可以解锁";
-            PureSingleton<PopUpWindows>.instance.Hint(str, UICanvas);
+            PureSingleton<PopUpWindows>.instance.Hint("升级至六级狗狗可以解锁", UICanvas);
         }
         else
         {
@@ -732,8 +729,7 @@ public class UIButten : MonoSingletion<UIButten>
         if (PureSingleton<DataManager>.instance.CurRole.step < 15 || PureSingleton<DataManager>.instance.CurRole.doggrade < 7)
         {
             AudioController.Instance.SoundPlay("错误提示音");
-            string str = "升级至七级狗狗可以解锁";
-            PureSingleton<PopUpWindows>.instance.Hint(str, UICanvas);
+            PureSingleton<PopUpWindows>.instance.Hint("升级至七级狗狗可以解锁", UICanvas);
         }
         else
         {
