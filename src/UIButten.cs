@@ -773,7 +773,7 @@ public class UIButten : MonoSingletion<UIButten>
     /// The object is hidden through its CanvasGroup rather than deactivated, so it stays active but
     /// cannot be seen or clicked.
     /// </summary>
-    void Show(GameObject conceal)
+    void Hide(GameObject conceal)
     {
         conceal.GetComponent<CanvasGroup>().alpha = 0;
         conceal.GetComponent<CanvasGroup>().interactable = false;
