@@ -84,12 +84,12 @@ public class DisposeAction: PureSingleton<DisposeAction>
         Transform _transform = GameObject.Instantiate(Resources.Load<GameObject>("Prefab/Gezi")).transform;
         JiaZi = GameObject.Instantiate(Resources.Load<GameObject>("Prefab/JiaZi")).transform;
         _transform.SetParent(parent);
-        _transform.localScale = Vector3.one * (float)PureSingleton<DataManager>.instance.CurRole.size;
+        _transform.localScale = Vector3.one * PureSingleton<DataManager>.instance.CurRole.size;
         _transform.position = parent.position;
         Transform _scene = scene.transform;
         
         JiaZi.SetParent(_scene);
-        JiaZi.localScale = Vector3.one * (float)PureSingleton<DataManager>.instance.CurRole.size;
+        JiaZi.localScale = Vector3.one * PureSingleton<DataManager>.instance.CurRole.size;
         
         JiaZi.localPosition = new Vector3(-1.06f,-3.17f,0f);
         shanLeft = _scene.Find("shanLeft");
@@ -346,7 +346,7 @@ public class DisposeAction: PureSingleton<DisposeAction>
         string num = PureSingleton<Transition>.instance.ChangeChinese(goldNum);
         cloneGo.GetComponent<Gold>().Init(num,grade,dog);
         cloneGo.transform.SetParent(GoldCanvas);
-        cloneGo.transform.localScale = Vector3.one * (float)PureSingleton<DataManager>.instance.CurRole.size;
+        cloneGo.transform.localScale = Vector3.one * PureSingleton<DataManager>.instance.CurRole.size;
         PureSingleton<DataManager>.instance.dicGold[pos] = cloneGo;
         return cloneGo;
     }
@@ -669,7 +669,7 @@ public class DisposeAction: PureSingleton<DisposeAction>
         curexp += num;
         float maxexp = PureSingleton<ZTConfig>.instance.DicExp[curGrade].Exp;
         // Uses a strict comparison, so landing exactly on the maximum does not level up.
-        if ((float)curexp > maxexp)
+        if (curexp > maxexp)
         {
             // The carry-over is the gain minus the room left on the slider, not on the stored
             // experience. For example: max 100, slider 90, gain 30 gives new experience 30 − 10 =
