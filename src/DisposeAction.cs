@@ -1034,7 +1034,7 @@ public class DisposeAction: PureSingleton<DisposeAction>
     /// Grade and pos are read from the second item after it is pooled, so the merged pet appears in
     /// the target slot. Experience for the old grade is added 600 ms later.
     /// </summary>
-    void UpDog(GameObject first, GameObject second,Vector3 vector3)
+    void UpDog(GameObject first, GameObject second,Vector3 mergePos)
     {
         //释放合成的对象
         PoolManager.Instance.UnSpawn(first);
@@ -1054,7 +1054,7 @@ public class DisposeAction: PureSingleton<DisposeAction>
             AudioController.Instance.SoundPlay("hecheng",0.8f);
             // The merge effect sits 10 units toward the camera from the merge point and disappears
             // after 1000 ms.
-            effectHeCheng.transform.position = vector3+1*offset;
+            effectHeCheng.transform.position = mergePos+1*offset;
             effectHeCheng.GetComponent<DelayDisappear>().Init(1000);
         }
     }
@@ -1218,14 +1218,14 @@ public class DisposeAction: PureSingleton<DisposeAction>
     /// Marks every other slot with the same cfgid. It assumes DicItem keys run from 1 to Count with
     /// no gaps.
     /// </summary>
-    public void ShowCanPos(int cfgid, GameObject @object)
+    public void ShowCanPos(int cfgid, GameObject dragged)
     {
         jiaziEffect = Resources.Load<GameObject>("SpecialEffects/goujiafazhen");
         for (int i=1; i<=PureSingleton<DataManager>.instance.DicItem.Count;i++)
         {
             XItem xItem = PureSingleton<DataManager>.instance.DicItem[i];
             GameObject go = PureSingleton<DataManager>.instance.dicInsItem[xItem.pos];
-            if (xItem.cfgid ==cfgid&&go!=@object)
+            if (xItem.cfgid ==cfgid&&go!=dragged)
             {
                 //出现相同cfgid显示特效
                 GameObject _go = PoolManager.Instance.Spawn(jiaziEffect);
