@@ -81,11 +81,11 @@ public class DisposeAction: PureSingleton<DisposeAction>
      /// <param name="scene"></param>
     public Transform InitShowSheif(int num,Transform parent,GameObject scene)
     {
-        Transform _transform = GameObject.Instantiate(Resources.Load<GameObject>("Prefab/Gezi")).transform;
+        Transform gezi = GameObject.Instantiate(Resources.Load<GameObject>("Prefab/Gezi")).transform;
         JiaZi = GameObject.Instantiate(Resources.Load<GameObject>("Prefab/JiaZi")).transform;
-        _transform.SetParent(parent);
-        _transform.localScale = Vector3.one * PureSingleton<DataManager>.instance.CurRole.size;
-        _transform.position = parent.position;
+        gezi.SetParent(parent);
+        gezi.localScale = Vector3.one * PureSingleton<DataManager>.instance.CurRole.size;
+        gezi.position = parent.position;
         Transform _scene = scene.transform;
         
         JiaZi.SetParent(_scene);
@@ -97,17 +97,17 @@ public class DisposeAction: PureSingleton<DisposeAction>
         shu = _scene.Find("shu");
         fanchuan = _scene.Find("fanchuan");
         
-        ShelfRoot = _transform;
+        ShelfRoot = gezi;
         
         // Runs for all 30 slots, hidden or not, so every jiaziList entry and position is set and
         // AddShelf can later just activate a slot.
         for (int i = 1; i <= 30; i++)
         {
-            Transform transform = _transform.GetChild(i);
+            Transform slot = gezi.GetChild(i);
             Transform posTransform = JiaZi.GetChild(i).GetChild(0);
             if (i<=num)
             {
-                transform.gameObject.SetActive(true);
+                slot.gameObject.SetActive(true);
                 JiaZi.GetChild(i).gameObject.SetActive(true);
                 //判断加阻是否带有电线
                 if (i == 14)
@@ -119,17 +119,17 @@ public class DisposeAction: PureSingleton<DisposeAction>
             }
             else
             {
-                transform.gameObject.SetActive(false);
+                slot.gameObject.SetActive(false);
                 JiaZi.GetChild(i).gameObject.SetActive(false);
             }
-            jiaziList[i] = _transform.GetChild(i).GetChild(0).gameObject;
+            jiaziList[i] = gezi.GetChild(i).GetChild(0).gameObject;
             // Each slot takes its world position from the first child of the matching frame child.
-            transform.position = posTransform.position;
+            slot.position = posTransform.position;
         }
         // Applies the layout for the saved shelf count without tweening, so a loaded game with 13
         // or more slots starts already shrunk.
         Shrink(false);
-        return _transform;
+        return gezi;
     }
 
     /// <summary>
