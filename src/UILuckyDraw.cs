@@ -11,7 +11,7 @@ public class UILuckyDraw : BaseWnd
 {
     public int[] _Arrcfgid = new int[4];
     private int _pos;
-    int grade;
+    int cfgid;
     private Transform Btn_ShengJi;
     private Transform Btn_OK;
     public UILuckyDraw Init(int pos)
@@ -35,12 +35,12 @@ public class UILuckyDraw : BaseWnd
         // 5, so ids 1003 to 1004; with no gap, num 2 and max 3 give only 1002.
         int num = PureSingleton<DataManager>.instance.CurRole.gradebox + 1;
         int max = 0;
-        int yunuli = PureSingleton<DataManager>.instance.CurRole.doggrade - PureSingleton<DataManager>.instance.CurRole.gradebox;        //看新等级距盒子等级还相差几级
-        if (yunuli >= 2)
+        int gradeGap = PureSingleton<DataManager>.instance.CurRole.doggrade - PureSingleton<DataManager>.instance.CurRole.gradebox;        //看新等级距盒子等级还相差几级
+        if (gradeGap >= 2)
         {
             max = num + 2;
         }
-        else if (yunuli == 1)
+        else if (gradeGap == 1)
         {
             max = num + 1;
         }
@@ -55,14 +55,14 @@ public class UILuckyDraw : BaseWnd
             _Arrcfgid[i] = 1000 + UnityEngine.Random.Range(num, max);
         }
         // Only the first rolled id is granted; the other three go to the reel display.
-        grade = _Arrcfgid[0];
+        cfgid = _Arrcfgid[0];
     }
 
     public void ShowName()
     {
         transform.GetChild(0).gameObject.SetActive(true);                    //选择奖品框
         transform.GetChild(1).gameObject.SetActive(true);            //奖品帧
-        transform.Find("txt_ItemName").GetComponent<Text>().text = PureSingleton<ZTConfig>.instance.GetDBItem(grade).ItemName;
+        transform.Find("txt_ItemName").GetComponent<Text>().text = PureSingleton<ZTConfig>.instance.GetDBItem(cfgid).ItemName;
         Btn_ShengJi.gameObject.SetActive(true);
         Btn_OK.gameObject.SetActive(true);
     }
@@ -71,7 +71,7 @@ public class UILuckyDraw : BaseWnd
     {
         MonoSingletion<LuckyDraw>.Instance.CloseWIn();
         // The id minus 1000 is the grade passed on, so the grade bump from the ad applies here.
-        PureSingleton<DisposeAction>.instance.CreatItem(grade - 1000, _pos,null);
+        PureSingleton<DisposeAction>.instance.CreatItem(cfgid - 1000, _pos,null);
         WindowManager.GetInstance().Close<Black>();
         WindowManager.GetInstance().Close<UILuckyDraw>();
     }
@@ -88,7 +88,7 @@ public class UILuckyDraw : BaseWnd
     public void OnAdFinished()
     {
         // The ad reward raises the granted item by one grade, then closing grants it.
-        grade++;        //这是计算更新多少级
+        cfgid++;        //这是计算更新多少级
         CloseWin();
     }
 }
