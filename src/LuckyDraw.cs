@@ -57,10 +57,10 @@ public class LuckyDraw : MonoSingletion<LuckyDraw>
         {
             return;  
         } 
-        var axister = Time.deltaTime * AniMoveSpeed;
+        var step = Time.deltaTime * AniMoveSpeed;
         for (int i = 0; i < ArardImgArr.Length; i++)
         {
-            progress[i] += axister;
+            progress[i] += step;
             ArardImgArr[i].transform.localPosition = MovePosition(i);
         }
     }
