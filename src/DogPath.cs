@@ -11,7 +11,7 @@ public class DogPath : MonoSingletion<DogPath>
     public Transform[] gos;
     // 方向编号
     private int i = 0;
-    private float des;
+    private float distance;
     private GameObject model;
 public void Init(Transform[] _gos , GameObject _model)
     {
@@ -28,9 +28,9 @@ public void Init(Transform[] _gos , GameObject _model)
         
          // Distance is taken before the move, so the switch to the next waypoint happens one frame
          // after arrival.
-         des = Vector3.Distance(model.transform.position, gos[i].position);
+         distance = Vector3.Distance(model.transform.position, gos[i].position);
         model.transform.position = Vector3.MoveTowards(model.transform.position, gos[i].position, Time.deltaTime * speed);
-        if (des < 0.1f && i < gos.Length - 1)
+        if (distance < 0.1f && i < gos.Length - 1)
         {
             i++;
         }
