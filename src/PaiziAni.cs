@@ -12,8 +12,8 @@ public class PaiziAni : MonoBehaviour
     {
         // Random.Range with ints excludes 5, giving 1 to 4; values 3 and 4 play the sign, so each
         // 3 s tick has a 50% chance.
-        int a = Random.Range(1, 5);
-        if (a > 2)
+        int roll = Random.Range(1, 5);
+        if (roll > 2)
         {
             Animation.Play("lubiao");
         }
