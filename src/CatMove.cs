@@ -125,9 +125,9 @@ public class CatMove : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
         {
             if (go.tag.Equals("Grid"))
             {
-                int ngopar = int.Parse(go.transform.name);
+                int gridShelfNum = int.Parse(go.transform.name);
                 // Shelf numbers held in useInt are refused as drop targets.
-                if (DisposeAction.instance.useInt[0] == ngopar || DisposeAction.instance.useInt[1] == ngopar)
+                if (DisposeAction.instance.useInt[0] == gridShelfNum || DisposeAction.instance.useInt[1] == gridShelfNum)
                 {
                     SetParentAndPosition(transform, nowParent);
                     isRaycastLocationValid = true;
@@ -135,14 +135,14 @@ public class CatMove : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
                 }
                 // An occupied slot, with a non-null dicInsItem entry, refuses the drop. An empty
                 // slot takes the pet.
-                if (DataManager.instance.dicInsItem[ngopar] != null)
+                if (DataManager.instance.dicInsItem[gridShelfNum] != null)
                 {
                     SetParentAndPosition(transform, nowParent);
                     isRaycastLocationValid = true;
                 }
                 else
                 {
-                    DisposeAction.instance.ChangePosition(ShelfNum, this.gameObject, ngopar);
+                    DisposeAction.instance.ChangePosition(ShelfNum, this.gameObject, gridShelfNum);
                 }
             }
             //交换
