@@ -55,7 +55,7 @@ public class DogAnimator : MonoSingletion<DogAnimator>
             model.transform.rotation = Quaternion.Euler(7, -155, 0);
         }
     }
-    private float ChangePosition(Transform pos)
+    private float ScreenY(Transform pos)
     {
         return camera.WorldToScreenPoint(pos.position).y;
     }
