@@ -5,7 +5,7 @@ public class UIAmendNickName : BaseWnd
 {
     InputField InputName;
 
-    UIPlayerInfor PlayerName;
+    UIPlayerInfor playerInfor;
 
     public Text txt_explain;
 
@@ -13,9 +13,9 @@ public class UIAmendNickName : BaseWnd
     /// Caches the input and explanation text and wires the buttons; call once per window, or the
     /// listeners stack up.
     /// </summary>
-    public UIAmendNickName Init(UIPlayerInfor PlayerName)
+    public UIAmendNickName Init(UIPlayerInfor playerInfor)
     {
-        this.PlayerName = PlayerName;
+        this.playerInfor = playerInfor;
         InputName = transform.Find("NickName").GetComponent<InputField>();
         txt_explain = transform.Find("txt_explain").GetComponent<Text>();
         transform.Find("Btn_Close").GetComponent<Button>().onClick.AddListener(CloseWin);
@@ -38,7 +38,7 @@ public class UIAmendNickName : BaseWnd
             return;
         }
         txt_explain.text = "恭喜修改昵称成功！";
-        PlayerName.txt_NickName.text = InputName.text;
+        playerInfor.txt_NickName.text = InputName.text;
         // The label, the stored role and the game display are all updated with the same text.
         PureSingleton<DataManager>.instance.CurRole.nickname = InputName.text;
         MonoSingletion<GameControl>.Instance.Shownickname();
