@@ -4,26 +4,26 @@ using System;
 
 public class CreatCat : MonoBehaviour
 {
-    private CatObj GetCatObj;
+    private CatObj catObj;
     Vector3 offset = new Vector3(0,0,-10);
     void Start ()
     {
-        GetCatObj = gameObject.GetComponent<CatObj>();
+        catObj = gameObject.GetComponent<CatObj>();
         transform.GetComponent<Button>().onClick.AddListener(OpenBox);
     }
     /// <summary>
-    /// Opens the tapped item by its type. It is also called from the auto-opener, so GetCatObj is
+    /// Opens the tapped item by its type. It is also called from the auto-opener, so catObj is
     /// fetched here if Start hasn't run yet.
     /// </summary>
     public void OpenBox()
     {
-        if(GetCatObj == null)
+        if(catObj == null)
         {
-            GetCatObj = gameObject.GetComponent<CatObj>();
+            catObj = gameObject.GetComponent<CatObj>();
         }
-        string type = GetCatObj.type;//道具类型
-        int m_Pos = GetCatObj.pos;//道具位置
-        int cfgid = GetCatObj.cfgid;//道具对应表格的ID
+        string type = catObj.type;//道具类型
+        int m_Pos = catObj.pos;//道具位置
+        int cfgid = catObj.cfgid;//道具对应表格的ID
         if (type == "Box")
         {
             if (PureSingleton<DataManager>.instance.intCanves == 1)
