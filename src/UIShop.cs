@@ -792,8 +792,8 @@ public class UIShop : BaseWnd
     {
         stringBuilder.Clear();
         Countdown--;
-        int n = (int)(Countdown / 60);
-        int s = (int)(Countdown - 60 * n);
+        int n = Countdown / 60;
+        int s = Countdown - 60 * n;
         stringBuilder.Append(n.ToString("D2")).Append(":").Append(s.ToString("D2"));
         return stringBuilder.ToString();
     }
@@ -806,9 +806,9 @@ public class UIShop : BaseWnd
     {
         stringBuilder.Clear();
         Countdown--;
-        int hour = (int)(Countdown / 3600);
-        int minute = (int)((Countdown - hour * 3600) / 60);
-        int sec = (int)(Countdown - (60 * hour + minute) * 60);
+        int hour = Countdown / 3600;
+        int minute = (Countdown - hour * 3600) / 60;
+        int sec = Countdown - (60 * hour + minute) * 60;
         stringBuilder.Append("(").Append(hour.ToString("D2")).Append(":").Append(minute.ToString("D2")).Append(":").Append(sec.ToString("D2")).Append(")");
         return stringBuilder.ToString();
     }
