@@ -239,23 +239,23 @@ public class UIShopAward : BaseWnd
     }
 
     //精灵赋值
-    Sprite LoadSprite(int Award)
+    Sprite LoadSprite(int cfgid)
     {
         // Ids 2000 to 3000 load from the ornament atlas. The next branch therefore only catches
         // 1100 to 1999, and every other id falls through to the icon atlas.
-        if (Award <= 3000 && Award >= 2000)
+        if (cfgid <= 3000 && cfgid >= 2000)
         {
-            sprite = sprites.LoadSprite("ShiPinSpriteAtlas", Award.ToString());
+            sprite = sprites.LoadSprite("ShiPinSpriteAtlas", cfgid.ToString());
             return sprite;
         }
-        else if (Award >= 1100 && Award < 3000)
+        else if (cfgid >= 1100 && cfgid < 3000)
         {
-            sprite = sprites.LoadSprite("DogSpriteAtlas", Award.ToString());
+            sprite = sprites.LoadSprite("DogSpriteAtlas", cfgid.ToString());
             return sprite;
         }
         else
         {
-            sprite = sprites.LoadSprite("TuBiaoSpriteAtlas", Award.ToString());
+            sprite = sprites.LoadSprite("TuBiaoSpriteAtlas", cfgid.ToString());
             return sprite;
         }
     }
