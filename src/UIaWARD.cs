@@ -58,8 +58,8 @@ public class UIAward : BaseWnd
         Award = transform.Find("Award/Viewport/Content");
         transform.Find("Btn_Affirm").GetComponent<Button>().onClick.AddListener(CloseWin);
         transform.Find("Btn_close").GetComponent<Button>().onClick.AddListener(CloseWin);
-        var item = Resources.Load<GameObject>("UI/AwardItem");
-        GameObject item1 = GameObject.Instantiate(item);
+        var prefab = Resources.Load<GameObject>("UI/AwardItem");
+        GameObject item1 = GameObject.Instantiate(prefab);
         item1.transform.SetParent(Award);
         item1.transform.localScale = Vector3.one;
         item1.transform.Find("awardIcon").GetComponent<Image>().sprite = LoadSprite(award1.CfgId);
@@ -73,7 +73,7 @@ public class UIAward : BaseWnd
         }
         if (award2 != null)
         {
-            GameObject item2 = GameObject.Instantiate(item);
+            GameObject item2 = GameObject.Instantiate(prefab);
             item2.transform.SetParent(Award);
             item2.transform.localScale = Vector3.one;
             item2.transform.Find("awardIcon").GetComponent<Image>().sprite = LoadSprite(award2.CfgId);
@@ -97,7 +97,7 @@ public class UIAward : BaseWnd
         }
         if (award3 != null)
         {
-            GameObject item3 = GameObject.Instantiate(item);
+            GameObject item3 = GameObject.Instantiate(prefab);
             item3.transform.SetParent(Award);
             item3.transform.localScale = Vector3.one;
             item3.transform.Find("awardIcon").GetComponent<Image>().sprite = LoadSprite(award3.CfgId);
