@@ -420,8 +420,8 @@ public class RandomDebris : PureSingleton<RandomDebris>
         if (PureSingleton<DataManager>.instance.CurRole.jzgrade > 3)
             return;
 
-        int grade = 0;
-        int k = PureSingleton<DataManager>.instance.CurRole.jzgrade;
+        int count = 0;
+        int grade = PureSingleton<DataManager>.instance.CurRole.jzgrade;
 
         foreach (var pair in PureSingleton<DataManager>.instance.DicDebris)
         {
@@ -429,15 +429,15 @@ public class RandomDebris : PureSingleton<RandomDebris>
             {
                 // IsUnlockJianzhu marks the building that triggers the call before calling, so it
                 // is counted too.
-                if (pair.Value.num == 1 && PureSingleton<ZTConfig>.instance.GetDBItem(pair.Value.cfgid).Grade == k)
+                if (pair.Value.num == 1 && PureSingleton<ZTConfig>.instance.GetDBItem(pair.Value.cfgid).Grade == grade)
                 {
-                    grade += 1;
+                    count += 1;
                 }
             }
         }
 
         // The count must equal 7 exactly, not at least 7.
-        if (grade == 7)
+        if (count == 7)
         {
             PureSingleton<DataManager>.instance.CurRole.jzgrade += 1;
             PureSingleton<DataManager>.instance.CurRole.ispaizhao = true;
