@@ -291,8 +291,7 @@ public class RandomDebris : PureSingleton<RandomDebris>
         list = RandomListJianZhu();
         if (list == null)
         {
-            string msg = "建筑都已经获得！";
-            MonoSingletion<GlobalManager>.Instance.OpenHint(msg);
+            MonoSingletion<GlobalManager>.Instance.OpenHint("建筑都已经获得！");
             return;
         }
 
@@ -554,8 +553,7 @@ public class RandomDebris : PureSingleton<RandomDebris>
         list = RandomListZhuangShi();
         if (list == null)
         {
-            string msg = "装饰都已经获得！";
-            MonoSingletion<GlobalManager>.Instance.OpenHint(msg);
+            MonoSingletion<GlobalManager>.Instance.OpenHint("装饰都已经获得！");
             return;
         }
 
@@ -655,9 +653,7 @@ public class RandomDebris : PureSingleton<RandomDebris>
     /// </summary>
     int ZhuangShiRandomNum(int suipianNum)
     {
-        int num = suipianNum / 2 + 1;
-
-        return num;
+        return suipianNum / 2 + 1;
     }
 
     /// <summary>
@@ -817,9 +813,8 @@ public class RandomDebris : PureSingleton<RandomDebris>
             PureSingleton<DataManager>.instance.CurRole.guizudebrisrange++;
             PureSingleton<DataManager>.instance.CurRole.charmvalue += dBItem.Charmvalue;
             PureSingleton<DataManager>.instance.CurRole.haveguizu += 1;
-            int k = PureSingleton<DataManager>.instance.CurRole.haveguizu;
             // Main task 24 advances only when the owned noble dog count reaches 1, 3, 6 or 10.
-            switch (k)
+            switch (PureSingleton<DataManager>.instance.CurRole.haveguizu)
             {
                 case 1:
                 case 3:
@@ -1127,8 +1122,7 @@ public class RandomDebris : PureSingleton<RandomDebris>
         int r = list[Random.Range(0, list.Count)];
 
         //解锁图纸
-        AwardItem a = new AwardItem(r, 100);
-        SuiPianUnlock(a);
+        SuiPianUnlock(new AwardItem(r, 100));
 
         AwardItem awardItem1 = null;
         AwardItem awardItem2 = null;
@@ -1174,8 +1168,7 @@ public class RandomDebris : PureSingleton<RandomDebris>
         int r = list[Random.Range(0, list.Count)];
 
         //解锁图纸
-        AwardItem a = new AwardItem(r, 100);
-        WanJuSuiPianUnlock(a);
+        WanJuSuiPianUnlock(new AwardItem(r, 100));
 
         AwardItem awardItem1 = null;
         AwardItem awardItem2 = null;
@@ -1222,8 +1215,7 @@ public class RandomDebris : PureSingleton<RandomDebris>
 
         int r = list[Random.Range(0, list.Count)];
         //解锁图纸
-        AwardItem a = new AwardItem(r, 100);
-        GuiZuSuiPianUnlock(a);
+        GuiZuSuiPianUnlock(new AwardItem(r, 100));
 
         AwardItem awardItem1 = null;
         AwardItem awardItem2 = null;
@@ -1257,8 +1249,7 @@ public class RandomDebris : PureSingleton<RandomDebris>
 
         int r = list[Random.Range(0, list.Count)];
         //解锁图纸
-        AwardItem a = new AwardItem(r, 100, PureSingleton<ZTConfig>.instance.GetDBItem(r).Pos);
-        JianZhuSuiPianUnlock(a);
+        JianZhuSuiPianUnlock(new AwardItem(r, 100, PureSingleton<ZTConfig>.instance.GetDBItem(r).Pos));
 
         AwardItem awardItem1 = null;
         AwardItem awardItem2 = null;
