@@ -144,8 +144,7 @@ public class PhotoItem : MonoBehaviour
         // the sound has already played.
         if (_xPrice.times >= 3)
         {
-            string strRuzhucg = "狗狗购买已达上限！";
-            MonoSingletion<GlobalManager>.Instance.OpenHint(strRuzhucg);
+            MonoSingletion<GlobalManager>.Instance.OpenHint("狗狗购买已达上限！");
             return;
         }
         GuanGaoShopCallBack();
@@ -199,8 +198,7 @@ public class PhotoItem : MonoBehaviour
         }
         else
         {
-            string strRuzhucg = "钻石不足哦！";
-            MonoSingletion<GlobalManager>.Instance.OpenHint(strRuzhucg);
+            MonoSingletion<GlobalManager>.Instance.OpenHint("钻石不足哦！");
         }
     }
 
@@ -240,8 +238,7 @@ public class PhotoItem : MonoBehaviour
         }
         else
         {
-            string strRuzhucg = "金币不足哦！";
-            MonoSingletion<GlobalManager>.Instance.OpenHint(strRuzhucg);
+            MonoSingletion<GlobalManager>.Instance.OpenHint("金币不足哦！");
         }
     }
 
@@ -273,8 +270,7 @@ public class PhotoItem : MonoBehaviour
             {
                 GameObject item = PureSingleton<DataManager>.instance.dicInsItem[pos];
                 PureSingleton<DisposeAction>.instance.RecycleUpgrade(pos, item);
-                string strRuzhucg = "已为您自动合成宠物！";
-                MonoSingletion<GlobalManager>.Instance.OpenHint(strRuzhucg);
+                MonoSingletion<GlobalManager>.Instance.OpenHint("已为您自动合成宠物！");
                 return true;
             }
             catch (System.Exception ex)
@@ -287,8 +283,7 @@ public class PhotoItem : MonoBehaviour
         }
         else
         {
-            string strRuzhucg = "快去合成宠物吧，架子放不下啦~~o(>_<)o ~~";
-            MonoSingletion<GlobalManager>.Instance.OpenHint(strRuzhucg);
+            MonoSingletion<GlobalManager>.Instance.OpenHint("快去合成宠物吧，架子放不下啦~~o(>_<)o ~~");
             return false;
         }     
     }
