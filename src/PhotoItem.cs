@@ -97,8 +97,7 @@ public class PhotoItem : MonoBehaviour
         // The offset from HighGrade picks the option. With HighGrade 4, cfgid 1003 gives -1
         // (gold), 1005 gives 0 (guanggao), 1006 gives 1 (zuan50), and 1007 or above stays locked.
         int num = (cfgid - 1001);
-        int Highnum = _HighGrade;
-        if ((num - Highnum) < 0)
+        if ((num - _HighGrade) < 0)
         {
             state = 0;
             gold.gameObject.SetActive(true);
@@ -107,7 +106,7 @@ public class PhotoItem : MonoBehaviour
         }
 
 
-        if ((num - Highnum) == 0)
+        if ((num - _HighGrade) == 0)
         {
             state = 1;
             guanggao.gameObject.SetActive(true);
@@ -117,7 +116,7 @@ public class PhotoItem : MonoBehaviour
         }
 
 
-        if ((num - Highnum) == 1)
+        if ((num - _HighGrade) == 1)
         {
             state = 2;
             zuan50.gameObject.SetActive(true);
@@ -249,7 +248,7 @@ public class PhotoItem : MonoBehaviour
     /// </summary>
     private bool Compound(int cfgid)
     {
-        bool bo = false;
+        bool found = false;
         int pos = 0;
         GameObject use1 = PureSingleton<DisposeAction>.instance.use[0];
         GameObject use2 = PureSingleton<DisposeAction>.instance.use[1];
@@ -258,13 +257,13 @@ public class PhotoItem : MonoBehaviour
             GameObject go = PureSingleton<DataManager>.instance.dicInsItem[item.Value.pos];
             if (item.Value.cfgid == cfgid && go!=use1 && go != use2)
             {
-                bo = true;
+                found = true;
                 pos = item.Value.pos;
                 break;
             }
         }
 
-        if (bo)
+        if (found)
         {
             try
             {
