@@ -23,8 +23,6 @@ public class ShopItemOnclick : MonoBehaviour
         // Gold is checked first. With a free shelf the price is paid and a new item of item.grade
         // is placed. With no free shelf a merge is tried instead, and paid only when it merges. Task
         // 5 is updated only when something was placed or merged.
-        int i = PureSingleton<DataManager>.instance.CurRole.step;
-
         price = PureSingleton<Transition>.instance.ChangeNum(txt_showPrice.text);
 
         if (PureSingleton<DataManager>.instance.CurRole.goldnum >= price)
@@ -48,8 +46,7 @@ public class ShopItemOnclick : MonoBehaviour
         }
         else
         {
-            string str = "金币不足哦！";
-            MonoSingletion<GlobalManager>.Instance.OpenHint(str);
+            MonoSingletion<GlobalManager>.Instance.OpenHint("金币不足哦！");
         }
     }
     private void Compound(int cfgid)
@@ -92,8 +89,7 @@ public class ShopItemOnclick : MonoBehaviour
         }
         else
         {
-            string str = "快去合成宠物吧，架子放不下啦~~o(>_<)o ~~";
-            MonoSingletion<GlobalManager>.Instance.OpenHint(str);
+            MonoSingletion<GlobalManager>.Instance.OpenHint("快去合成宠物吧，架子放不下啦~~o(>_<)o ~~");
         }
     }
     private void PriceReduce(int grade)
