@@ -54,13 +54,13 @@ public class ShopItemOnclick : MonoBehaviour
         bool isCompound = false;
         int pos = 0; //记下位置
         // Items in use[0] and use[1] are never chosen as the merge target.
-        GameObject item1 = PureSingleton<DisposeAction>.instance.use[0];
-        GameObject item2 = PureSingleton<DisposeAction>.instance.use[1];
+        GameObject use1 = PureSingleton<DisposeAction>.instance.use[0];
+        GameObject use2 = PureSingleton<DisposeAction>.instance.use[1];
         foreach (var data in PureSingleton<DataManager>.instance.DicItem)
         {
             // Every pos in DicItem must have an instance in dicInsItem.
-            GameObject item3 = PureSingleton<DataManager>.instance.dicInsItem[data.Value.pos];
-            if (data.Value.cfgid == cfgid && (item3 != item1 && item3 != item2))
+            GameObject go = PureSingleton<DataManager>.instance.dicInsItem[data.Value.pos];
+            if (data.Value.cfgid == cfgid && (go != use1 && go != use2))
             {
                 isCompound = true;
                 pos = data.Value.pos;
