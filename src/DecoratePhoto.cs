@@ -30,9 +30,9 @@ public class DecoratePhoto : MonoSingletion<DecoratePhoto>
     /// </summary>
     public void InitCountent()
     {
-        foreach (KeyValuePair<int, DBItem> items in PureSingleton<ZTConfig>.instance.DicItem)
+        foreach (KeyValuePair<int, DBItem> pair in PureSingleton<ZTConfig>.instance.DicItem)
         {
-            if (items.Value.Type == "cat")
+            if (pair.Value.Type == "cat")
             {
                 GameObject go = GameObject.Instantiate(itemPrefab);
                 go.transform.SetParent(mContentRect.transform);
@@ -43,7 +43,7 @@ public class DecoratePhoto : MonoSingletion<DecoratePhoto>
                 rf.anchorMin = new Vector2(0.5f, 1);
                 rf.anchoredPosition = new Vector2(0, -itemHeight * decorateInfors.Count);
                 DecorateInfor infor = go.AddComponent<DecorateInfor>();
-                infor.Init(items.Value.CfgId);
+                infor.Init(pair.Value.CfgId);
                 decorateInfors.Add(infor);
             }
         }

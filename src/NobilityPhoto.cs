@@ -47,9 +47,9 @@ public class NobilityPhoto : MonoBehaviour
     {
         // Each config item of Type "guizu" gets one row, stacked downward in dictionary order. Row
         // n sits at y = -205n, so the third row is at -410.
-        foreach (KeyValuePair<int, DBItem> items in PureSingleton<ZTConfig>.instance.DicItem)
+        foreach (KeyValuePair<int, DBItem> pair in PureSingleton<ZTConfig>.instance.DicItem)
         {
-            if (items.Value.Type == "guizu")
+            if (pair.Value.Type == "guizu")
             {
                 GameObject go = GameObject.Instantiate(itemPrefab);
                 // SetParent keeps world scale by default, so local scale is reset to one
@@ -64,31 +64,31 @@ public class NobilityPhoto : MonoBehaviour
                 rf.anchorMin = new Vector2(0.5f, 1);
                 rf.anchoredPosition = new Vector2(0, -itemHeight * currentItemCount);
                 currentItemCount += 1;
-                if (PureSingleton<DataManager>.instance.DicDebris.ContainsKey(items.Value.CfgId))
+                if (PureSingleton<DataManager>.instance.DicDebris.ContainsKey(pair.Value.CfgId))
                 {
-                    XDebris insDebris = PureSingleton<DataManager>.instance.DicDebris[items.Value.CfgId];
+                    XDebris insDebris = PureSingleton<DataManager>.instance.DicDebris[pair.Value.CfgId];
                     HomeItemOnClick home = go.AddComponent<HomeItemOnClick>();
-                    bool bo = false;
+                    bool isRuZhu = false;
                     // Only a debris count of exactly 1 passes true as the first flag. If the item
                     // is also CurRole.rzcfgid, the row is registered on UICatHome and the second
                     // flag is true too.
-                    if (PureSingleton<DataManager>.instance.DicDebris[items.Value.CfgId].num == 1)
+                    if (PureSingleton<DataManager>.instance.DicDebris[pair.Value.CfgId].num == 1)
                     {
-                        if (PureSingleton<DataManager>.instance.CurRole.rzcfgid == items.Value.CfgId)
+                        if (PureSingleton<DataManager>.instance.CurRole.rzcfgid == pair.Value.CfgId)
                         {
                             WindowManager.GetInstance().Get<UICatHome>().rzHomeItemOnClick = home;
-                            bo = true;
+                            isRuZhu = true;
                         }
-                        home.Init(items.Value, true, bo, true, insDebris);
+                        home.Init(pair.Value, true, isRuZhu, true, insDebris);
                     }
                     else
                     {
-                        home.Init(items.Value, false, false, true, insDebris);
+                        home.Init(pair.Value, false, false, true, insDebris);
                     }
                 }
                 else
                 {
-                    go.AddComponent<HomeItemOnClick>().Init(items.Value, false, false, true, null);
+                    go.AddComponent<HomeItemOnClick>().Init(pair.Value, false, false, true, null);
                 }
             }
         }
