@@ -13,14 +13,14 @@ public class UIShowDog : BaseWnd
     Transform Icon1;
     Transform Icon2;
     Transform Icon3;
-    GameObject obj;
+    GameObject dogModel;
     DBItem _dBItem;
 
 
     /// <summary>
     /// Euler angles applied once to the spawned model so it faces the camera inside the window.
     /// </summary>
-    Vector3 ves=new Vector3(7, -155f, 0);
+    Vector3 modelAngles=new Vector3(7, -155f, 0);
     /// <summary>
     /// Pulls the model one unit towards the camera on z so it draws in front of the "note" anchor
     /// it is placed on.
@@ -36,13 +36,13 @@ public class UIShowDog : BaseWnd
         // prefab asset is changed too, so later loads of the same id in this session also see 15x.
         GameObject dog = Resources.Load<GameObject>("DogModel/"+ _dBItem.CfgId);
         dog.transform.localScale= Vector3.one*15;
-        obj = GameObject.Instantiate(dog);
-        obj.transform.position = transform.Find("note").transform.position + offect;
-        obj.transform.Rotate(ves);
+        dogModel = GameObject.Instantiate(dog);
+        dogModel.transform.position = transform.Find("note").transform.position + offect;
+        dogModel.transform.Rotate(modelAngles);
         // The model stays hidden until CreatDOG runs 500 ms later. The accessory state is set now
         // so it is already right when the model appears.
-        obj.SetActive(false);
-        ShowShiPin(_dBItem.CfgId, obj);
+        dogModel.SetActive(false);
+        ShowShiPin(_dBItem.CfgId, dogModel);
 
         PureSingleton<TimerManager>.instance.doOnce(500, CreatDOG);
 
@@ -65,7 +65,7 @@ public class UIShowDog : BaseWnd
     }
     void CreatDOG()
     {
-        obj.SetActive(true);
+        dogModel.SetActive(true);
     }
 
    
@@ -75,7 +75,7 @@ public class UIShowDog : BaseWnd
         /// </summary>
         public void ShowDress(int cfgid,bool isDress)
     {
-        ShowShiPin(_dBItem.CfgId, obj);
+        ShowShiPin(_dBItem.CfgId, dogModel);
         // The decorate photo view is refreshed only when canvas mode 1 is active.
         if (PureSingleton<DataManager>.instance.intCanves == 1)
         {
@@ -131,7 +131,7 @@ public class UIShowDog : BaseWnd
         PureSingleton<TimerManager>.instance.clearTimer(CreatDOG);
         // The model is a scene object, not part of the window hierarchy, so it has to be destroyed
         // here or it stays in the scene after the window closes.
-        GameObject.Destroy(obj);
+        GameObject.Destroy(dogModel);
         // The dimming background window is closed together with this one.
         WindowManager.GetInstance().Close<UIFewBlackBG>();
         WindowManager.GetInstance().Close<UIShowDog>();
