@@ -171,8 +171,7 @@ public class ShiPinItem : MonoBehaviour
     }
     private Sprite LoadSprite(string AtlasName, int cfgid)
     {
-        string str = cfgid.ToString();
-        return sprite.LoadSprite(AtlasName, str);
+        return sprite.LoadSprite(AtlasName, cfgid.ToString());
     }
     private void Showdecorte()
     {
