@@ -267,7 +267,7 @@ public class TaskManager : MonoSingletion<TaskManager>
 
     #region 日常任务
     Transform contentMan;
-    int MiaaItemCount = -1;
+    int mainItemCount = -1;
     private List<GameObject> DailyTask = new List<GameObject>();
 
     /// <summary>
@@ -282,7 +282,7 @@ public class TaskManager : MonoSingletion<TaskManager>
         {
             if (item.Value != null && item.Value.type == "mainTask" && (item.Value.awardtimes >= 1 ))
             {
-                MiaaItemCount++;
+                mainItemCount++;
                 GameObject go = GameObject.Instantiate(taskItem);
 
                 go.transform.SetParent(contentMan);
@@ -291,7 +291,7 @@ public class TaskManager : MonoSingletion<TaskManager>
                 tra.pivot = new Vector2(0.5f, 1);
                 tra.anchorMax = new Vector2(0.5f, 1);
                 tra.anchorMin = new Vector2(0.5f, 1);
-                tra.anchoredPosition = new Vector2(9, -itemHeight * MiaaItemCount);
+                tra.anchoredPosition = new Vector2(9, -itemHeight * mainItemCount);
 
                 go.AddComponent<TaskItemInfor>().Init(item.Value );
                 DailyTask.Add(go);
@@ -302,7 +302,7 @@ public class TaskManager : MonoSingletion<TaskManager>
         {
             if (item.Value != null && item.Value.type == "mainTask" && item.Value.awardtimes == 0 && item.Value.isfinish != 2 )
             {
-                MiaaItemCount++;
+                mainItemCount++;
 
                 VungleAd.GetInstance().DebugLog("已领取" + item.Key  );
                 GameObject go = GameObject.Instantiate(taskItem);
@@ -313,7 +313,7 @@ public class TaskManager : MonoSingletion<TaskManager>
                 tra.pivot = new Vector2(0.5f, 1);
                 tra.anchorMax = new Vector2(0.5f, 1);
                 tra.anchorMin = new Vector2(0.5f, 1);
-                tra.anchoredPosition = new Vector2(9, -itemHeight * MiaaItemCount);
+                tra.anchoredPosition = new Vector2(9, -itemHeight * mainItemCount);
 
                 go.AddComponent<TaskItemInfor>().Init(item.Value);
                 DailyTask.Add(go);
@@ -324,7 +324,7 @@ public class TaskManager : MonoSingletion<TaskManager>
         {
             if (item.Value != null && item.Value.type == "mainTask" && item.Value.awardtimes == 0 &&   item.Value.isfinish == 2)
             {
-                MiaaItemCount++;
+                mainItemCount++;
 
                 VungleAd.GetInstance().DebugLog("已领取" + item.Key);
                 GameObject go = GameObject.Instantiate(taskItem);
@@ -335,7 +335,7 @@ public class TaskManager : MonoSingletion<TaskManager>
                 tra.pivot = new Vector2(0.5f, 1);
                 tra.anchorMax = new Vector2(0.5f, 1);
                 tra.anchorMin = new Vector2(0.5f, 1);
-                tra.anchoredPosition = new Vector2(9, -itemHeight *MiaaItemCount );
+                tra.anchoredPosition = new Vector2(9, -itemHeight *mainItemCount );
 
                 go.AddComponent<TaskItemInfor>().Init(item.Value);
                 DailyTask.Add(go);
@@ -376,7 +376,7 @@ public class TaskManager : MonoSingletion<TaskManager>
         TimerManager.instance.doOnce<GameObject>(500, DailyMoveItem, taskItem);
     }
     /// <summary>
-    /// This is the same bottom-slot rule as MoveItem, using MiaaItemCount. With 3 main quests the
+    /// This is the same bottom-slot rule as MoveItem, using mainItemCount. With 3 main quests the
     /// item returns to y = -410.
     /// </summary>
     public void DailyMoveItem(GameObject taskItem)
@@ -385,7 +385,7 @@ public class TaskManager : MonoSingletion<TaskManager>
         taskItem.transform.localScale = Vector3.one;
         const float xPos = 360;
         const float duration = 0.7f;
-        taskItem.transform.DOLocalMove(new Vector2(xPos, -itemHeight * MiaaItemCount), duration)
+        taskItem.transform.DOLocalMove(new Vector2(xPos, -itemHeight * mainItemCount), duration)
             .SetEase(Ease.OutQuart).SetEase(Ease.OutBack);
     }
 
