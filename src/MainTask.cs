@@ -6,7 +6,7 @@ public class MainTask : MonoSingletion<MainTask>  //目前没有成就任务
 {
     public void Start()
     {
-        DailyTasks();
+        GetMainTasks();
 
 
     }
@@ -15,7 +15,7 @@ public class MainTask : MonoSingletion<MainTask>  //目前没有成就任务
     /// Registers mainTask entries with awardtimes of 1 or more first, then those with 0. Entries
     /// with negative awardtimes are never registered.
     /// </summary>
-    private void DailyTasks()
+    private void GetMainTasks()
     {
         foreach (var item in PureSingleton<DataManager>.instance.DicTask)
         {

@@ -473,7 +473,7 @@ public class TaskItemInfor : MonoBehaviour {
                 Accomplish(true);
                 if (isMove)
                 {
-                    MonoSingletion<TaskManager>.Instance.DailyTaskItemMove(this.gameObject);
+                    MonoSingletion<TaskManager>.Instance.MainTaskItemMove(this.gameObject);
                 }
             }
             else
@@ -487,7 +487,7 @@ public class TaskItemInfor : MonoBehaviour {
                 Finish(false);
                 if (isMove)
                 {
-                    MonoSingletion<TaskManager>.Instance.DailyTaskItemMove(this.gameObject);
+                    MonoSingletion<TaskManager>.Instance.MainTaskItemMove(this.gameObject);
                 }
             }
         }

@@ -20,7 +20,7 @@ public class TaskManager : MonoSingletion<TaskManager>
         contentZhoubisai = transform.Find("zhoubisai/Viewport/Content");
 
         InitEveryday();
-        DailyTasks();
+        InitMainTasks();
         ZhouBiSaiTask();
     }
 
@@ -268,14 +268,14 @@ public class TaskManager : MonoSingletion<TaskManager>
     #region 日常任务
     Transform contentMan;
     int mainItemCount = -1;
-    private List<GameObject> DailyTask = new List<GameObject>();
+    private List<GameObject> mainTaskItems = new List<GameObject>();
 
     /// <summary>
     /// Main quests are grouped so that the first group holds those with awardtimes of at least 1,
     /// whatever their isfinish value. The second holds awardtimes 0 that are not finished, and the
     /// third holds awardtimes 0 with isfinish 2.
     /// </summary>
-    void DailyTasks()
+    void InitMainTasks()
     {
         //已完成的可领取
         foreach (var item in DataManager.instance.DicTask)
@@ -294,7 +294,7 @@ public class TaskManager : MonoSingletion<TaskManager>
                 tra.anchoredPosition = new Vector2(9, -itemHeight * mainItemCount);
 
                 go.AddComponent<TaskItemInfor>().Init(item.Value );
-                DailyTask.Add(go);
+                mainTaskItems.Add(go);
             }
         }
         //未完成的
@@ -316,7 +316,7 @@ public class TaskManager : MonoSingletion<TaskManager>
                 tra.anchoredPosition = new Vector2(9, -itemHeight * mainItemCount);
 
                 go.AddComponent<TaskItemInfor>().Init(item.Value);
-                DailyTask.Add(go);
+                mainTaskItems.Add(go);
             }
         }
         //已完成的
@@ -338,7 +338,7 @@ public class TaskManager : MonoSingletion<TaskManager>
                 tra.anchoredPosition = new Vector2(9, -itemHeight *mainItemCount );
 
                 go.AddComponent<TaskItemInfor>().Init(item.Value);
-                DailyTask.Add(go);
+                mainTaskItems.Add(go);
             }
         }
 
@@ -347,41 +347,41 @@ public class TaskManager : MonoSingletion<TaskManager>
         MonoSingletion<TaskManager>.Instance.CheckTask();
     }
 
-    public void DailyTaskItemMove(GameObject taskItem)
+    public void MainTaskItemMove(GameObject taskItem)
     {
         taskItem.transform.DOScale(Vector3.one * 0.1f, 0.3f);
 
         int index = 0;
-        for (int i = 0; i < DailyTask.Count; i++)
+        for (int i = 0; i < mainTaskItems.Count; i++)
         {
-            if (DailyTask[i] == taskItem)
+            if (mainTaskItems[i] == taskItem)
             {
                 index = i; break;
             }
         }
-        for (int i = 0; i < DailyTask.Count; i++)
+        for (int i = 0; i < mainTaskItems.Count; i++)
         {
             if (i > index)
             {
                 const float xPos = 360;
                 const float duration = 0.7f;
-                float a = DailyTask[i].GetComponent<RectTransform>().anchoredPosition.y;
+                float a = mainTaskItems[i].GetComponent<RectTransform>().anchoredPosition.y;
 
-                DailyTask[i].transform.DOLocalMove(new Vector2(xPos, a + 205), duration)
+                mainTaskItems[i].transform.DOLocalMove(new Vector2(xPos, a + 205), duration)
                     .SetEase(Ease.OutQuart).SetEase(Ease.OutBack);
             }
         }
-        DailyTask.Remove(taskItem);
+        mainTaskItems.Remove(taskItem);
 
-        TimerManager.instance.doOnce<GameObject>(500, DailyMoveItem, taskItem);
+        TimerManager.instance.doOnce<GameObject>(500, MainMoveItem, taskItem);
     }
     /// <summary>
     /// This is the same bottom-slot rule as MoveItem, using mainItemCount. With 3 main quests the
     /// item returns to y = -410.
     /// </summary>
-    public void DailyMoveItem(GameObject taskItem)
+    public void MainMoveItem(GameObject taskItem)
     {
-        DailyTask.Add(taskItem);
+        mainTaskItems.Add(taskItem);
         taskItem.transform.localScale = Vector3.one;
         const float xPos = 360;
         const float duration = 0.7f;
