@@ -203,8 +203,8 @@ public class TaskManager : MonoSingletion<TaskManager>
         {
             const float xPos = 360; //要移动的目标坐标
             const float duration = 0.7f;
-            float a = everyDatyTask[i].GetComponent<RectTransform>().anchoredPosition.y;
-            everyDatyTask[i].transform.DOLocalMove(new Vector2(xPos,a), duration)
+            float y = everyDatyTask[i].GetComponent<RectTransform>().anchoredPosition.y;
+            everyDatyTask[i].transform.DOLocalMove(new Vector2(xPos,y), duration)
                 .SetEase(Ease.OutQuart).SetEase(Ease.OutBack);
             yield return new WaitForSeconds(0.1f);
         }
@@ -233,9 +233,9 @@ public class TaskManager : MonoSingletion<TaskManager>
             {
                 const float xPos = 360;
                 const float duration = 0.7f;
-                float a = everyDatyTask[i].GetComponent<RectTransform>().anchoredPosition.y;
+                float y = everyDatyTask[i].GetComponent<RectTransform>().anchoredPosition.y;
 
-                everyDatyTask[i].transform.DOLocalMove(new Vector2(xPos, a + 205), duration)
+                everyDatyTask[i].transform.DOLocalMove(new Vector2(xPos, y + 205), duration)
                     .SetEase(Ease.OutQuart).SetEase(Ease.OutBack);
             }
         }
@@ -365,9 +365,9 @@ public class TaskManager : MonoSingletion<TaskManager>
             {
                 const float xPos = 360;
                 const float duration = 0.7f;
-                float a = mainTaskItems[i].GetComponent<RectTransform>().anchoredPosition.y;
+                float y = mainTaskItems[i].GetComponent<RectTransform>().anchoredPosition.y;
 
-                mainTaskItems[i].transform.DOLocalMove(new Vector2(xPos, a + 205), duration)
+                mainTaskItems[i].transform.DOLocalMove(new Vector2(xPos, y + 205), duration)
                     .SetEase(Ease.OutQuart).SetEase(Ease.OutBack);
             }
         }
@@ -491,9 +491,9 @@ public class TaskManager : MonoSingletion<TaskManager>
             {
                 const float xPos = 360;
                 const float duration = 0.7f;
-                float a = BiSaiTask[i].GetComponent<RectTransform>().anchoredPosition.y;
+                float y = BiSaiTask[i].GetComponent<RectTransform>().anchoredPosition.y;
 
-                BiSaiTask[i].transform.DOLocalMove(new Vector2(xPos, a + 205), duration)
+                BiSaiTask[i].transform.DOLocalMove(new Vector2(xPos, y + 205), duration)
                     .SetEase(Ease.OutQuart).SetEase(Ease.OutBack);
             }
         }
