@@ -111,8 +111,7 @@ public class TaskManager : MonoSingletion<TaskManager>
     /// </summary>
     int currentItemCount = -1;
     /// <summary>
-    /// This is the row pitch in UI units. The move-up code uses the literal 205, so the two must
-    /// stay equal.
+    /// This is the row pitch in UI units.
     /// </summary>
     int itemHeight = 205;
     GameObject taskItem;
@@ -235,7 +234,7 @@ public class TaskManager : MonoSingletion<TaskManager>
                 const float duration = 0.7f;
                 float y = everyDatyTask[i].GetComponent<RectTransform>().anchoredPosition.y;
 
-                everyDatyTask[i].transform.DOLocalMove(new Vector2(xPos, y + 205), duration)
+                everyDatyTask[i].transform.DOLocalMove(new Vector2(xPos, y + itemHeight), duration)
                     .SetEase(Ease.OutQuart).SetEase(Ease.OutBack);
             }
         }
@@ -367,7 +366,7 @@ public class TaskManager : MonoSingletion<TaskManager>
                 const float duration = 0.7f;
                 float y = mainTaskItems[i].GetComponent<RectTransform>().anchoredPosition.y;
 
-                mainTaskItems[i].transform.DOLocalMove(new Vector2(xPos, y + 205), duration)
+                mainTaskItems[i].transform.DOLocalMove(new Vector2(xPos, y + itemHeight), duration)
                     .SetEase(Ease.OutQuart).SetEase(Ease.OutBack);
             }
         }
@@ -493,7 +492,7 @@ public class TaskManager : MonoSingletion<TaskManager>
                 const float duration = 0.7f;
                 float y = BiSaiTask[i].GetComponent<RectTransform>().anchoredPosition.y;
 
-                BiSaiTask[i].transform.DOLocalMove(new Vector2(xPos, y + 205), duration)
+                BiSaiTask[i].transform.DOLocalMove(new Vector2(xPos, y + itemHeight), duration)
                     .SetEase(Ease.OutQuart).SetEase(Ease.OutBack);
             }
         }
