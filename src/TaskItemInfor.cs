@@ -145,9 +145,9 @@ public class TaskItemInfor : MonoBehaviour {
     void InitCaption()
     {
         stringBuilder.Clear();
-        // num indexes the TaskData tier tables for tasks 21, 23, 24 and 27, so targetnext must
+        // tier indexes the TaskData tier tables for tasks 21, 23, 24 and 27, so targetnext must
         // stay below each table's length.
-        int num = PureSingleton<DataManager>.instance.DicTask[_xTask.taskid].targetnext;
+        int tier = PureSingleton<DataManager>.instance.DicTask[_xTask.taskid].targetnext;
         // These task ids have fixed progress targets written into the caption, not read from
         // config.
         if (_xTask.taskid == 5)
@@ -180,54 +180,54 @@ public class TaskItemInfor : MonoBehaviour {
         }
         else if (_xTask.taskid == 28)//参加XX比赛
         {
-            int a = 0;
+            int progress = 0;
             // Progress for task 28 is capped at 30 in the caption.
             if(_xTask.finishtimes >= 30)
             {
-                a = 30;
+                progress = 30;
             }
             else
             {
-                a = _xTask.finishtimes;
+                progress = _xTask.finishtimes;
             }
-            int num6 = 0;
+            int shownTier = 0;
             // Once every tier is passed targetnext equals the table length, so the last tier is
             // shown to keep the index in range.
             if (_xTask.targetnext >= TaskData.bisaiTimes.Count)
             {
-                num6 = _xTask.targetnext - 1;
+                shownTier = _xTask.targetnext - 1;
             }
             else
             {
-                num6 = _xTask.targetnext;
+                shownTier = _xTask.targetnext;
             }
-            stringBuilder.Append("参与").Append(TaskData.bisaiTimes[num6]).Append("比赛")
-                .Append("(").Append(a).Append("/").Append(TaskData.bisaiTimes[num6]).Append(")");
+            stringBuilder.Append("参与").Append(TaskData.bisaiTimes[shownTier]).Append("比赛")
+                .Append("(").Append(progress).Append("/").Append(TaskData.bisaiTimes[shownTier]).Append(")");
         }
         else if (_xTask.taskid == 29)
         {
-            int a = 0;
+            int progress = 0;
             // Past 300 points the caption shows the current tier's target as progress, the last
             // tier once every tier is passed.
             if (_xTask.finishtimes >= 300)
             {
-                a = TaskData.jifenNum[Math.Min(_xTask.targetnext, TaskData.jifenNum.Count - 1)];
+                progress = TaskData.jifenNum[Math.Min(_xTask.targetnext, TaskData.jifenNum.Count - 1)];
             }
             else
             {
-                a = _xTask.finishtimes;
+                progress = _xTask.finishtimes;
             }
-            int num7 = 0;
+            int shownTier = 0;
             if (_xTask.targetnext >= TaskData.jifenNum.Count)
             {
-                num7 = _xTask.targetnext - 1;
+                shownTier = _xTask.targetnext - 1;
             }
             else
             {
-                num7 = _xTask.targetnext;
+                shownTier = _xTask.targetnext;
             }
-            stringBuilder.Append("获得").Append(TaskData.jifenNum[num7]).Append("积分")
-                .Append("(").Append(a).Append("/").Append(TaskData.jifenNum[num7]).Append(")");
+            stringBuilder.Append("获得").Append(TaskData.jifenNum[shownTier]).Append("积分")
+                .Append("(").Append(progress).Append("/").Append(TaskData.jifenNum[shownTier]).Append(")");
         }
         else if (_xTask.taskid >= 41)
         {
@@ -236,21 +236,21 @@ public class TaskItemInfor : MonoBehaviour {
         }
         else if (_xTask.taskid == 21)
         {
-            stringBuilder.Append("等级达到").Append(TaskData.Grade[num]).Append("级");
+            stringBuilder.Append("等级达到").Append(TaskData.Grade[tier]).Append("级");
         }
         else if (_xTask.taskid == 23)//获取到xx级小狗
         {
-            stringBuilder.Append("获取").Append(TaskData.DogGrade[num]).Append("级小狗");
+            stringBuilder.Append("获取").Append(TaskData.DogGrade[tier]).Append("级小狗");
         }
         else if (_xTask.taskid == 24)//获取xx只xx狗狗
         {
-            stringBuilder.Append("获取").Append(TaskData.nobilityDog[num]).Append("只贵族狗狗");
+            stringBuilder.Append("获取").Append(TaskData.nobilityDog[tier]).Append("只贵族狗狗");
             // Overwritten by the caption assignment below.
-            txt_Caption.text = string.Format("获取{0}只贵族狗狗", TaskData.nobilityDog[num]);
+            txt_Caption.text = string.Format("获取{0}只贵族狗狗", TaskData.nobilityDog[tier]);
         }
         else if (_xTask.taskid == 27)
         {
-            stringBuilder.Append("解锁").Append(TaskData.DogUp[num]).Append("级狗狗");
+            stringBuilder.Append("解锁").Append(TaskData.DogUp[tier]).Append("级狗狗");
         }
         else
         {
