@@ -110,8 +110,8 @@ public class TaskItemInfor : MonoBehaviour {
     {
         // The award tier is one past targetnext, so with targetnext 0 the row shows the tier-1
         // reward.
-        int i = PureSingleton<DataManager>.instance.DicTask[_xTask.taskid].targetnext + 1;
-        dBTaskAward = PureSingleton<ZTConfig>.instance.GetTaskAward(_xTask.taskid, i);
+        int tier = PureSingleton<DataManager>.instance.DicTask[_xTask.taskid].targetnext + 1;
+        dBTaskAward = PureSingleton<ZTConfig>.instance.GetTaskAward(_xTask.taskid, tier);
         // No tier row means the last tier is passed; the award panel is then left as it was.
         if (dBTaskAward==null)
         {
@@ -316,10 +316,10 @@ public class TaskItemInfor : MonoBehaviour {
         box.GetChild(0).gameObject.SetActive(false);
         // The box icon is hidden while the opening effect plays and restored 500 ms later by
         // OpenBiSaiAwake.
-        GameObject bishaiTask = PureSingleton<EffectAction>.instance.CreatEffectOnce("lihekaiqi", 0.8f, true, 1f);
-        bishaiTask.transform.SetParent(box.transform);
-        bishaiTask.transform.localScale = Vector3.one * 31.5f;
-        bishaiTask.transform.localPosition = Vector3.zero;
+        GameObject effect = PureSingleton<EffectAction>.instance.CreatEffectOnce("lihekaiqi", 0.8f, true, 1f);
+        effect.transform.SetParent(box.transform);
+        effect.transform.localScale = Vector3.one * 31.5f;
+        effect.transform.localPosition = Vector3.zero;
         PureSingleton<DataManager>.instance.FinishTask(_dBTask.TaskID);
         PureSingleton<TimerManager>.instance.doOnce(500, OpenBiSaiAwake);
     }
@@ -333,21 +333,21 @@ public class TaskItemInfor : MonoBehaviour {
 
     private void GetReward()
     {
-        // a is the popup's currency kind, 3 for diamonds and 1 for gold; num is the amount shown.
-        int a = 0;
-        double num = 0d;
+        // awardID is the popup's currency kind (3 diamonds, 1 gold); awardNum is the amount shown.
+        int awardID = 0;
+        double awardNum = 0d;
         if (_dBTask.AwardTypeID == "diamond")
         {
             PureSingleton<DataManager>.instance.CurRole.diamondnum += _dBTask.Award;
-            a = 3;
-            num = _dBTask.Award;
+            awardID = 3;
+            awardNum = _dBTask.Award;
         }
         else if (_dBTask.AwardTypeID == "gold")
         {
             // Gold granted scales with current earnings, matching the amount shown in the row.
             PureSingleton<DataManager>.instance.CurRole.goldnum += _dBTask.Award * PureSingleton<DataManager>.instance.CurRole.earnings;
-            a = 1;
-            num = _dBTask.Award * PureSingleton<DataManager>.instance.CurRole.earnings;
+            awardID = 1;
+            awardNum = _dBTask.Award * PureSingleton<DataManager>.instance.CurRole.earnings;
         }
         else if (_dBTask.AwardTypeID == "pro")
         {
@@ -384,24 +384,24 @@ public class TaskItemInfor : MonoBehaviour {
             {
                 // targetnext has already been advanced in RewardClick, so tier 1 means the first
                 // claim.
-                int num2 = PureSingleton<DataManager>.instance.DicTask[28].targetnext;
-                if (num2 == 1)
+                int tier = PureSingleton<DataManager>.instance.DicTask[28].targetnext;
+                if (tier == 1)
                 {
                     PureSingleton<RandomDebris>.instance.RandomBisai1(1);
                     return;
                 }
-                if (num2 == 2)
+                if (tier == 2)
                 {
                     PureSingleton<DataManager>.instance.CurRole.isludeng = true;
                     PureSingleton<RandomDebris>.instance.RandomBisai1(5);
                     return;
                 }
-                if (num2 == 3)
+                if (tier == 3)
                 {
                     PureSingleton<RandomDebris>.instance.RandomBisai1(10);
                     return;
                 }
-                if (num2 == 4)
+                if (tier == 4)
                 {
                     PureSingleton<RandomDebris>.instance.RandomBisai1(30);
                     // The final tier marks the task finished.
@@ -410,28 +410,28 @@ public class TaskItemInfor : MonoBehaviour {
             }
             else if (_dBTask.TaskID == 29)
             {
-                int num3 = PureSingleton<DataManager>.instance.DicTask[29].targetnext;
-                if (num3 == 1)
+                int tier = PureSingleton<DataManager>.instance.DicTask[29].targetnext;
+                if (tier == 1)
                 {
                     PureSingleton<RandomDebris>.instance.RandomZhuangShiDebris(10);
                     return;
                 }
-                if (num3 == 2)
+                if (tier == 2)
                 {
                     PureSingleton<RandomDebris>.instance.RandomZhuangShiDebris(20);
                     return;
                 }
-                if (num3 == 3)
+                if (tier == 3)
                 {
                     PureSingleton<RandomDebris>.instance.RandomGuiZuTask();
                     return;
                 }
-                if (num3 == 4)
+                if (tier == 4)
                 {
                     PureSingleton<RandomDebris>.instance.RandomZhuangShiDebris(40);
                     return;
                 }
-                if (num3 == 5)
+                if (tier == 5)
                 {
                     PureSingleton<RandomDebris>.instance.RandomZhuangShiDebris(50);
                     PureSingleton<DataManager>.instance.FinishTask(_dBTask.TaskID);
@@ -443,7 +443,7 @@ public class TaskItemInfor : MonoBehaviour {
         //判断左边的红点是否显示
         MonoSingletion<GameControl>.Instance.Red();
         //领取奖励弹窗
-        MonoSingletion<GlobalManager>.Instance.OpenAward(num, a, null, false);
+        MonoSingletion<GlobalManager>.Instance.OpenAward(awardNum, awardID, null, false);
     }
 
     /**
