@@ -285,7 +285,7 @@ public class TaskSort : MonoSingletion<TaskSort>
     {
         DateTime signNow = DateTime.Now;
         int alertType = 0;
-        int yesterday = signTimes + times;//要签到到第几天
+        int targetDay = signTimes + times;//要签到到第几天
         int monthDays = DateTime.DaysInMonth(signNow.Year, signNow.Month);//当前月份有多少天
         int signNums = 0;
         //钱或玩具
@@ -293,7 +293,7 @@ public class TaskSort : MonoSingletion<TaskSort>
         {
             if (item.Key == signTimes)
             {
-                if (item.Key >= yesterday)
+                if (item.Key >= targetDay)
                 {
                     break;
                 }
@@ -325,7 +325,7 @@ public class TaskSort : MonoSingletion<TaskSort>
                 }
             }
         }
-        DataManager.instance.CurRole.signnum = yesterday;
+        DataManager.instance.CurRole.signnum = targetDay;
         // Stored as a long date string. Sigin parses it back with GTTools.StringToTime, so the two
         // formats must match.
         DataManager.instance.CurRole.signdata = DateTime.Now.ToLongDateString();
