@@ -366,14 +366,14 @@ public class TaskSort : MonoSingletion<TaskSort>
         gold.transform.position = note.position;
         gold.transform.transform.localScale = Vector3.one;
         gold.GetComponent<BezierDrawLine>().Init(1, null, targetGold);
-        GameObject gold1 = Instantiate(Resources.Load<GameObject>("UI/HomeGold"));
-        gold1.transform.SetParent(GameControl.Instance.UIScene1);
-        gold1.transform.localScale = Vector3.one * .8f;
-        gold1.transform.Find("Image/txt_gold").GetComponent<Text>().text = "+" + Transition.instance.ChangeChinese(AwardNum);
-        gold1.transform.position = transform.position;
+        GameObject goldPopup = Instantiate(Resources.Load<GameObject>("UI/HomeGold"));
+        goldPopup.transform.SetParent(GameControl.Instance.UIScene1);
+        goldPopup.transform.localScale = Vector3.one * .8f;
+        goldPopup.transform.Find("Image/txt_gold").GetComponent<Text>().text = "+" + Transition.instance.ChangeChinese(AwardNum);
+        goldPopup.transform.position = transform.position;
         // The "+amount" popup lives for one second, and the counter on the home UI is refreshed
         // after a delay of 600 passed to TimerManager.
-        Destroy(gold1, 1);
+        Destroy(goldPopup, 1);
         TimerManager.instance.doOnce(600, new Handler(PlayGold));
     }
     private void PlayGold()
@@ -389,12 +389,12 @@ public class TaskSort : MonoSingletion<TaskSort>
         dia.transform.position = note.position;
         dia.transform.transform.localScale = Vector3.one;
         dia.GetComponent<BezierDrawLine>().Init(2, null, targetDia);
-        GameObject dia1 = Instantiate(Resources.Load<GameObject>("UI/diaTask"));
-        dia1.transform .SetParent(GameControl.Instance.UIScene1);
-        dia1.transform .localScale = Vector3.one * .8f;
-        dia1.transform .Find("Image/txt_gold").GetComponent<Text>().text = "+" + Transition.instance.ChangeChinese(AwardNum );
-        dia1.transform.position = transform.position;
-        Destroy(dia1, 1);
+        GameObject diaPopup = Instantiate(Resources.Load<GameObject>("UI/diaTask"));
+        diaPopup.transform .SetParent(GameControl.Instance.UIScene1);
+        diaPopup.transform .localScale = Vector3.one * .8f;
+        diaPopup.transform .Find("Image/txt_gold").GetComponent<Text>().text = "+" + Transition.instance.ChangeChinese(AwardNum );
+        diaPopup.transform.position = transform.position;
+        Destroy(diaPopup, 1);
         TimerManager.instance.doOnce(600, new Handler(PlayDia));
     }
     private void PlayDia()
