@@ -47,10 +47,10 @@ public class SignTime : MonoBehaviour
         transform.Find("txt_Caption").GetComponent<Text>().text = dBTask.Describe;
 
         DateTime now = System.DateTime.Now;
-        DateTime dateTime = GTTools.StringToTime(PureSingleton<DataManager>.instance.CurRole.signdata);//上次签到的时间
+        DateTime lastSignTime = GTTools.StringToTime(PureSingleton<DataManager>.instance.CurRole.signdata);//上次签到的时间
 
         // A result of 0 shows the signed state and adds no click handler.
-        times = PureSingleton<DisposeAction>.instance.JudgeSignTimes(now, dateTime);         //判断签到天数
+        times = PureSingleton<DisposeAction>.instance.JudgeSignTimes(now, lastSignTime);         //判断签到天数
         award = transform.Find("award");
         if (times==0)
         {
