@@ -128,14 +128,14 @@ public class UIRankings : BaseWnd
     {
         for (int i = 0; i < 3; i++)
         {
-            GameObject tran = player.transform.GetChild(i).gameObject;
+            GameObject slot = player.transform.GetChild(i).gameObject;
             // Child names txt_Num, icon_item, head, RankingUI/icon and txt_name must exist under
             // each of the first three Content children.
-            tran.transform.Find("txt_Num").GetComponent<Text>().text = PureSingleton<Transition>.instance.ChangeChinese(xroles[i].diamondnum);
-            tran.transform.Find("icon_item").GetComponent<Image>().sprite = LoadSprite("diamond");
-            tran.transform.Find("head").GetComponent<Image>().sprite = LoadSprite(PureSingleton<DataManager>.instance.CurRole.rolemodel);
-            tran.transform.Find("RankingUI/icon").GetComponent<Image>().sprite = LoadSprite("dia" + (i + 1));
-            tran.transform.Find("txt_name").GetComponent<Text>().text = xroles[i].nickname;
+            slot.transform.Find("txt_Num").GetComponent<Text>().text = PureSingleton<Transition>.instance.ChangeChinese(xroles[i].diamondnum);
+            slot.transform.Find("icon_item").GetComponent<Image>().sprite = LoadSprite("diamond");
+            slot.transform.Find("head").GetComponent<Image>().sprite = LoadSprite(PureSingleton<DataManager>.instance.CurRole.rolemodel);
+            slot.transform.Find("RankingUI/icon").GetComponent<Image>().sprite = LoadSprite("dia" + (i + 1));
+            slot.transform.Find("txt_name").GetComponent<Text>().text = xroles[i].nickname;
         }
         MySelf.Find("txt_ranking").GetComponent<Text>().text = "第" + PureSingleton<DataManager>.instance.selfRanking[0] + "名";
         MySelf.Find("txt_Num").GetComponent<Text>().text = PureSingleton<Transition>.instance.ChangeChinese(PureSingleton<DataManager>.instance.CurRole.diamondnum);
@@ -148,14 +148,14 @@ public class UIRankings : BaseWnd
     {
         for (int i = 0; i < 3; i++)
         {
-            GameObject tran = player.transform.GetChild(i).gameObject;
-            tran.transform.Find("txt_Num").GetComponent<Text>().text = PureSingleton<Transition>.instance.ChangeChinese(xroles[i + 3].charmvalue);
+            GameObject slot = player.transform.GetChild(i).gameObject;
+            slot.transform.Find("txt_Num").GetComponent<Text>().text = PureSingleton<Transition>.instance.ChangeChinese(xroles[i + 3].charmvalue);
             // Uses child 4 as the item icon where the diamond tab finds it by name, so child order
             // under each slot matters.
-            tran.transform.GetChild(4).GetComponent<Image>().sprite = LoadSprite("meili");
-            tran.transform.Find("head").GetComponent<Image>().sprite = LoadSprite(PureSingleton<DataManager>.instance.CurRole.rolemodel);
-            tran.transform.Find("RankingUI/icon").GetComponent<Image>().sprite = LoadSprite("ml" + (i + 1));
-            tran.transform.Find("txt_name").GetComponent<Text>().text = xroles[i + 3].nickname;
+            slot.transform.GetChild(4).GetComponent<Image>().sprite = LoadSprite("meili");
+            slot.transform.Find("head").GetComponent<Image>().sprite = LoadSprite(PureSingleton<DataManager>.instance.CurRole.rolemodel);
+            slot.transform.Find("RankingUI/icon").GetComponent<Image>().sprite = LoadSprite("ml" + (i + 1));
+            slot.transform.Find("txt_name").GetComponent<Text>().text = xroles[i + 3].nickname;
         }
         MySelf.Find("txt_ranking").GetComponent<Text>().text = "第" + PureSingleton<DataManager>.instance.selfRanking[1] + "名";
         MySelf.Find("txt_Num").GetComponent<Text>().text = PureSingleton<Transition>.instance.ChangeChinese(PureSingleton<DataManager>.instance.CurRole.charmvalue);
@@ -166,12 +166,12 @@ public class UIRankings : BaseWnd
     {
         for (int i = 0; i < 3; i++)
         {
-            GameObject tran = player.transform.GetChild(i).gameObject;
-            tran.transform.Find("txt_Num").GetComponent<Text>().text = PureSingleton<Transition>.instance.ChangeChinese(xroles[i + 6].jifen);
-            tran.transform.GetChild(4).GetComponent<Image>().sprite = LoadSprite("jifen");
-            tran.transform.Find("head").GetComponent<Image>().sprite = LoadSprite(PureSingleton<DataManager>.instance.CurRole.rolemodel);
-            tran.transform.Find("RankingUI/icon").GetComponent<Image>().sprite = LoadSprite("jifen" + (i + 1));
-            tran.transform.Find("txt_name").GetComponent<Text>().text = xroles[i + 6].nickname;
+            GameObject slot = player.transform.GetChild(i).gameObject;
+            slot.transform.Find("txt_Num").GetComponent<Text>().text = PureSingleton<Transition>.instance.ChangeChinese(xroles[i + 6].jifen);
+            slot.transform.GetChild(4).GetComponent<Image>().sprite = LoadSprite("jifen");
+            slot.transform.Find("head").GetComponent<Image>().sprite = LoadSprite(PureSingleton<DataManager>.instance.CurRole.rolemodel);
+            slot.transform.Find("RankingUI/icon").GetComponent<Image>().sprite = LoadSprite("jifen" + (i + 1));
+            slot.transform.Find("txt_name").GetComponent<Text>().text = xroles[i + 6].nickname;
         }
         MySelf.Find("txt_ranking").GetComponent<Text>().text = "第" + PureSingleton<DataManager>.instance.selfRanking[2] + "名";
         // Points are shown as a plain number, unlike the ChangeChinese formatting used for
