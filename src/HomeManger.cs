@@ -48,7 +48,7 @@ public class HomeManger : MonoSingletion<HomeManger>
     GameObject[] jzgold = new GameObject[9];
     bool isdianji;
 
-    Vector3 Vector3 = new Vector3(0, 0.9f, 0);
+    Vector3 dialogueOffset = new Vector3(0, 0.9f, 0);
     /// <summary>
     /// All home logic runs only while intCanves is 2, and the guide is checked only up to step 22.
     /// </summary>
@@ -316,9 +316,8 @@ public class HomeManger : MonoSingletion<HomeManger>
         Dialogue = Instantiate(DialogueHintPre);
         Dialogue.transform.SetParent(hint);
         Dialogue.transform.localScale = Vector3.one;
-        // The field named Vector3 holds the offset (0, 0.9, 0), which lifts the bubble above the
-        // dog.
-        Dialogue.transform.position = GetUIPosition(rzDog.transform) + Vector3;
+        // dialogueOffset (0, 0.9, 0) lifts the bubble above the dog.
+        Dialogue.transform.position = GetUIPosition(rzDog.transform) + dialogueOffset;
         Dialogue.GetComponent<Text>().text = txt;
         Destroy(Dialogue, 5f);
     }
@@ -595,7 +594,7 @@ public class HomeManger : MonoSingletion<HomeManger>
     {
         if (rzDog && Dialogue)
         {
-            Dialogue.transform.position = GetUIPosition(rzDog.transform)+ Vector3;
+            Dialogue.transform.position = GetUIPosition(rzDog.transform)+ dialogueOffset;
             return;
         }
     }
