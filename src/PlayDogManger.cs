@@ -126,10 +126,9 @@ public class PlayDogManger : MonoSingletion<PlayDogManger>
 
     private Vector3 vector1;
     /// <summary>
-    /// Spacing between neighbouring buildings on x. In the carousel moves the name Vector3 means
-    /// this field, while Vector3.one still reaches the type's static member.
+    /// Spacing between neighbouring buildings on x.
     /// </summary>
-    private Vector3 Vector3 = new Vector3(7.2f, 0f, 0f);
+    private Vector3 buildingSpacing = new Vector3(7.2f, 0f, 0f);
     /// <summary>
     /// The camera sits 50 units back on z from whichever building it frames.
     /// </summary>
@@ -353,7 +352,7 @@ public class PlayDogManger : MonoSingletion<PlayDogManger>
         }
         // Move the right-hand building to the far left before rotating the list, so a building
         // always sits on each side of the new centre.
-        scene[2].position = scene[0].position - Vector3;
+        scene[2].position = scene[0].position - buildingSpacing;
         JiaoHuan();
 
     }
@@ -402,7 +401,7 @@ public class PlayDogManger : MonoSingletion<PlayDogManger>
         }
         // Move the left-hand building past the right one, then rotate left: [L, C, R] becomes [C,
         // R, L].
-        scene[0].position = scene[2].position + Vector3;
+        scene[0].position = scene[2].position + buildingSpacing;
         JiaoHuan1();
     }
 
@@ -518,12 +517,12 @@ public class PlayDogManger : MonoSingletion<PlayDogManger>
         // Starting at 2 or 4 rotates once so the chosen building becomes scene[1].
         if (pos == 2)
         {
-            scene[2].position = scene[0].position - Vector3;
+            scene[2].position = scene[0].position - buildingSpacing;
             JiaoHuan();
         }
         else if (pos == 4)
         {
-            scene[0].position = scene[2].position+Vector3;
+            scene[0].position = scene[2].position+buildingSpacing;
             JiaoHuan1();
         }
      }
