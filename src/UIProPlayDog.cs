@@ -28,7 +28,7 @@ public class UIProPlayDog:BaseWnd
     public Transform conrent;
     public Transform btn;
 
-    GameObject obj;
+    GameObject proEffect;
     public UIProPlayDog Init()
     {
         pro1 = transform.Find("pro1");
@@ -168,25 +168,25 @@ public class UIProPlayDog:BaseWnd
     /// </summary>
     public void ShowPro(int cfgid, Vector3 pos, Transform parent, int time, float destroyTime)
     {
-        GameObject.Destroy(obj);
+        GameObject.Destroy(proEffect);
         // For example, cfgid 3041 loads "Pro/3041".
         var prefab = Resources.Load<GameObject>("Pro/" + cfgid);
         // The scale is set on the loaded asset, so the instance copies it.
         prefab.transform.localScale = Vector3.one * 35;
-        obj = GameObject.Instantiate(prefab);
-        obj.transform.position = pos;
+        proEffect = GameObject.Instantiate(prefab);
+        proEffect.transform.position = pos;
         // A time of 0 leaves the effect unparented.
         if (time != 0)
             PureSingleton<TimerManager>.instance.doOnce(time, GuaDian, parent);
         // destroyTime is in seconds.
-        GameObject.Destroy(obj, destroyTime);
+        GameObject.Destroy(proEffect, destroyTime);
     }
     /// <summary>
-    /// Reparents whatever obj holds when the timer fires.
+    /// Reparents whatever proEffect holds when the timer fires.
     /// </summary>
     void GuaDian(Transform parent)
     {
-        obj.transform.SetParent(parent);
+        proEffect.transform.SetParent(parent);
     }
     public void CloseUI() //关闭自身
     {
