@@ -114,13 +114,13 @@ public class UIDogHome1 : MonoBehaviour
             if (PureSingleton<DataManager>.instance.DicProItems.ContainsKey(dbItem.CfgId))
             {
                 var itemOnclick = temp.GetComponent<HomeItemOnClick>();
-                bool rgb = false;
+                bool isRuZhu = false;
                 if (PureSingleton<DataManager>.instance.CurRole.rzcfgid == dbItem.CfgId)
                 {
                     WindowManager.GetInstance().Get<UICatHome>().rzHomeItemOnClick = itemOnclick;
-                    rgb = true;
+                    isRuZhu = true;
                 }
-                itemOnclick.Init(dbItem, true, rgb);
+                itemOnclick.Init(dbItem, true, isRuZhu);
             }
             else
                 temp.GetComponent<HomeItemOnClick>().Init(dbItem, false, false);
@@ -198,13 +198,13 @@ public class UIDogHome1 : MonoBehaviour
             if (PureSingleton<DataManager>.instance.DicProItems.ContainsKey(dbItem.CfgId))
             {
                 var itemOnclick = temp.GetComponent<HomeItemOnClick>();
-                bool rgb = false;
+                bool isRuZhu = false;
                 if (PureSingleton<DataManager>.instance.CurRole.rzcfgid == dbItem.CfgId)
                 {
                     WindowManager.GetInstance().Get<UICatHome>().rzHomeItemOnClick = itemOnclick;
-                    rgb = true;
+                    isRuZhu = true;
                 }
-                itemOnclick.Init(dbItem, true, rgb);
+                itemOnclick.Init(dbItem, true, isRuZhu);
             }
             else
                 temp.GetComponent<HomeItemOnClick>().Init(dbItem, false, false);
@@ -223,13 +223,13 @@ public class UIDogHome1 : MonoBehaviour
             if (PureSingleton<DataManager>.instance.DicProItems.ContainsKey(dbItem.CfgId))
             {
                 var itemOnclick = temp.GetComponent<HomeItemOnClick>();
-                bool rgb = false;
+                bool isRuZhu = false;
                 if (PureSingleton<DataManager>.instance.CurRole.rzcfgid == dbItem.CfgId)
                 {
                     WindowManager.GetInstance().Get<UICatHome>().rzHomeItemOnClick = itemOnclick;
-                    rgb = true;
+                    isRuZhu = true;
                 }
-                itemOnclick.Init(dbItem, true, rgb);
+                itemOnclick.Init(dbItem, true, isRuZhu);
             }
             else
                 temp.GetComponent<HomeItemOnClick>().Init(dbItem, false, false);
