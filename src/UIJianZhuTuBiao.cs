@@ -55,9 +55,9 @@ public class UIJianZhuTuBiao : BaseWnd
     {
         // Slot i sits on tubiao child i-1; projects it through the home camera and back through
         // the UI camera, with z flattened to 0.
-        Vector3 temp = MonoSingletion<HomeManger>.Instance.HomeCamera.GetComponent<Camera>().WorldToScreenPoint(tubiao.GetChild(i - 1).position);
-        Vector3 tempScreenPos = MonoSingletion<HomeManger>.Instance.UICamera.ScreenToWorldPoint(temp);
-        return new Vector3(tempScreenPos.x, tempScreenPos.y, 0);
+        Vector3 screenPos = MonoSingletion<HomeManger>.Instance.HomeCamera.GetComponent<Camera>().WorldToScreenPoint(tubiao.GetChild(i - 1).position);
+        Vector3 uiPos = MonoSingletion<HomeManger>.Instance.UICamera.ScreenToWorldPoint(screenPos);
+        return new Vector3(uiPos.x, uiPos.y, 0);
     }
 
     public override void CloseWin()
