@@ -28,8 +28,8 @@ public class OnclickPlayDog:MonoBehaviour
         Btn_item = transform.Find("Btn_item").GetComponent<Button>();
         txt_itemname = transform.Find("txt_itemname").GetComponent<Text>();
         txt_num = transform.Find("txt_num").GetComponent<Text>();
-        DBItem xdebris=PureSingleton<ZTConfig>.instance.GetDBItem(debris.cfgid);
-        txt_itemname.text = xdebris.ItemName;
+        DBItem item=PureSingleton<ZTConfig>.instance.GetDBItem(debris.cfgid);
+        txt_itemname.text = item.ItemName;
 
         // Empty items still show their icon, greyed with the grey material and no count.
         if (debris.num > 0)
@@ -213,14 +213,14 @@ public class OnclickPlayDog:MonoBehaviour
                 AudioController.Instance.SoundPlay("chiyao",1.0f);
                 var effect=PureSingleton<EffectAction>.instance.CreatEffectOnce("zhiliao", 2, false,1.5f);
                 effect.transform.position = _animator.gameObject.transform.position;
-                int a = 0;
+                int moodAdd = 0;
                 // Medicine lifts mood to 60 at most: at 25 it adds 35; at 60 or above it adds 0
                 // but still consumes the item and resets the timers.
                 if (PureSingleton<DataManager>.instance.CurRole.moodvalue < 60)
                 {
-                    a = 60 - PureSingleton<DataManager>.instance.CurRole.moodvalue;
+                    moodAdd = 60 - PureSingleton<DataManager>.instance.CurRole.moodvalue;
                 }
-                AddAiXin(a);
+                AddAiXin(moodAdd);
                 PureSingleton<TimerManager>.instance.doOnce(2000, AddMood);
                 MonoSingletion<PlayDogManger>.Instance.isplaying = true;
                 PureSingleton<TimerManager>.instance.doOnce(2000, ShowKaiXin);
@@ -242,14 +242,14 @@ public class OnclickPlayDog:MonoBehaviour
                 }
                 var effect=PureSingleton<EffectAction>.instance.CreatEffectOnce("zhiliao", 2,false,1.5f);
                 effect.transform.position = _animator.gameObject.transform.position;
-                int a = 0;
+                int moodAdd = 0;
                 // The guard above already returns at 80, so this always tops mood up to exactly
                 // 80.
                 if (PureSingleton<DataManager>.instance.CurRole.moodvalue < 80)
                 {
-                    a = 80 - PureSingleton<DataManager>.instance.CurRole.moodvalue;
+                    moodAdd = 80 - PureSingleton<DataManager>.instance.CurRole.moodvalue;
                 }
-                AddAiXin(a);
+                AddAiXin(moodAdd);
                 PureSingleton<TimerManager>.instance.doOnce(2000, AddMood);
                 MonoSingletion<PlayDogManger>.Instance.isplaying = true;
                 PureSingleton<TimerManager>.instance.doOnce(2000, ShowKaiXin);
