@@ -187,8 +187,7 @@ public class HomeManger : MonoSingletion<HomeManger>
     }
     public Transform GetPosition(int num)
     {
-        Transform Birth = birth.GetChild(num);
-        return Birth;
+        return birth.GetChild(num);
     }
 
     public void ShowEffect(bool iseffect)
@@ -271,17 +270,17 @@ public class HomeManger : MonoSingletion<HomeManger>
         {
             GameObject dogHC = Resources.Load<GameObject>("DogModel/" + cfgid);
             dogHC.transform.localScale = Vector3.one * dataHC.Zoom;
-            GameObject mythy = Instantiate(dogHC);
+            GameObject dog = Instantiate(dogHC);
             var dogpos = birth.GetChild(1);
-            mythy.transform.localPosition = dogpos.position;
-            mythy.transform.Rotate(new Vector3(19, -155, 0));
-            rzDog = mythy;
+            dog.transform.localPosition = dogpos.position;
+            dog.transform.Rotate(new Vector3(19, -155, 0));
+            rzDog = dog;
             // Even cfgids below 1100 use the second idle animation.
             if (cfgid < 1100&& (cfgid % 2) == 0)
             {
-                mythy.GetComponent<Animator>().SetBool("isidle2", true);
+                dog.GetComponent<Animator>().SetBool("isidle2", true);
             }
-            mythy.GetComponent<RaceGameAIDog>().InitMove(cfgid);
+            dog.GetComponent<RaceGameAIDog>().InitMove(cfgid);
         }
     }
     /// <summary>
@@ -529,7 +528,7 @@ public class HomeManger : MonoSingletion<HomeManger>
                         MonoSingletion<UIHome>.GetInstance().CatHome();
                     } else if (itemHome.pos == 2)
                     {
-                        var a = go.transform.DOScale(0.8f, 0.2f);
+                        go.transform.DOScale(0.8f, 0.2f);
                         AudioController.Instance.SoundPlay("OpenWin", 1);
                         if (PureSingleton<DataManager>.instance.CurRole.step <= 14)
                         {
@@ -542,7 +541,7 @@ public class HomeManger : MonoSingletion<HomeManger>
                     }
                     else if (itemHome.pos == 3)
                     {
-                        var a = go.transform.DOScale(0.8f, 0.2f);
+                        go.transform.DOScale(0.8f, 0.2f);
                         AudioController.Instance.SoundPlay("OpenWin", 1);
                         if (PureSingleton<DataManager>.instance.CurRole.step <= 14)
                         {
@@ -556,7 +555,7 @@ public class HomeManger : MonoSingletion<HomeManger>
                     }
                     else if (itemHome.pos == 4)
                     {
-                        var a = go.transform.DOScale(0.8f, 0.2f);
+                        go.transform.DOScale(0.8f, 0.2f);
                         AudioController.Instance.SoundPlay("OpenWin", 1);
                         if (PureSingleton<DataManager>.instance.CurRole.step <= 14)
                         {
