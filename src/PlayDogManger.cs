@@ -360,11 +360,11 @@ public class PlayDogManger : MonoSingletion<PlayDogManger>
     void JiaoHuan()
     {
         // Rotates right: [L, C, R] becomes [R, L, C].
-        Transform go = scene[0];
-        Transform go1 = scene[1];
+        Transform left = scene[0];
+        Transform centre = scene[1];
         scene[0] = scene[2];
-        scene[1] = go;
-        scene[2] = go1;
+        scene[1] = left;
+        scene[2] = centre;
     }
 
     /// <summary>
@@ -407,9 +407,9 @@ public class PlayDogManger : MonoSingletion<PlayDogManger>
 
     void JiaoHuan1()
     {
-        Transform go = scene[0];
+        Transform left = scene[0];
         scene.RemoveAt(0);
-        scene.Add(go);
+        scene.Add(left);
 
     }
      
@@ -438,8 +438,8 @@ public class PlayDogManger : MonoSingletion<PlayDogManger>
     { 
         AudioController.Instance.SoundPlay("OpenWin", 1f);
         WindowManager.GetInstance().Open<UIFewBlackBG>(LevelOne);
-        UIXingQing uixingqinguixingqing = WindowManager.GetInstance().Open<UIXingQing>(LevelOne).Init();
-        WinPopout.GetInstance().WinDoScale(uixingqinguixingqing.transform);
+        UIXingQing uixingqing = WindowManager.GetInstance().Open<UIXingQing>(LevelOne).Init();
+        WinPopout.GetInstance().WinDoScale(uixingqing.transform);
     }
 
     /// <summary>
@@ -666,7 +666,7 @@ public class PlayDogManger : MonoSingletion<PlayDogManger>
     void ShowDogModel(int pos)
     {
         int modelID = PureSingleton<DataManager>.instance.CurRole.rzcfgid;
-        DBItem tp= PureSingleton<ZTConfig>.instance.GetDBItem(modelID);
+        DBItem dogItem= PureSingleton<ZTConfig>.instance.GetDBItem(modelID);
        GameObject go= Resources.Load<GameObject>("DogModel/" + modelID);
         // The scale is written on the loaded prefab before Instantiate so the instance inherits
         // it. Ids above 1100 get 2, and all others get 35 from Size.
@@ -676,7 +676,7 @@ public class PlayDogManger : MonoSingletion<PlayDogManger>
         }
         else
         {
-            go.transform.localScale = Vector3.one *Size(tp.Pos);
+            go.transform.localScale = Vector3.one *Size(dogItem.Pos);
         }
         model = Instantiate(go);
         model.transform.position = DogPos.transform.position;
