@@ -215,19 +215,19 @@ public class UIHome : MonoSingletion<UIHome>
         // prompt.
         int grade = PureSingleton<DataManager>.instance.CurRole.newdoggrade + 1;        //获得新的阶级
         if (grade > 3) return;      //如果已经装修到最高阶就 就跳出
-        bool iselse = false;
+        bool hasEmptySlot = false;
         // Slots 1 to 8 must all be filled, index 0 is never checked; one empty slot skips the
         // count and leaves num at 0.
         for (int i = 1; i <= 8; i++)
         {
             if (MonoSingletion<HomeManger>.Instance.Jianzh[i] == null)
             {
-                iselse = true;
+                hasEmptySlot = true;
                 break;
             }
          }
         int num = 0;
-        if (!iselse)
+        if (!hasEmptySlot)
         {
             foreach (var debris in PureSingleton<DataManager>.instance.DicDebris)
             {
