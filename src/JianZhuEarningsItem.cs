@@ -144,12 +144,12 @@ public class JianZhuEarningsItem: MonoBehaviour
         effect.transform.position = transform.position;
         effect.transform.transform.localScale = Vector3.one;
         effect.GetComponent<BezierDrawLine>().Init(1, null,GoldPos);
-        GameObject prefab = Instantiate(Resources.Load<GameObject>("UI/HomeGold"));
-        prefab.transform.SetParent(MonoSingletion<GameControl>.Instance.UIScene2);
-        prefab.transform.localScale = Vector3.one*0.8f;
-        prefab.transform.Find("Image/txt_gold").GetComponent<Text>().text ="+"+PureSingleton<Transition>.instance.ChangeChinese(GoldEarnings);
-        prefab.transform.position = transform.position;
-        Destroy(prefab,1.0f);
+        GameObject homeGold = Instantiate(Resources.Load<GameObject>("UI/HomeGold"));
+        homeGold.transform.SetParent(MonoSingletion<GameControl>.Instance.UIScene2);
+        homeGold.transform.localScale = Vector3.one*0.8f;
+        homeGold.transform.Find("Image/txt_gold").GetComponent<Text>().text ="+"+PureSingleton<Transition>.instance.ChangeChinese(GoldEarnings);
+        homeGold.transform.position = transform.position;
+        Destroy(homeGold,1.0f);
     }
 
     private void BtnEarnings()
