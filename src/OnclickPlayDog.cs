@@ -86,8 +86,7 @@ public class OnclickPlayDog:MonoBehaviour
         {
             if (PureSingleton<DataManager>.instance.CurRole.moodvalue < 20)
             {
-                string content = "抑郁状态，服用药品治疗";
-                PureSingleton<PopUpWindows>.instance.Hint(content, MonoSingletion<PlayDogManger>.Instance.UICanvas);
+                PureSingleton<PopUpWindows>.instance.Hint("抑郁状态，服用药品治疗", MonoSingletion<PlayDogManger>.Instance.UICanvas);
                 return;
             }
             //飞盘
@@ -163,8 +162,7 @@ public class OnclickPlayDog:MonoBehaviour
         {
             if (PureSingleton<DataManager>.instance.CurRole.moodvalue < 20)
             {
-                string content = "抑郁状态，服用药品治疗";
-                PureSingleton<PopUpWindows>.instance.Hint(content, MonoSingletion<PlayDogManger>.Instance.UICanvas);
+                PureSingleton<PopUpWindows>.instance.Hint("抑郁状态，服用药品治疗", MonoSingletion<PlayDogManger>.Instance.UICanvas);
                 return;
             }
             if (_debris.num >= 1)
@@ -206,8 +204,7 @@ public class OnclickPlayDog:MonoBehaviour
                 // state.
                 if (PureSingleton<DataManager>.instance.CurRole.moodvalue >= 100)
                 {
-                    string content =  "狗狗状态很好...";
-                    PureSingleton<PopUpWindows>.instance.Hint(content, MonoSingletion<PlayDogManger>.Instance.UICanvas);
+                    PureSingleton<PopUpWindows>.instance.Hint("狗狗状态很好...", MonoSingletion<PlayDogManger>.Instance.UICanvas);
                     return;
                 }
                 AudioController.Instance.SoundPlay("chiyao",1.0f);
@@ -236,8 +233,7 @@ public class OnclickPlayDog:MonoBehaviour
             {
                 if (PureSingleton<DataManager>.instance.CurRole.moodvalue >= 80)
                 {
-                    string content =  "狗狗状态很好...";
-                    PureSingleton<PopUpWindows>.instance.Hint(content,MonoSingletion<PlayDogManger>.Instance.UICanvas);
+                    PureSingleton<PopUpWindows>.instance.Hint("狗狗状态很好...",MonoSingletion<PlayDogManger>.Instance.UICanvas);
                     return;
                 }
                 var effect=PureSingleton<EffectAction>.instance.CreatEffectOnce("zhiliao", 2,false,1.5f);
@@ -264,8 +260,7 @@ public class OnclickPlayDog:MonoBehaviour
             {
                 if (PureSingleton<DataManager>.instance.CurRole.moodvalue >=100)
                 {
-                    string content = "狗狗状态很好...";
-                    PureSingleton<PopUpWindows>.instance.Hint(content, MonoSingletion<PlayDogManger>.Instance.UICanvas);
+                    PureSingleton<PopUpWindows>.instance.Hint("狗狗状态很好...", MonoSingletion<PlayDogManger>.Instance.UICanvas);
                     return;
                 }
                 var effect = PureSingleton<EffectAction>.instance.CreatEffectOnce("zhiliao", 2,false,1.5f);
@@ -287,8 +282,7 @@ public class OnclickPlayDog:MonoBehaviour
         {
             if (PureSingleton<DataManager>.instance.CurRole.moodvalue < 20)
             {
-                string content = "抑郁状态，服用药品治疗";
-                PureSingleton<PopUpWindows>.instance.Hint(content, MonoSingletion<PlayDogManger>.Instance.UICanvas);
+                PureSingleton<PopUpWindows>.instance.Hint("抑郁状态，服用药品治疗", MonoSingletion<PlayDogManger>.Instance.UICanvas);
                 return;
             }
             if (_debris.num >= 1)
