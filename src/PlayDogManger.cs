@@ -325,8 +325,7 @@ public class PlayDogManger : MonoSingletion<PlayDogManger>
     {
         if (isplaying)
         {
-            string content = "互动中...";
-            MonoSingletion<GlobalManager>.GetInstance().ErrorHint(content);
+            MonoSingletion<GlobalManager>.GetInstance().ErrorHint("互动中...");
             return;
         }
         AudioController.Instance.SoundPlay("qiehuanhudong", 1f);
@@ -374,8 +373,7 @@ public class PlayDogManger : MonoSingletion<PlayDogManger>
     {
         if (isplaying)
         {
-            string content = "互动中...";
-            MonoSingletion<GlobalManager>.GetInstance().ErrorHint(content);
+            MonoSingletion<GlobalManager>.GetInstance().ErrorHint("互动中...");
             return;
         }
         AudioController.Instance.SoundPlay("qiehuanhudong", 1f);
