@@ -330,8 +330,7 @@ public class UIHome : MonoSingletion<UIHome>
         if (PureSingleton<DataManager>.instance.CurRole.step<15 || PureSingleton<DataManager>.instance.CurRole.doggrade<7)
         {
             AudioController.Instance.SoundPlay("错误提示音", 1f);
-            string hint = "升级至七级狗狗可以解锁";
-            PureSingleton<PopUpWindows>.instance.Hint(hint, MonoSingletion<GameControl>.Instance.UICanvas);
+            PureSingleton<PopUpWindows>.instance.Hint("升级至七级狗狗可以解锁", MonoSingletion<GameControl>.Instance.UICanvas);
             return;
         }
         PureSingleton<EffectAction>.instance.CreatEffect("zhuanchang",true, 1f);
