@@ -107,8 +107,7 @@ public class UIShowJianZhu : BaseWnd
             {
                 if (PureSingleton<DataManager>.instance.xTime.shichangupgradetime > 0)
                 {
-                    string txt = "市场升级时间未冷却！";
-                    HintCreat(txt);
+                    HintCreat("市场升级时间未冷却！");
                     return;
                 }
 
@@ -131,8 +130,7 @@ public class UIShowJianZhu : BaseWnd
                 }
                 else
                 {
-                    string txt = "金币不足，快去商城获取吧！";
-                    HintCreat(txt);
+                    HintCreat("金币不足，快去商城获取吧！");
                 }
             }
             return;
@@ -141,8 +139,7 @@ public class UIShowJianZhu : BaseWnd
         {
             if (_xDebris.num != 1)
             {
-                string txt = "建筑还没解锁呢，快去解锁吧！";
-                HintCreat(txt);
+                HintCreat("建筑还没解锁呢，快去解锁吧！");
                 return;
             }
             else
