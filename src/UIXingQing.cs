@@ -27,8 +27,7 @@ public class UIXingQing : BaseWnd
         if (PureSingleton<DataManager>.instance.intCanves==3 && !MonoSingletion<UIRace>.Instance.IsCanClick)
         {
             AudioController.Instance.SoundPlay("错误提示音", 1f);
-            string strhint = "比赛中...";
-            MonoSingletion<GlobalManager>.Instance.ErrorHint(strhint);
+            MonoSingletion<GlobalManager>.Instance.ErrorHint("比赛中...");
             return;
         }
         else if (PureSingleton<DataManager>.instance.intCanves == 4)
@@ -54,8 +53,7 @@ public class UIXingQing : BaseWnd
         if (PureSingleton<DataManager>.instance.intCanves == 3 && !MonoSingletion<UIRace>.Instance.IsCanClick)
         {
             AudioController.Instance.SoundPlay("错误提示音", 1f);
-            string strhint = "比赛中...";
-            MonoSingletion<GlobalManager>.Instance.ErrorHint(strhint);
+            MonoSingletion<GlobalManager>.Instance.ErrorHint("比赛中...");
             return;
         }
         else if (PureSingleton<DataManager>.instance.intCanves == 4)
@@ -80,8 +78,7 @@ public class UIXingQing : BaseWnd
         if (PureSingleton<DataManager>.instance.intCanves == 3 && !MonoSingletion<UIRace>.Instance.IsCanClick)
         {
             AudioController.Instance.SoundPlay("错误提示音", 1f);
-            string strhint = "比赛中...";
-            MonoSingletion<GlobalManager>.Instance.ErrorHint(strhint);
+            MonoSingletion<GlobalManager>.Instance.ErrorHint("比赛中...");
             return;
         }
         else if (PureSingleton<DataManager>.instance.intCanves == 4)
@@ -105,8 +102,7 @@ public class UIXingQing : BaseWnd
         if (PureSingleton<DataManager>.instance.intCanves == 3 && !MonoSingletion<UIRace>.Instance.IsCanClick)
         {
             AudioController.Instance.SoundPlay("错误提示音", 1f);
-            string strhint = "比赛中...";
-            MonoSingletion<GlobalManager>.Instance.ErrorHint(strhint);
+            MonoSingletion<GlobalManager>.Instance.ErrorHint("比赛中...");
             return;
         }
         else if (PureSingleton<DataManager>.instance.intCanves == 4)
