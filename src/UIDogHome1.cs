@@ -149,8 +149,8 @@ public class UIDogHome1 : MonoBehaviour
         {
             if (isstop)
             {
-                float g = itemList[i].GetComponent<RectTransform>().anchoredPosition.y;
-                itemList[i].transform.DOLocalMove(new Vector2(360, g), 0.7f).SetEase(Ease.OutBack).SetId(i);
+                float y = itemList[i].GetComponent<RectTransform>().anchoredPosition.y;
+                itemList[i].transform.DOLocalMove(new Vector2(360, y), 0.7f).SetEase(Ease.OutBack).SetId(i);
                 yield return new WaitForSeconds(0.1f);
             }
         }
@@ -163,9 +163,9 @@ public class UIDogHome1 : MonoBehaviour
     {
         for (int i = 0; i < itemList.Count; ++i)
         {
-            float g = itemList[i].GetComponent<RectTransform>().anchoredPosition.y;
+            float y = itemList[i].GetComponent<RectTransform>().anchoredPosition.y;
             DOTween.Pause(i);
-            itemList[i].transform.localPosition = new Vector2(360, g);
+            itemList[i].transform.localPosition = new Vector2(360, y);
         }
     }
     //拖动背景更新磁贴
