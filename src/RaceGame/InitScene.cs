@@ -14,7 +14,7 @@ namespace RaceGame
         /// <summary>
         /// 出生狗
         /// </summary>
-        private GameObject obj;
+        private GameObject myDog;
         /// <summary>
         /// Remembered between races; InitDog with the default 0 reuses the last id passed in.
         /// </summary>
@@ -46,25 +46,25 @@ namespace RaceGame
             // Prefab scale depends on the item's Pos and is written to the loaded asset before it
             // is cloned.
             dog.transform.localScale = Vector3.one*Size(dBItem.Pos);
-            obj = GameObject.Instantiate(dog);
-            obj.transform.position = _myBirth.position;
-            obj.transform.name = "MyDog";
-            CatObj catObj = obj.GetComponent<CatObj>();
+            myDog = GameObject.Instantiate(dog);
+            myDog.transform.position = _myBirth.position;
+            myDog.transform.name = "MyDog";
+            CatObj catObj = myDog.GetComponent<CatObj>();
             // Only turns worn slots on. Unworn slots keep whatever the prefab has by default.
             if (PureSingleton<DataManager>.instance.DicDebris.ContainsKey(dBItem.Sketch1) && PureSingleton<DataManager>.instance.DicDebris[dBItem.Sketch1].ischuandai)
             {
-                obj.transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
+                myDog.transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
             }
             if (PureSingleton<DataManager>.instance.DicDebris.ContainsKey(dBItem.Sketch2) && PureSingleton<DataManager>.instance.DicDebris[dBItem.Sketch2].ischuandai)
             {
-                obj.transform.GetChild(0).GetChild(1).gameObject.SetActive(true);
+                myDog.transform.GetChild(0).GetChild(1).gameObject.SetActive(true);
             }
             if (PureSingleton<DataManager>.instance.DicDebris.ContainsKey(dBItem.Sketch3) && PureSingleton<DataManager>.instance.DicDebris[dBItem.Sketch3].ischuandai)
             {
-                obj.transform.GetChild(0).GetChild(2).gameObject.SetActive(true);
+                myDog.transform.GetChild(0).GetChild(2).gameObject.SetActive(true);
             }
 
-            _animator = obj.GetComponent<Animator>();
+            _animator = myDog.GetComponent<Animator>();
 
          
             // Any rival left from the previous race is destroyed whenever the player's pet is
@@ -73,7 +73,7 @@ namespace RaceGame
             {
                 GameObject.Destroy(opponent);
             }
-            return obj;
+            return myDog;
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace RaceGame
             // 4000 charm gives 0.2, so the speed is 2.2.
             float magicspeed = (float)(decimal.Round(Convert.ToDecimal(PureSingleton<DataManager>.instance.CurRole.charmvalue) / Convert.ToDecimal(20000), 5));
             Transform _myBirth = MonoSingletion<UIRace>.Instance.birth1;
-            obj.transform.position = _myBirth.position;
+            myDog.transform.position = _myBirth.position;
             // When ahead or tied, the player runs at full speed. A lead above 605 adds 3.8%, for
             // example 2.2 * 1.038 = 2.2836.
             if (PureSingleton<DataManager>.instance.CurRole.charmvalue >= _opponentxRace.charmvalue)
@@ -157,14 +157,14 @@ namespace RaceGame
             }
             
             MonoSingletion<UIRace>.Instance.MySpeed = mySpeed;
-            // MyDogSpeed needs InitDog to have run first, because obj and _animator come from
+            // MyDogSpeed needs InitDog to have run first, because myDog and _animator come from
             // there.
             _animator.SetBool("ismove", true);
-            obj.GetComponent<RaceGameAIDog>().Init(mySpeed);
+            myDog.GetComponent<RaceGameAIDog>().Init(mySpeed);
 
             // The smoke effect is parented to the pet so it follows it; the caller gets it back.
             mySaipaoyanwu = GameObject.Instantiate(Resources.Load<GameObject>("SpecialEffects/saipaoyanwu"));
-            mySaipaoyanwu.transform.SetParent(obj.transform);
+            mySaipaoyanwu.transform.SetParent(myDog.transform);
             mySaipaoyanwu.transform.localPosition = Vector3.zero;
 
             return mySaipaoyanwu;
@@ -276,7 +276,7 @@ namespace RaceGame
         {
             // Showing or hiding the rival's smoke also resets the player's path speed to the base
             // race speed.
-            obj.GetComponent<AIPath>().speed = mySpeed;
+            myDog.GetComponent<AIPath>().speed = mySpeed;
             opponentSaipaoyanwu.SetActive(isShow);
         }
     }
