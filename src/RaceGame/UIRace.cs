@@ -147,15 +147,15 @@ namespace RaceGame
         /// <summary>
         /// 第一名狗
         /// </summary>
-        private GameObject obj1;
+        private GameObject firstDog;
         /// <summary>
         /// 第二名狗
         /// </summary>
-        private GameObject obj2;
+        private GameObject secondDog;
         /// <summary>
         /// 第三名狗
         /// </summary>
-        private GameObject obj3;
+        private GameObject thirdDog;
         /// <summary>
         /// 我的竞技场数据
         /// </summary>
@@ -817,10 +817,10 @@ namespace RaceGame
             // This scale is set on the loaded prefab asset itself rather than on the instance, so
             // every later instantiation of the same prefab also comes out 12 times larger.
             ModelObj1.transform.localScale = (Vector3.one) * 12;
-            obj1 = Instantiate<GameObject>(ModelObj1);
-            obj1.transform.rotation = FrontNote.GetChild(0).rotation;
-            obj1.transform.position = FrontNote.GetChild(0).position;
-            obj1.transform.Find("shadow").gameObject.SetActive(false);
+            firstDog = Instantiate<GameObject>(ModelObj1);
+            firstDog.transform.rotation = FrontNote.GetChild(0).rotation;
+            firstDog.transform.position = FrontNote.GetChild(0).position;
+            firstDog.transform.Find("shadow").gameObject.SetActive(false);
 
             GameObject tab1 = Instantiate<GameObject>(meilizhi);
             tab1.transform.SetParent(UICanvas);
@@ -834,7 +834,7 @@ namespace RaceGame
             // keeps the default idle.
             if ((modelcfgid1 % 2) == 0)
             {
-                obj1.GetComponent<Animator>().SetBool("isidle2", true);
+                firstDog.GetComponent<Animator>().SetBool("isidle2", true);
             }
 
             #endregion
@@ -843,10 +843,10 @@ namespace RaceGame
 
             GameObject ModelObj2 = Resources.Load<GameObject>("DogModel/" + modelcfgid2);
             ModelObj2.transform.localScale = (Vector3.one) * 12;
-            obj2 = Instantiate<GameObject>(ModelObj2);
-            obj2.transform.rotation = FrontNote.GetChild(1).rotation;
-            obj2.transform.position = FrontNote.GetChild(1).position;
-            obj2.transform.Find("shadow").gameObject.SetActive(false);
+            secondDog = Instantiate<GameObject>(ModelObj2);
+            secondDog.transform.rotation = FrontNote.GetChild(1).rotation;
+            secondDog.transform.position = FrontNote.GetChild(1).position;
+            secondDog.transform.Find("shadow").gameObject.SetActive(false);
 
             GameObject tab2 = Instantiate<GameObject>(meilizhi);
             tab2.transform.SetParent(UICanvas);
@@ -855,7 +855,7 @@ namespace RaceGame
             tab2.transform.position = WorldToScreenPoint(FrontNote.GetChild(1));
             if ((modelcfgid2 % 2) == 0)
             {
-                obj2.GetComponent<Animator>().SetBool("isidle2", true);
+                secondDog.GetComponent<Animator>().SetBool("isidle2", true);
             }
 
             #endregion
@@ -864,10 +864,10 @@ namespace RaceGame
 
             GameObject ModelObj3 = Resources.Load<GameObject>("DogModel/" + modelcfgid3);
             ModelObj3.transform.localScale = (Vector3.one) * 12;
-            obj3 = Instantiate<GameObject>(ModelObj3);
-            obj3.transform.rotation = FrontNote.GetChild(2).rotation;
-            obj3.transform.position = FrontNote.GetChild(2).position;
-            obj3.transform.Find("shadow").gameObject.SetActive(false);
+            thirdDog = Instantiate<GameObject>(ModelObj3);
+            thirdDog.transform.rotation = FrontNote.GetChild(2).rotation;
+            thirdDog.transform.position = FrontNote.GetChild(2).position;
+            thirdDog.transform.Find("shadow").gameObject.SetActive(false);
 
             GameObject tab3 = Instantiate<GameObject>(meilizhi);
             tab3.transform.SetParent(UICanvas);
@@ -876,7 +876,7 @@ namespace RaceGame
             tab3.transform.position = WorldToScreenPoint(FrontNote.GetChild(2));
             if ((modelcfgid3 % 2) == 0)
             {
-                obj3.GetComponent<Animator>().SetBool("isidle2", true);
+                thirdDog.GetComponent<Animator>().SetBool("isidle2", true);
             }
 
             #endregion
