@@ -393,15 +393,15 @@ namespace RaceGame
             // dialogs. The gold text is still refreshed by ShowEffect.
             if (WindowManager._windows.Count != 0) return;
 
-            GameObject obj = Instantiate<GameObject>(Resources.Load<GameObject>("UI/RaceGold"));
-            obj.transform.SetParent(UICanvas);
-            obj.transform.localScale = Vector3.one;
-            obj.transform.Find("Image/txt_gold").GetComponent<Text>().text = "+" + Transition.instance.ChangeChinese(goldNum);
+            GameObject goldLabel = Instantiate<GameObject>(Resources.Load<GameObject>("UI/RaceGold"));
+            goldLabel.transform.SetParent(UICanvas);
+            goldLabel.transform.localScale = Vector3.one;
+            goldLabel.transform.Find("Image/txt_gold").GetComponent<Text>().text = "+" + Transition.instance.ChangeChinese(goldNum);
 
-            obj.transform.position = GoldBirthPos;
+            goldLabel.transform.position = GoldBirthPos;
             // The lifetime of the floating label is one second, shorter than the 4 s the new-lap
             // marker stays up.
-            Destroy(obj, 1f);
+            Destroy(goldLabel, 1f);
             //effect2
             GameObject moveEffect = EffectAction.instance.CreatEffectOnce("jinbiyidong", 0.6f);
             moveEffect.transform.SetParent(transform);
