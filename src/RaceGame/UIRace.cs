@@ -526,21 +526,21 @@ namespace RaceGame
             {
                 return;
             }
-            int isman = 0;
+            int emptySlots = 0;
             // DicItem is read by keys 1 through Count, so it must hold consecutive keys starting
             // at 1 or the lookup throws.
             for (int i = 1; i <= DataManager.instance.DicItem.Count; i++)
             {
                 if (DataManager.instance.DicItem[i].cfgid == 0)
                 {
-                    isman++;
+                    emptySlots++;
                 }
 
             }
             // Each empty slot (cfgid 0) adds one speedTime to the threshold. For example, with 3
             // empty slots and a speedTime of 60, the state turns full once LiveJIaZitime reaches
             // 180.
-            double mantime = isman * DataManager.instance.speedTime;
+            double mantime = emptySlots * DataManager.instance.speedTime;
             if (DataManager.instance.LiveJIaZitime >= mantime)
             {
                 DataManager.instance.isman = true;
