@@ -711,8 +711,8 @@ namespace RaceGame
         /// 释放技能
         /// </summary>
         /// <param name="cfgid"></param>
-        /// <param name="skill"></param>
-        public void ReleaseSkill(int cfgid, Vector3 skill)
+        /// <param name="position"></param>
+        public void ReleaseSkill(int cfgid, Vector3 position)
         {
             skillCfgid = cfgid;
             // Only cfgid 5 and 6 map to a prefab name. Any other id leaves the name null and loads
