@@ -431,7 +431,7 @@ namespace RaceGame
         public void OpenRank()
         {
             AudioController.Instance.SoundPlay("OpenWin");
-            Black black = WindowManager.GetInstance().Open<Black>(LevelTwo);
+            WindowManager.GetInstance().Open<Black>(LevelTwo);
             UIRankings window = WindowManager.GetInstance().Open<UIRankings>(LevelTwo).Init(3);
             WinPopout.GetInstance().WinDoScale(window.transform);
         }
@@ -442,7 +442,7 @@ namespace RaceGame
         public void OpenUIExplain()
         {
             AudioController.Instance.SoundPlay("OpenWin");
-            Black black = WindowManager.GetInstance().Open<Black>(LevelTwo);
+            WindowManager.GetInstance().Open<Black>(LevelTwo);
             UIExplain window = WindowManager.GetInstance().Open<UIExplain>(LevelTwo).Init();
             WinPopout.GetInstance().WinDoScale(window.transform);
         }
@@ -750,8 +750,7 @@ namespace RaceGame
            
             if (!IsCanClick)
             {
-                string msg = "比赛中...";
-                GlobalManager.GetInstance().ErrorHint(msg);
+                GlobalManager.GetInstance().ErrorHint("比赛中...");
                 return;
             }
             else
@@ -972,8 +971,7 @@ namespace RaceGame
             if (MyObj)
             {
                 Vector3 pos = RaceCamera.WorldToScreenPoint(MyObj.transform.position);            //WorldToScreenPoint  世界坐标转摄像机坐标
-                Vector3 temp = UICamera.ScreenToWorldPoint(pos);
-                MyTab.position = temp + offect;
+                MyTab.position = UICamera.ScreenToWorldPoint(pos) + offect;
             }
         }
 
