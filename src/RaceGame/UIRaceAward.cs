@@ -27,18 +27,18 @@ namespace RaceGame
 			if (isShengLi)
 			{
 				// Win gems are 50, or 200 when the race reports pos 4.
-				int num = 50;
+				int diamondNum = 50;
 				if (xRace != null && xRace.pos == 4)
 				{
-					num = 200;
+					diamondNum = 200;
 				}
-				PureSingleton<DataManager>.instance.CurRole.diamondnum += num;
+				PureSingleton<DataManager>.instance.CurRole.diamondnum += diamondNum;
 				this.shengli.gameObject.SetActive(true);
 				this.shibai.gameObject.SetActive(false);
 				PureSingleton<EffectAction>.instance.CreatEffect("bisaishengli", true, 1f).transform.position = transform.Find("shengli/effectnote").position;
-				string text = PureSingleton<Transition>.instance.ChangeChinese(MonoSingletion<UIRace>.Instance.awakeNum);
-				this.shengli.Find("txt_gold").GetComponent<Text>().text = string.Format("+{0}", text);
-				this.shengli.Find("DiaNum").GetComponent<Text>().text = string.Format("+{0}", num);
+				string goldText = PureSingleton<Transition>.instance.ChangeChinese(MonoSingletion<UIRace>.Instance.awakeNum);
+				this.shengli.Find("txt_gold").GetComponent<Text>().text = string.Format("+{0}", goldText);
+				this.shengli.Find("DiaNum").GetComponent<Text>().text = string.Format("+{0}", diamondNum);
 				this.shengli.Find("Btn_jixu").GetComponent<Button>().onClick.AddListener(this.JiXuGame);
 				this.shengli.Find("Btn_close").GetComponent<Button>().onClick.AddListener(this.ShengLiClick);
 				// Btn_close points at the close button of whichever panel is active.
@@ -51,8 +51,8 @@ namespace RaceGame
 				// Half of the race's gold is taken. For example, awakeNum 300 gives 150. The value
 				// is kept so the ad button can return exactly that amount.
 				ReduceawakeNum = MonoSingletion<UIRace>.Instance.awakeNum / 2.0;
-				string text2 = PureSingleton<Transition>.instance.ChangeChinese(ReduceawakeNum);
-				this.shibai.Find("txt_kouchu").GetComponent<Text>().text = string.Format("+{0}(-50%)", text2);
+				string lostGoldText = PureSingleton<Transition>.instance.ChangeChinese(ReduceawakeNum);
+				this.shibai.Find("txt_kouchu").GetComponent<Text>().text = string.Format("+{0}(-50%)", lostGoldText);
 				// The gold is deducted before the player chooses anything. Closing without the ad
 				// keeps the loss.
 				PureSingleton<DataManager>.instance.CurRole.goldnum -= ReduceawakeNum;
