@@ -142,9 +142,9 @@ public class RaceGameAIDog : MonoBehaviour
 
                 if (this.gameObject.name == "MyDog")
                 {
-                    double prodouction0 = PureSingleton<DataManager>.instance.CurRole.earnings * 20 * MonoSingletion<RaceGame.UIRace>.Instance.GoldCoefficient;
-                    PureSingleton<DataManager>.instance.CurRole.goldnum+= prodouction0;
-                    MonoSingletion<RaceGame.UIRace>.Instance.awakeNum += prodouction0;
+                    double lapGold = PureSingleton<DataManager>.instance.CurRole.earnings * 20 * MonoSingletion<RaceGame.UIRace>.Instance.GoldCoefficient;
+                    PureSingleton<DataManager>.instance.CurRole.goldnum+= lapGold;
+                    MonoSingletion<RaceGame.UIRace>.Instance.awakeNum += lapGold;
                     if (quanshu >= 1)
                     {
 
@@ -155,7 +155,7 @@ public class RaceGameAIDog : MonoBehaviour
                     // The floating reward effect is shown for laps 1 to 4 only.
                     if (quanshu >= 1 && quanshu <= 4)
                     {
-                        MonoSingletion<RaceGame.UIRace>.Instance.ShowEffect(true,prodouction0);
+                        MonoSingletion<RaceGame.UIRace>.Instance.ShowEffect(true,lapGold);
 
                     }
 
