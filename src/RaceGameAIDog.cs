@@ -54,7 +54,7 @@ public class RaceGameAIDog : MonoBehaviour
 
         _cfgid = cfgid;
         moveNote = MonoSingletion<HomeManger>.Instance.moveNote;
-        PureSingleton<TimerManager>.instance.doLoop(20000, new Handler(MoveBegan));
+        PureSingleton<TimerManager>.instance.doLoop(20000, MoveBegan);
 
 
 
