@@ -31,20 +31,20 @@ public class RaceItem : MonoBehaviour
     public GameObject Init(XRace xRace,Transform note)
     { 
         _xRace = xRace;
-        GameObject go = Resources.Load<GameObject>("DogModel/" + xRace.cfgid);
+        GameObject prefab = Resources.Load<GameObject>("DogModel/" + xRace.cfgid);
         // The scale is set on the prefab before Instantiate: ids above 1100 get 0.7, and others
         // get 10. Id 1100 exactly gets 10 but skips the xingxiang check below.
         if (xRace.cfgid>1100)
         {            
-            go.transform.localScale = Vector3.one * 0.7f;
+            prefab.transform.localScale = Vector3.one * 0.7f;
         }
         else
         {
-            go.transform.localScale = Vector3.one * 10;
+            prefab.transform.localScale = Vector3.one * 10;
         }
-        GameObject obj = Instantiate(go);
-        obj.transform.rotation = this.transform.Find("note").rotation; ;
-        obj.transform.position = this.transform.Find("note").position;
+        GameObject dog = Instantiate(prefab);
+        dog.transform.rotation = this.transform.Find("note").rotation;
+        dog.transform.position = this.transform.Find("note").position;
         this.transform.Find("txt_value").GetComponent<Text>().text = xRace.charmvalue.ToString();
         if (xRace.cfgid<1100)
         {
@@ -54,7 +54,7 @@ public class RaceItem : MonoBehaviour
             {
                 for (int i = 0; i < 3; i++)
                 {
-                    obj.transform.GetChild(0).GetChild(i).gameObject.SetActive(true);
+                    dog.transform.GetChild(0).GetChild(i).gameObject.SetActive(true);
                 }
             }
         }
@@ -62,7 +62,7 @@ public class RaceItem : MonoBehaviour
         GetComponent<Button>().onClick.RemoveListener(Click);
         GetComponent<Button>().onClick.AddListener(Click);
 
-        return obj;
+        return dog;
     }
 
 
