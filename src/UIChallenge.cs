@@ -269,11 +269,11 @@ public class UIChallenge : BaseWnd
             {
                 cfgid = 1002;
             }
-            int i = DataManager.instance.CurRole.charmvalue;
+            int charm = DataManager.instance.CurRole.charmvalue;
             XRace race1 = new XRace
             {
                 roleid = DataManager.instance.CurRole.roleid,
-                charmvalue = i - 605,
+                charmvalue = charm - 605,
                 charmvalueorder = 0,
                 cfgid = cfgid - 1,
                 xingxiang = 0,
@@ -282,7 +282,7 @@ public class UIChallenge : BaseWnd
             XRace race2 = new XRace
             {
                 roleid = DataManager.instance.CurRole.roleid,
-                charmvalue = i - 10,
+                charmvalue = charm - 10,
                 charmvalueorder = 0,
                 cfgid = cfgid,
                 xingxiang = 0,
@@ -291,7 +291,7 @@ public class UIChallenge : BaseWnd
             XRace race3 = new XRace
             {
                 roleid = DataManager.instance.CurRole.roleid,
-                charmvalue = i + 605,
+                charmvalue = charm + 605,
                 charmvalueorder = 0,
                 cfgid = cfgid + 1,
                 xingxiang = 0,
@@ -300,7 +300,7 @@ public class UIChallenge : BaseWnd
             XRace race4 = new XRace
             {
                 roleid = DataManager.instance.CurRole.roleid,
-                charmvalue = i + 1610,
+                charmvalue = charm + 1610,
                 charmvalueorder = 0,
                 cfgid = 1101,
                 xingxiang = 0,
