@@ -423,30 +423,29 @@ public class UIChallenge : BaseWnd
             // Skill 4 is always in the set, put in a random slot when it was not drawn.
             if (!skillcfgids.Contains(4))
             {
-                int a = UnityEngine.Random.Range(0, 3);
-                skillcfgids[a] = 4;
+                int slot = UnityEngine.Random.Range(0, 3);
+                skillcfgids[slot] = 4;
             }
 
             // Skill 3 is swapped for a random id from 1 to 3, which can give 3 again or repeat
             // another entry.
             if (skillcfgids.Contains(3))
             {
-                int a = UnityEngine.Random.Range(1, 3 + 1);
-                int b = 0;
+                int newId = UnityEngine.Random.Range(1, 3 + 1);
+                int slot = 0;
                 for (int i = 0; i < skillcfgids.Count; i++)
                 {
                     if (skillcfgids[i] == 3)
                     {
-                        b = i;
+                        slot = i;
                         break;
                     }
                 }
-                skillcfgids[b] = a;
+                skillcfgids[slot] = newId;
             }
             for (int i = 0; i < 3; i++)
             {
-                DBSkill skill = ZTConfig.instance.GetDBSkill(skillcfgids[i]);
-                Showskills.Add(skill);
+                Showskills.Add(ZTConfig.instance.GetDBSkill(skillcfgids[i]));
             }
 
             xTime.skill1 = skillcfgids[0];
