@@ -460,42 +460,41 @@ public class UIChallenge : BaseWnd
     /// </summary>
     void ShowRecommend()
     {
-        int j = 0;
+        int recommended = 0;
         int s1 = Showskills[0].Grade;
         int s2 = Showskills[1].Grade;
         int s3 = Showskills[2].Grade;
-        // s4 is the largest of the three grades.
-        int s4 = (s1 > s2 ? s1 : s2) > s3 ? (s1 > s2 ? s1 : s2) : s3;
+        int maxGrade = (s1 > s2 ? s1 : s2) > s3 ? (s1 > s2 ? s1 : s2) : s3;
         if (xRace.charmvalue < DataManager.instance.CurRole.charmvalue)
         {
             for (int i = 0; i < 3; i++)
             {
                 if (Showskills[i].CfgId == 4)
                 {
-                    j = i;
+                    recommended = i;
                     break;
                 }
             }
         }
         else
         {
-            if (s1 == s4)
+            if (s1 == maxGrade)
             {
-                j = 0;
+                recommended = 0;
             }
-            if (s2 == s4)
+            if (s2 == maxGrade)
             {
-                j = 1;
+                recommended = 1;
             }
-            if (s3 == s4)
+            if (s3 == maxGrade)
             {
-                j = 2;
+                recommended = 2;
             }
         }
 
         for (int i = 0; i < 3; i++)
         {
-            if (j == i)
+            if (recommended == i)
             {
                 skillContent.GetChild(i).gameObject.GetComponent<SkillItemInfor>().Init(Showskills[i], true);
             }
