@@ -173,11 +173,11 @@ public class UIChallenge : BaseWnd
         int charmvalue = DataManager.instance.CurRole.charmvalue;
         // Rivals are built around the player's grade: with doggrade 5, cfgids become 1004, 1005
         // and 1006, plus a fixed 1101.
-        int doggrade = DataManager.instance.CurRole.doggrade + 1000;
+        int gradeCfgid = DataManager.instance.CurRole.doggrade + 1000;
         // XRace is read, changed and written back to the dictionary, which also covers the case
         // where it is a struct copy.
         XRace race1 = DataManager.instance.DicRace[1];
-            race1.cfgid = doggrade - 1;
+            race1.cfgid = gradeCfgid - 1;
             race1.xingxiang = 0;
             // Charm values spread around the player's: with 1000 charm the rivals get 395, 1000,
             // 1605 and 2610.
@@ -185,12 +185,12 @@ public class UIChallenge : BaseWnd
             DataManager.instance.DicRace[1] = race1;
 
         XRace race2 = DataManager.instance.DicRace[2];
-            race2.cfgid = doggrade;
+            race2.cfgid = gradeCfgid;
             race2.xingxiang = 0;
             race2.charmvalue = charmvalue;
             DataManager.instance.DicRace[2] = race2;
         XRace race3 = DataManager.instance.DicRace[3];
-            race3.cfgid = doggrade + 1;
+            race3.cfgid = gradeCfgid + 1;
             race3.xingxiang = 0;
             race3.charmvalue = charmvalue + 605;
             DataManager.instance.DicRace[3] = race3;
