@@ -1096,28 +1096,28 @@ namespace RaceGame
                 }
 
             }
-            // Any pos outside 1 to 4 leaves val at 0, which sets the opponent's charm to 0.
-            int val = 0;
+            // Any pos outside 1 to 4 leaves newCharm at 0, which sets the opponent's charm to 0.
+            int newCharm = 0;
             if (xRace.pos == 1) //第一名
             {
-                val = ZTConfig.instance.GetChengZhangBi(1, xRace.charmvalue);
+                newCharm = ZTConfig.instance.GetChengZhangBi(1, xRace.charmvalue);
             }
             else if (xRace.pos == 2)//第二名
             {
-                val = ZTConfig.instance.GetChengZhangBi(2, xRace.charmvalue);
+                newCharm = ZTConfig.instance.GetChengZhangBi(2, xRace.charmvalue);
             }
             else if (xRace.pos == 3)//第三名
             {
-                val = ZTConfig.instance.GetChengZhangBi(3, xRace.charmvalue);
+                newCharm = ZTConfig.instance.GetChengZhangBi(3, xRace.charmvalue);
             }
             else if (xRace.pos == 4)//第四-五-六名
             {
-                val = ZTConfig.instance.GetChengZhangBi(4, xRace.charmvalue);
+                newCharm = ZTConfig.instance.GetChengZhangBi(4, xRace.charmvalue);
                 // For pos 4, Random.Range on ints excludes the upper bound, so the id falls
                 // between 1101 and 1109.
                 xRace.cfgid = UnityEngine.Random.Range(1101, 1110);
             }
-            xRace.charmvalue = val;
+            xRace.charmvalue = newCharm;
 
             // The changed opponent is written back under its pos key. This replaces the stored
             // entry for that place.
